@@ -1,0 +1,675 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Runtime.InteropServices;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using HalconDotNet;
+using RenveBex;
+namespace LargeFormatVisionProject
+{
+	public partial class FrmMain : Form
+	{
+		/// <summary>
+		/// Each case that the form handles returns early, so base.DefWndProc runs only for 506, 509
+		/// and for messages matched by no branch.
+		/// </summary>
+		protected override void DefWndProc(ref System.Windows.Forms.Message m)
+		{
+			long wParam = (long)m.WParam;
+			long lParam = (long)m.LParam;
+			int msg = m.Msg;
+			switch (msg)
+			{
+			case 1225:
+				if (wParam == 565L)
+				{
+					if (lParam == 2L)
+					{
+						IsreInitCamera = reInitCamera();
+					}
+					if (lParam == 3L)
+					{
+						TakePhotoOver.Reset();
+					}
+				}
+				return;
+			case 505:
+				MatchResByteLen = (int)m.LParam;
+				MatchOver.Set();
+				return;
+			case 507:
+				LoadModelOver.Set();
+				return;
+			case 508:
+				LoadModelOver.Set();
+				return;
+			// Sets VisionLibHandle before the thread starts, so the save dialog reads the handle
+			// from this message. While an earlier save thread is still alive the message is
+			// dropped and only one save dialog can be open.
+			case 510:
+				VisionLibHandle = m.LParam;
+				if (SaveLibTemp != null && SaveLibTemp.IsAlive)
+				{
+					return;
+				}
+				SaveLibTemp = new Thread(SaveLibTempDia);
+				// File dialogs need a single-threaded apartment, and the thread that dispatches
+				// this message may not be one the dialog can use.
+				SaveLibTemp.SetApartmentState(ApartmentState.STA);
+				SaveLibTemp.Start();
+				return;
+			// Works like 510 but for loading. Here a failure to create or start the thread is
+			// shown to the user instead of being thrown out of the window procedure.
+			case 511:
+				VisionLibHandle = m.LParam;
+				try
+				{
+					if (LoadLibTemp == null || !LoadLibTemp.IsAlive)
+					{
+						LoadLibTemp = new Thread(LoadLibTempDia);
+						LoadLibTemp.SetApartmentState(ApartmentState.STA);
+						LoadLibTemp.Start();
+					}
+				}
+				catch (Exception ex2)
+				{
+					myMsg.Show(ex2.Message, 0, "OK", "Cancel", "");
+				}
+				return;
+			case 506:
+				break;
+			case 509:
+				break;
+			default:
+				if (msg == YM_COMPLETEDEVENTS)
+				{
+					if (wParam == 455L)
+					{
+						// While a calibration form is open, the frame goes to that form and is not
+						// processed here. TakePhotoOver is then left unset by this branch.
+						if (MyFrmCalibration != null)
+						{
+							SendMessage(MyFrmCalibration.Handle, m.Msg, (IntPtr)wParam, (IntPtr)lParam);
+							return;
+						}
+						if (MyFrmScannerCali != null)
+						{
+							SendMessage(MyFrmScannerCali.Handle, m.Msg, (int)wParam, (int)lParam);
+							return;
+						}
+						if (MConfig.O_CameraType == 0 || MConfig.O_CameraType == 5)
+						{
+							// lParam points to a native BM_Image. The Bitmap wraps pBuffer without
+							// copying it, so it must be turned into an HObject before it is
+							// disposed. The stride of width*3 assumes rows with no padding, e.g.
+							// 1920 px gives 5760 bytes per row.
+							BM_Image bM_Image = (BM_Image)Marshal.PtrToStructure(m.LParam, typeof(BM_Image));
+							HTuple width = (HTuple)bM_Image.width;
+							HTuple height = (HTuple)bM_Image.height;
+							Bitmap bitmap = new Bitmap((int)width, (int)height, (int)(width * 3), PixelFormat.Format24bppRgb, bM_Image.pBuffer);
+							MyImagePro.Bitmap2HObjectBpp24(bitmap, ref ho_Image);
+							if (bitmap != null)
+							{
+								bitmap.Dispose();
+							}
+						}
+						else if (MConfig.O_CameraType == 1 || MConfig.O_CameraType == 3)
+						{
+							ho_Image.Dispose();
+							HOperatorSet.CopyImage(mCamComtrol.ho_Image, out ho_Image);
+						}
+						else if (MConfig.O_CameraType == 2 || MConfig.O_CameraType == 4)
+						{
+							Bitmap bitmap2 = new Bitmap(strPath + "MosaicImage.bmp");
+							ho_Image.Dispose();
+							MyImagePro.Bitmap2HObjectBpp24S(bitmap2, ref ho_Image);
+							bitmap2.Dispose();
+							if (ContinueSnapFlag)
+							{
+								viewController0.clearList();
+								HImage val = new HImage(ho_Image);
+								viewController0.addIconicVar(val);
+								viewController0.repaint();
+							}
+						}
+						// The order is fixed: rotation first, then the lens-distortion map, then
+						// the thickness and scale map in CalibrationImage. Each map was built for
+						// the geometry left by the step before it.
+						if (MConfig.O_Cam1RotAngle != 0)
+						{
+							HOperatorSet.RotateImage(ho_Image, out ho_Image, (HTuple)MConfig.O_Cam1RotAngle, (HTuple)"constant");
+						}
+						if (MConfig.C_EnabledCailb)
+						{
+							HOperatorSet.MapImage(ho_Image, ho_Map_Distortion, out ho_Image);
+						}
+						// CalibrationImage catches its own errors and returns false. In that case
+						// no image is forwarded, but TakePhotoOver is still set, so a waiting
+						// thread is not blocked.
+						if (CalibrationImage())
+						{
+							try
+							{
+								SendImageToMain(ho_Image);
+								Logger.Instance.WriteLog("------ThreadMain----发送图片给SmartCarve------", Logger.LogType.Information);
+							}
+							catch (Exception e)
+							{
+								Logger.Instance.WriteException(e, "------ThreadMain----发送图片给SmartCarve异常！------");
+							}
+						}
+						TakePhotoOver.Set();
+						return;
+					}
+					if (wParam == 500L)
+					{
+						myMsg.Show(MyLangConfig.FMain_Snapping, 1, MyLangConfig.FMsg_OKButton, MyLangConfig.FMsg_CancelButton, MyLangConfig.FMsg_FrmErr);
+					}
+					return;
+				}
+				break;
+			}
+			base.DefWndProc(ref m);
+		}
+
+		private void nThickness_KeyPress(object sender, KeyPressEventArgs e)
+		{
+			if (e.KeyChar != '-' && e.KeyChar != '.' && e.KeyChar != '\b' && !char.IsDigit(e.KeyChar))
+			{
+				e.Handled = true;
+			}
+		}
+
+		/// <summary>
+		/// Cali.param holds one number per line. Lines 0 to 13 are camera parameters, line 21 is
+		/// scaleX and line 22 is scaleY. Every other line (14 to 20 and 23 onward) is added to the
+		/// pose. For example, a 23-line file gives 14 camera values, 7 pose values and both scales.
+		/// A line that is missing leaves its part empty.
+		/// </summary>
+		public bool ReadCalibrationParam()
+		{
+			try
+			{
+				string text = strPath;
+				text += "Cali.param";
+				if (File.Exists(text))
+				{
+					// Encoding.Default is the ANSI code page of the system, so the file has to be
+					// written with the same locale.
+					StreamReader streamReader = new StreamReader(text, Encoding.Default);
+					string text2;
+					int num = 0;
+					hv_CameraParam = null;
+					hv_CameraParam = new HTuple();
+					hv_NFinalPose = null;
+					hv_NFinalPose = new HTuple();
+					hv_scaleX = null;
+					hv_scaleY = null;
+					hv_scaleX = new HTuple();
+					hv_scaleY = new HTuple();
+					while ((text2 = streamReader.ReadLine()) != null)
+					{
+						HTuple val = null;
+						if (num < 14)
+						{
+							HOperatorSet.TupleNumber((HTuple)text2, out val);
+							hv_CameraParam.Append(val);
+						}
+						else if (num == 21)
+						{
+							HOperatorSet.TupleNumber((HTuple)text2, out val);
+							hv_scaleX = val;
+						}
+						else if (num == 22)
+						{
+							HOperatorSet.TupleNumber((HTuple)text2, out val);
+							hv_scaleY = val;
+						}
+						else
+						{
+							HOperatorSet.TupleNumber((HTuple)text2, out val);
+							hv_NFinalPose.Append(val);
+						}
+						num++;
+					}
+					streamReader.Close();
+					streamReader.Dispose();
+					return true;
+				}
+				myMsg.Show(MyLangConfig.FMain_CalDataErr, 1, MyLangConfig.FMsg_OKButton, MyLangConfig.FMsg_CancelButton, MyLangConfig.FMsg_FrmErr);
+				return false;
+			}
+			catch
+			{
+				myMsg.Show(MyLangConfig.FMain_ReadCalDataErr, 1, MyLangConfig.FMsg_OKButton, MyLangConfig.FMsg_CancelButton, MyLangConfig.FMsg_FrmErr);
+				return false;
+			}
+		}
+
+		public bool ReadDistortionCalParam()
+		{
+			try
+			{
+				HOperatorSet.ReadCamPar((HTuple)"parameters.dat", out hv_CamParam_Distortion);
+				HOperatorSet.ReadPose((HTuple)"pose.dat", out hv_CamPose_Distortion);
+				// Elements 10 and 11 of the camera parameters are used below as image width and
+				// height. The map is built at that full size.
+				HTuple val = (HTuple)hv_CamParam_Distortion[10];
+				HTuple val2 = (HTuple)hv_CamParam_Distortion[11];
+				// Sets the sixth pose element to zero before the origin is moved.
+				hv_CamPose_Distortion[5] = (HTupleElements)0;
+				HOperatorSet.ImagePointsToWorldPlane(hv_CamParam_Distortion, hv_CamPose_Distortion, (HTuple)0, (HTuple)0, (HTuple)"m", out var WorldX, out var WorldY);
+				// Moves the world origin to the point seen at pixel (0,0), so the map starts at
+				// the image corner.
+				HOperatorSet.SetOriginPose(hv_CamPose_Distortion, WorldX, WorldY, (HTuple)0, out hv_CamPose_Distortion);
+				// Projects the centre pixel and its neighbours one column right and one row down.
+				// Their distances give metres per pixel along each axis.
+				HOperatorSet.ImagePointsToWorldPlane(hv_CamParam_Distortion, hv_CamPose_Distortion, (val2 / 2).TupleConcat(val2 / 2).TupleConcat(val2 / 2 + 1), (val / 2).TupleConcat(val / 2 + 1).TupleConcat(val / 2), (HTuple)"m", out var X2, out var Y2);
+				HOperatorSet.DistancePp(X2.TupleSelect((HTuple)0).TupleConcat(X2.TupleSelect((HTuple)0)), Y2.TupleSelect((HTuple)0).TupleConcat(Y2.TupleSelect((HTuple)0)), X2.TupleSelect((HTuple)1).TupleConcat(X2.TupleSelect((HTuple)2)), Y2.TupleSelect((HTuple)1).TupleConcat(Y2.TupleSelect((HTuple)2)), out var Distance);
+				HOperatorSet.DistancePp(X2.TupleSelect((HTuple)0).TupleConcat(X2.TupleSelect((HTuple)0)), Y2.TupleSelect((HTuple)0).TupleConcat(Y2.TupleSelect((HTuple)0)), X2.TupleSelect((HTuple)1).TupleConcat(X2.TupleSelect((HTuple)2)), Y2.TupleSelect((HTuple)1).TupleConcat(Y2.TupleSelect((HTuple)2)), out Distance);
+				// Converts to millimetres: 0.0005 m becomes 0.5 mm per pixel. The map below
+				// divides by 1000 again, so it is built in metres per pixel.
+				HTuple val3 = Distance.TupleSelect((HTuple)0) * 1000.0;
+				_ = Distance.TupleSelect((HTuple)1) * 1000.0;
+				ho_Map_Distortion.Dispose();
+				HOperatorSet.GenImageToWorldPlaneMap(out ho_Map_Distortion, hv_CamParam_Distortion, hv_CamPose_Distortion, val, val2, val, val2, val3 / 1000.0, (HTuple)"bilinear");
+				return true;
+			}
+			catch
+			{
+				myMsg.Show("读取畸变标定数据失败", 0, "OK", "Cancel", "");
+				return false;
+			}
+		}
+
+		public bool ReadCalibrationParam2()
+		{
+			try
+			{
+				string text = strPath;
+				text += "Cali2.param";
+				if (File.Exists(text))
+				{
+					StreamReader streamReader = new StreamReader(text, Encoding.Default);
+					string text2;
+					int num = 0;
+					hv_CameraParam2 = null;
+					hv_CameraParam2 = new HTuple();
+					hv_NFinalPose2 = null;
+					hv_NFinalPose2 = new HTuple();
+					hv_scaleX2 = null;
+					hv_scaleY2 = null;
+					hv_scaleX2 = new HTuple();
+					hv_scaleY2 = new HTuple();
+					while ((text2 = streamReader.ReadLine()) != null)
+					{
+						HTuple val = null;
+						if (num < 14)
+						{
+							HOperatorSet.TupleNumber((HTuple)text2, out val);
+							hv_CameraParam2.Append(val);
+						}
+						else if (num == 21)
+						{
+							HOperatorSet.TupleNumber((HTuple)text2, out val);
+							hv_scaleX2 = val;
+						}
+						else if (num == 22)
+						{
+							HOperatorSet.TupleNumber((HTuple)text2, out val);
+							hv_scaleY2 = val;
+						}
+						else
+						{
+							HOperatorSet.TupleNumber((HTuple)text2, out val);
+							hv_NFinalPose2.Append(val);
+						}
+						num++;
+					}
+					streamReader.Close();
+					streamReader.Dispose();
+					return true;
+				}
+				myMsg.Show(MyLangConfig.FMain_CalDataErr, 0, "OK", "Cancel", "");
+				return false;
+			}
+			catch
+			{
+				myMsg.Show(MyLangConfig.FMain_ReadCalDataErr, 0, "OK", "Cancel", "");
+				return false;
+			}
+		}
+
+		/// <summary>
+		/// The three menu items share this handler and are told apart by Name. It assumes an item
+		/// is selected; with no selection, SelectedItems[0] throws.
+		/// </summary>
+		private void 激活ToolStripMenuItem_Click(object sender, EventArgs e)
+		{
+			int index = listView1.SelectedItems[0].Index;
+			ToolStripMenuItem toolStripMenuItem = (ToolStripMenuItem)sender;
+			if (toolStripMenuItem.Name == "激活ToolStripMenuItem")
+			{
+				// Only one model can be previewed at a time, so any other active entry is cleared
+				// first.
+				for (int num2 = 0; num2 < IsPreview.Length; num2++)
+				{
+					if (IsPreview[num2])
+					{
+						IsPreview[num2] = false;
+						listView1.Items[num2].BackColor = System.Drawing.Color.White;
+					}
+				}
+				listView1.Items[index].BackColor = System.Drawing.Color.Green;
+				IsPreview[index] = true;
+				listView1.SelectedItems.Clear();
+				SerialModelParamIn serialModelParamIn = (SerialModelParamIn)ModelParamArray[index];
+				if (MConfig.O_CameraType == 0)
+				{
+					ComLight.SelectedItem = serialModelParamIn.CamLight;
+				}
+				else
+				{
+					numLight.Text = serialModelParamIn.CamExposure.ToString();
+				}
+				dThickness.Text = serialModelParamIn.Thickness.ToString();
+				return;
+			}
+			if (toolStripMenuItem.Name == "取消激活ToolStripMenuItem")
+			{
+				if (IsPreview[index])
+				{
+					IsPreview[index] = false;
+					listView1.Items[index].BackColor = System.Drawing.Color.White;
+				}
+				return;
+			}
+			if (toolStripMenuItem.Name != "删除ToolStripMenuItem")
+			{
+				return;
+			}
+			ClearModelParams(index);
+			// Only the first ten models are drawn as tiles. Deleting one of them redraws the tiles
+			// from the shortened list. The list view is shown only while more than ten models
+			// remain.
+			if (index < 10)
+			{
+				if (ModelParamArray.Count < 10)
+				{
+					for (int num4 = 0; num4 < ModelParamArray.Count; num4++)
+					{
+						DisplayModel2((SerialModelParamIn)ModelParamArray[num4], num4, true);
+					}
+					ClearLastModel(ModelParamArray.Count);
+					listView1.SendToBack();
+					listView1.Visible = false;
+				}
+				else
+				{
+					for (int num6 = 0; num6 < 9; num6++)
+					{
+						DisplayModel2((SerialModelParamIn)ModelParamArray[num6], num6, true);
+					}
+					if (ModelParamArray.Count == 10)
+					{
+						listView1.Visible = false;
+						listView1.SendToBack();
+					}
+					else
+					{
+						listView1.Visible = true;
+						listView1.BringToFront();
+					}
+				}
+			}
+			// The parameter file is rewritten before the receiver is told to reload, so it reads
+			// the list without the deleted entry.
+			MyImagePro.WriteModelParam(ModelPath, ModelParamArray);
+			SendMessage(MemoryReceiveHandle, WM_ReadMatchParam_EVENTS, 1, 1);
+			GC.Collect();
+		}
+
+		private void listView1_ItemChecked(object sender, ItemCheckedEventArgs e)
+		{
+			try
+			{
+				int index = e.Item.Index;
+				if (listView1.Items[index].Checked)
+				{
+					IsSelected[index] = true;
+				}
+				else
+				{
+					IsSelected[index] = false;
+				}
+			}
+			catch (Exception ex)
+			{
+				myMsg.Show(ex.Message, 0, "OK", "Cancel", "");
+			}
+		}
+
+		private void listView1_MouseDoubleClick(object sender, MouseEventArgs e)
+		{
+			try
+			{
+				ListViewHitTestInfo listViewHitTestInfo = listView1.HitTest(e.Location);
+				if (listViewHitTestInfo != null && listViewHitTestInfo.Item != null)
+				{
+					listViewHitTestInfo.Item.Checked = !listViewHitTestInfo.Item.Checked;
+				}
+				// Throws when nothing is selected. The empty catch then ignores the double click.
+				int index = listView1.SelectedItems[0].Index;
+				for (int num2 = 0; num2 < IsPreview.Length; num2++)
+				{
+					if (IsPreview[num2])
+					{
+						IsPreview[num2] = false;
+						listView1.Items[num2].BackColor = System.Drawing.Color.White;
+					}
+				}
+				listView1.Items[index].BackColor = System.Drawing.Color.Green;
+				IsPreview[index] = true;
+				listView1.SelectedItems.Clear();
+				SerialModelParamIn serialModelParamIn = (SerialModelParamIn)ModelParamArray[index];
+				if (MConfig.O_CameraType == 0)
+				{
+					ComLight.SelectedItem = serialModelParamIn.CamLight;
+				}
+				else
+				{
+					numLight.Text = serialModelParamIn.CamExposure.ToString();
+				}
+				dThickness.Text = serialModelParamIn.Thickness.ToString();
+				MatchSetting_Click(null, null);
+			}
+			catch (Exception)
+			{
+			}
+		}
+
+		private void dThickness_TextChanged(object sender, EventArgs e)
+		{
+			// Any change in thickness moves the world plane, so the cached map must be rebuilt on
+			// the next frame.
+			bExistMapData = false;
+		}
+
+		/// <summary>
+		/// Builds the image-to-world map once and caches it until bExistMapData is cleared. Then it
+		/// maps and resamples every frame.
+		/// </summary>
+		public bool CalibrationImage()
+		{
+			bool result;
+			try
+			{
+				if (!bExistMapData)
+				{
+					HTuple val = null;
+					HTuple WorldX = null;
+					HTuple WorldY = null;
+					HTuple Distance = null;
+					// Bad thickness text throws here. The catch disposes the map and clears the
+					// flag, so the next frame tries again.
+					double num = Convert.ToDouble(dThickness.Text);
+					HOperatorSet.GetImageSize(ho_Image, out hv_Width, out hv_Height);
+					// Moves the plane along z by the thickness divided by the stored scaleX, so
+					// the map is taken at the top surface of the material.
+					HOperatorSet.SetOriginPose(hv_NFinalPose, (HTuple)0, (HTuple)0, (HTuple)(-num) / hv_scaleX / 1000.0, out val);
+					HOperatorSet.ImagePointsToWorldPlane(hv_CameraParam, val, (hv_Height / 2).TupleConcat(hv_Height / 2).TupleConcat(hv_Height / 2 + 1), (hv_Width / 2).TupleConcat(hv_Width / 2 + 1).TupleConcat(hv_Width / 2), (HTuple)"m", out WorldX, out WorldY);
+					HOperatorSet.DistancePp(WorldX.TupleSelect((HTuple)0).TupleConcat(WorldX.TupleSelect((HTuple)0)), WorldY.TupleSelect((HTuple)0).TupleConcat(WorldY.TupleSelect((HTuple)0)), WorldX.TupleSelect((HTuple)1).TupleConcat(WorldX.TupleSelect((HTuple)2)), WorldY.TupleSelect((HTuple)1).TupleConcat(WorldY.TupleSelect((HTuple)2)), out Distance);
+					HOperatorSet.DistancePp(WorldX.TupleSelect((HTuple)0).TupleConcat(WorldX.TupleSelect((HTuple)0)), WorldY.TupleSelect((HTuple)0).TupleConcat(WorldY.TupleSelect((HTuple)0)), WorldX.TupleSelect((HTuple)1).TupleConcat(WorldX.TupleSelect((HTuple)2)), WorldY.TupleSelect((HTuple)1).TupleConcat(WorldY.TupleSelect((HTuple)2)), out Distance);
+					hv_scaleX = Distance.TupleSelect((HTuple)0) * 1000.0;
+					hv_scaleY = Distance.TupleSelect((HTuple)1) * 1000.0;
+					ho_Map.Dispose();
+					if (MConfig.O_IsCutImg)
+					{
+						// Fits the area to a fixed output height. For example, with areaHeight
+						// 1000, scaleY 0.5 and CutImgHeight 1000: 2000 px / 1000 gives d = 2, and
+						// a width of 1500 / 0.5 / 2 gives 1500 px.
+						double num2 = MConfig.C_areaHeight / hv_scaleY.D;
+						double d = num2 / (double)MConfig.O_CutImgHeight;
+						int num3 = (int)((double)MConfig.C_areaWidth / hv_scaleX.D / d);
+						// After cutting, the scales become millimetres per output pixel of the cut
+						// image and no longer describe the camera image.
+						hv_scaleX = (HTuple)(MConfig.C_areaHeight / MConfig.O_CutImgHeight);
+						hv_scaleY = (HTuple)(MConfig.C_areaWidth / num3);
+						HOperatorSet.GenImageToWorldPlaneMap(out ho_Map, hv_CameraParam, val, hv_Width, hv_Height, (HTuple)num3, (HTuple)MConfig.O_CutImgHeight, hv_scaleX / 1000.0, (HTuple)"bilinear");
+					}
+					else
+					{
+						HOperatorSet.GenImageToWorldPlaneMap(out ho_Map, hv_CameraParam, val, hv_Width, hv_Height, (HTuple)MConfig.C_areaWidth / hv_scaleX, (HTuple)MConfig.C_areaHeight / hv_scaleY, hv_scaleX / 1000.0, (HTuple)"bilinear");
+					}
+					System.GC.Collect();
+					System.GC.WaitForPendingFinalizers();
+					HObject val3 = new HObject();
+					// Coordinate 0 mirrors rows, 2 mirrors columns and 3 mirrors both. Any other
+					// value leaves the map unchanged. Mirroring the map itself means every frame
+					// comes out flipped with no cost per frame.
+					switch (MConfig.C_Coordinate)
+					{
+					case 0:
+						val3.Dispose();
+						HOperatorSet.CopyObj(ho_Map, out val3, (HTuple)1, (HTuple)1);
+						ho_Map.Dispose();
+						HOperatorSet.MirrorImage(val3, out ho_Map, (HTuple)"row");
+						break;
+					case 2:
+						val3.Dispose();
+						HOperatorSet.CopyObj(ho_Map, out val3, (HTuple)1, (HTuple)1);
+						ho_Map.Dispose();
+						HOperatorSet.MirrorImage(val3, out ho_Map, (HTuple)"column");
+						break;
+					case 3:
+						val3.Dispose();
+						HOperatorSet.MirrorImage(ho_Map, out val3, (HTuple)"row");
+						ho_Map.Dispose();
+						HOperatorSet.MirrorImage(val3, out ho_Map, (HTuple)"column");
+						break;
+					}
+					val3.Dispose();
+					bExistMapData = true;
+					Logger.Instance.WriteLog("重新获取标定Map成功！", Logger.LogType.Information);
+				}
+				HObject val4 = new HObject();
+				val4.Dispose();
+				HOperatorSet.MapImage(ho_Image, ho_Map, out val4);
+				ho_Image.Dispose();
+				// Stretches the rows by scaleX/scaleY so that pixels are square. For example,
+				// 0.5/0.4 makes the image 1.25 times taller.
+				HOperatorSet.ZoomImageFactor(val4, out ho_Image, (HTuple)1, hv_scaleX / hv_scaleY, (HTuple)"bilinear");
+				val4.Dispose();
+				Logger.Instance.WriteLog("标定图片成功！", Logger.LogType.Information);
+				result = true;
+			}
+			catch (Exception ex)
+			{
+				ho_Map.Dispose();
+				bExistMapData = false;
+				myMsg.Show(MyLangConfig.FMain_CalDataErr, 1, MyLangConfig.FMsg_OKButton, MyLangConfig.FMsg_CancelButton, MyLangConfig.FMsg_FrmErr);
+				Logger.Instance.WriteException(ex, MyLangConfig.FMain_CalDataErr);
+				result = false;
+			}
+			return result;
+		}
+
+		public bool CalibrationImage2()
+		{
+			bool result;
+			try
+			{
+				if (!bExistMapData2)
+				{
+					HTuple val = null;
+					HTuple X = null;
+					HTuple Y = null;
+					HTuple Distance = null;
+					double num = Convert.ToDouble(dThickness.Text);
+					ho_Map2.Dispose();
+					HOperatorSet.GetImageSize(ho_Image2, out hv_Width2, out hv_Height2);
+					HOperatorSet.SetOriginPose(hv_NFinalPose2, (HTuple)0, (HTuple)0, (HTuple)(-num) / hv_scaleX2 / 1000.0, out val);
+					HOperatorSet.ImagePointsToWorldPlane(hv_CameraParam2, val, (hv_Height2 / 2).TupleConcat(hv_Height2 / 2).TupleConcat(hv_Height2 / 2 + 1), (hv_Width2 / 2).TupleConcat(hv_Width2 / 2 + 1).TupleConcat(hv_Width2 / 2), (HTuple)"m", out X, out Y);
+					HOperatorSet.DistancePp(X.TupleSelect((HTuple)0).TupleConcat(X.TupleSelect((HTuple)0)), Y.TupleSelect((HTuple)0).TupleConcat(Y.TupleSelect((HTuple)0)), X.TupleSelect((HTuple)1).TupleConcat(X.TupleSelect((HTuple)2)), Y.TupleSelect((HTuple)1).TupleConcat(Y.TupleSelect((HTuple)2)), out Distance);
+					HOperatorSet.DistancePp(X.TupleSelect((HTuple)0).TupleConcat(X.TupleSelect((HTuple)0)), Y.TupleSelect((HTuple)0).TupleConcat(Y.TupleSelect((HTuple)0)), X.TupleSelect((HTuple)1).TupleConcat(X.TupleSelect((HTuple)2)), Y.TupleSelect((HTuple)1).TupleConcat(Y.TupleSelect((HTuple)2)), out Distance);
+					hv_scaleX2 = Distance.TupleSelect((HTuple)0) * 1000.0;
+					hv_scaleY2 = Distance.TupleSelect((HTuple)1) * 1000.0;
+					// The output height is PHOTO_STATE divided by scaleX2, and the width stays at
+					// the camera width.
+					HOperatorSet.GenImageToWorldPlaneMap(out ho_Map2, hv_CameraParam2, val, hv_Width2, hv_Height2, hv_Width2, (HTuple)PHOTO_STATE / hv_scaleX2, hv_scaleX2 / 1000.0, (HTuple)"bilinear");
+					System.GC.Collect();
+					System.GC.WaitForPendingFinalizers();
+					bExistMapData2 = true;
+					Logger.Instance.WriteLog("重新获取标定Map成功！", Logger.LogType.Information);
+				}
+				// This second path writes its results back into ho_Image2 in place, where the
+				// first path uses a temporary image.
+				HOperatorSet.MapImage(ho_Image2, ho_Map2, out ho_Image2);
+				HOperatorSet.ZoomImageFactor(ho_Image2, out ho_Image2, (HTuple)1, hv_scaleX2 / hv_scaleY2, (HTuple)"bilinear");
+				Logger.Instance.WriteLog("标定图片成功send！", Logger.LogType.Information);
+				result = true;
+			}
+			catch (Exception ex)
+			{
+				ho_Map2.Dispose();
+				bExistMapData2 = false;
+				myMsg.Show(MyLangConfig.FMain_CalDataErr, 0, "OK", "Cancel", "");
+				Logger.Instance.WriteException(ex, MyLangConfig.FMain_CalDataErr);
+				result = false;
+			}
+			return result;
+		}
+
+		public void GetGridParam(double areaWidth, double areaHeight, out double x0, out double y0, out double stepX, out double stepY, out int lineX, out int lineY, int coordinate)
+		{
+			// The INI file is reloaded before the area values are changed, so grid settings saved
+			// elsewhere are kept when the file is written back. lineX and lineY count the grid
+			// lines, which is one more than the number of cells.
+			MConfig.ReadIniFile();
+			x0 = MConfig.C_GridOffsetX;
+			y0 = MConfig.C_GridOffsetY;
+			stepX = MConfig.C_GridWidth;
+			stepY = MConfig.C_GridHeight;
+			lineX = MConfig.C_GridColumnNum + 1;
+			lineY = MConfig.C_GridRowNum + 1;
+			MConfig.C_areaWidth = areaWidth;
+			MConfig.C_areaHeight = areaHeight;
+			MConfig.C_Coordinate = coordinate;
+			MConfig.SaveIniFile();
+		}
+
+		public void GetLibApplyPath(string LibPath)
+		{
+			myLibApplyPath = LibPath;
+		}
+
+		private void btnVLib_Click(object sender, EventArgs e)
+		{
+			FrmVLibManage frmVLibManage = new FrmVLibManage(ref MConfig, ref MyLangConfig, this.Handle, new DelTest(GetLibApplyPath));
+			frmVLibManage.ShowDialog();
+		}
+	}
+}
