@@ -5,6 +5,8 @@ using NUnit.Framework.Api;
 using NUnit.Framework.Interfaces;
 using NUnit.Framework.Internal;
 
+[assembly: NUnit.Framework.Apartment(System.Threading.ApartmentState.STA)]
+
 namespace Tests
 {
     /// <summary>

@@ -48,7 +48,7 @@ namespace LargeFormatVisionProject
         private int MatchResByteLen = 0;//匹配结果流数组长度
         private Thread MatchThr;
         private ManualResetEvent MatchOver = new ManualResetEvent(false);
-        private ManualResetEvent LoadModelOver = new ManualResetEvent(false);
+        private MessageWaitEvent LoadModelOver = new MessageWaitEvent(false);
         private ManualResetEvent GenTempOver = new ManualResetEvent(false);
         public ManualResetEvent ModelMatchOver = new ManualResetEvent(false);
         private bool[] IsPreview = new bool[30];
@@ -470,8 +470,8 @@ namespace LargeFormatVisionProject
                             SendMessage(MemoryReceiveHandleL, WM_Match_EVENTS, SerbytData.Length, FrmMainHandleL);//初始化共享数结果内存
                             if (!MatchOver.WaitOne(20000))
                             {
-                                Process[] PS = Process.GetProcessesByName("YMMemoryReceive");
-                                Process p = PS[0];
+                                Process[] PS = Process.GetProcessesByName("YMMemoryReceiveL");
+                                Process p = PS.Length > 0 ? PS[0] : MemoryReceiveL;
                                 if (p != null && !p.HasExited)
                                 {
                                     p.Kill();
@@ -579,7 +579,6 @@ namespace LargeFormatVisionProject
                     {
                         Logger.Instance.WriteException(ex, "----------ThreadMatch---匹配出错------");
                     }
-                    if (!MatchInterrupted)
                     {
                         IsMatchStart = false;
                         IsAutoMatchStart = false;

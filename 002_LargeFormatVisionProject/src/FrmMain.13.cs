@@ -240,6 +240,9 @@ namespace LargeFormatVisionProject
                     SerialParam.ShapeModelX = SerializableObject.ShapeModelX;
                     SerialParam.ShapeModelY = SerializableObject.ShapeModelY;
                     SerialParam.ShapeModelAngle = SerializableObject.ShapeModelAngle;
+                    SerialParam.Thickness = SerializableObject.Thickness;
+                    SerialParam.CamLight = SerializableObject.CamLight;
+                    SerialParam.CamExposure = SerializableObject.CamExposure;
                     if (InputModelCounts.Contains(i))
                     {
                         ModelParamSave.Add(SerialParam);
@@ -376,6 +379,9 @@ namespace LargeFormatVisionProject
                     SerializableObject.ShapeModelX = SerializableObject2.ShapeModelX;
                     SerializableObject.ShapeModelY = SerializableObject2.ShapeModelY;
                     SerializableObject.ShapeModelAngle = SerializableObject2.ShapeModelAngle;
+                    SerializableObject.Thickness = SerializableObject2.Thickness;
+                    SerializableObject.CamLight = SerializableObject2.CamLight;
+                    SerializableObject.CamExposure = SerializableObject2.CamExposure;
                     ModelParamArray.Add(SerializableObject);
                 }
                 SerializableObjectArray.Clear();

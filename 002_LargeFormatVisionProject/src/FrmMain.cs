@@ -87,7 +87,7 @@ namespace LargeFormatVisionProject
 
         //事件标志
         private System.Threading.ManualResetEvent MatchOver = new System.Threading.ManualResetEvent(false);
-        private System.Threading.ManualResetEvent LoadModelOver = new System.Threading.ManualResetEvent(false);
+        private MessageWaitEvent LoadModelOver = new MessageWaitEvent(false);
         private System.Threading.ManualResetEvent TakePhotoOver = new System.Threading.ManualResetEvent(false);
 
         //本地进程间通讯
@@ -640,6 +640,11 @@ namespace LargeFormatVisionProject
                 // running. Any HALCON or camera call that is cut off this way does not finish its
                 // cleanup.
                 MatchThr.Abort();//匹配线程
+            }
+
+            if (MatchThr2 != null)
+            {
+                MatchThr2.Abort();
             }
 
             if (TakePhotoThr != null)

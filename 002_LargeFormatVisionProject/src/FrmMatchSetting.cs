@@ -1785,8 +1785,8 @@ namespace LargeFormatVisionProject
                             if ((IntPtr)FindWindow(null, "FrmShapeMatch") != IntPtr.Zero)
                             {
                                 System.Diagnostics.Process[] myprocess = System.Diagnostics.Process.GetProcessesByName("YMMemoryReceive");
-                                System.Diagnostics.Process Mymyprocess = myprocess[0];
-                                if (Mymyprocess != null || !Mymyprocess.HasExited)
+                                System.Diagnostics.Process Mymyprocess = myprocess.Length > 0 ? myprocess[0] : MemoryReceive;
+                                if (Mymyprocess != null && !Mymyprocess.HasExited)
                                 {
                                     Mymyprocess.Kill();
                                 }
@@ -2189,7 +2189,7 @@ namespace LargeFormatVisionProject
                 fntHeight = fntHeight / 3;
 
                 //读取匹配原灰度图像
-                Bitmap graph = new Bitmap(strPath + "VisionPic\\MatchHImage.jpg");
+                Bitmap graph = new Bitmap(strPath + "VisionPic/MatchHImage.jpg");
 
                 int bmpWidth = graph.Width;
                 int bmpHeight = graph.Height;
@@ -2226,7 +2226,7 @@ namespace LargeFormatVisionProject
                             g.DrawString(strTemp, fnt, fntBrush, new PointF(ModelPointX[i] - strSize.Width / 2, ModelPointY[i]));
                         }
 
-                        bmp.Save(strPath + "VisionPic\\NewMatchHImage.jpg");
+                        bmp.Save(strPath + "VisionPic/NewMatchHImage.jpg");
 
                         bmp.Dispose();
                         g.Dispose();
@@ -2250,7 +2250,7 @@ namespace LargeFormatVisionProject
                         g.DrawString(strTemp, fnt, fntBrush, new PointF(ModelPointX[i] - strSize.Width / 2, ModelPointY[i]));
                     }
 
-                    graph.Save(strPath + "VisionPic\\NewMatchHImage.jpg");
+                    graph.Save(strPath + "VisionPic/NewMatchHImage.jpg");
 
                     graph.Dispose();
                     g.Dispose();

@@ -1354,13 +1354,12 @@ namespace LargeFormatVisionProject
                         {
                             // FindWindow returns 0 when no window has this title, so the helper is
                             // killed only when its window still exists.
-                            if (FindWindow(null, "FrmShapeMatch") != 0)
+                            if (FindWindow(null, "FrmShapeMatchL") != 0)
                             {
-                                Process[] ps = Process.GetProcessesByName("YMMemoryReceive");
+                                Process[] ps = Process.GetProcessesByName("YMMemoryReceiveL");
                                 // GetProcessesByName returns an empty array when no process
-                                // matches, and indexing element 0 then throws into the outer
-                                // catch.
-                                Process ps1 = ps[0];
+                                // matches; the helper given by the caller is killed then.
+                                Process ps1 = ps.Length > 0 ? ps[0] : MemoryReceive;
                                 if (ps1 != null && !ps1.HasExited)
                                 {
                                     ps1.Kill();
@@ -1369,7 +1368,7 @@ namespace LargeFormatVisionProject
                             // Short pause after the kill, before a new helper is started.
                             Thread.Sleep(200);
                             Process MemRecProcess = new Process();
-                            MemRecProcess.StartInfo.FileName = "YMMemoryReceive.exe";
+                            MemRecProcess.StartInfo.FileName = "YMMemoryReceiveL.exe";
                             MemRecProcess.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
                             // The helper starts in strPath, the folder where MatchImage.bmp and
                             // Template2 are written.
@@ -1381,7 +1380,7 @@ namespace LargeFormatVisionProject
                             do
                             {
                                 MemRecTimes++;
-                                MemRecHandle = (IntPtr)FindWindow(null, "FrmShapeMatch");
+                                MemRecHandle = (IntPtr)FindWindow(null, "FrmShapeMatchL");
                                 if (MemRecHandle != IntPtr.Zero)
                                 {
                                     break;
@@ -1601,7 +1600,7 @@ namespace LargeFormatVisionProject
                 FontSizeVal = FontSizeVal / 3;
                 // Reads the JPEG copy written in the constructor or in OpenFileDia. Text is drawn
                 // on that copy, not on the HALCON image.
-                Bitmap bmp = new Bitmap(strPath + "VisionPic\\MatchHImage.jpg");
+                Bitmap bmp = new Bitmap(strPath + "VisionPic/MatchHImage.jpg");
                 Int32 w = bmp.Width;
                 Int32 h = bmp.Height;
                 // Graphics.FromImage throws for indexed pixel formats, so such images are first
@@ -1627,7 +1626,7 @@ namespace LargeFormatVisionProject
                                 gg.DrawString(drawStringNum, drawFontNum, drawBrushNum1, new PointF(ModelPointX[i] - stringSizeNum.Width / 2, ModelPointY[i]));
                                 Thread.Sleep(50);
                             }
-                            bitmap.Save(strPath + "VisionPic\\NewMatchHImage.jpg");
+                            bitmap.Save(strPath + "VisionPic/NewMatchHImage.jpg");
                             bitmap.Dispose();
                             gg.Dispose();
 
@@ -1646,7 +1645,7 @@ namespace LargeFormatVisionProject
                         gg.DrawString(drawStringNum, drawFontNum, drawBrushNum1, new PointF(ModelPointX[i] - stringSizeNum.Width / 2, ModelPointY[i]));
                         Thread.Sleep(50);
                     }
-                    bmp.Save(strPath + "VisionPic\\NewMatchHImage.jpg");
+                    bmp.Save(strPath + "VisionPic/NewMatchHImage.jpg");
                     bmp.Dispose();
                     gg.Dispose();
                 }

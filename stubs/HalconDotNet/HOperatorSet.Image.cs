@@ -96,7 +96,9 @@ namespace HalconDotNet
 
         static Img ImBitmapRead(string path)
         {
-            using (var bmp = new Bitmap(path))
+            // through a stream, so that the managed file layer maps the code's backslash paths
+            using (var stream = File.OpenRead(path))
+            using (var bmp = new Bitmap(stream))
             {
                 int w = bmp.Width, h = bmp.Height;
                 var rect = new Rectangle(0, 0, w, h);

@@ -11,8 +11,6 @@ namespace HalconDotNet
 {
     public partial class HOperatorSet
     {
-        internal static Exception Todo(string op) { return new NotSupportedException("HOperatorSet." + op + " is not written yet"); }
-
         // ---- object tuples ----
         public static void GenEmptyObj(out HObject emptyObject) { emptyObject = new HObject(new object[0]); }
         public static void CountObj(HObject objects, out HTuple number) { number = objects.CountObj(); }
