@@ -150,26 +150,6 @@ namespace Tests
             foreach (double s in steps) Assert.AreEqual(step, s, 1.5, "spacing of vertical lines through the seam at " + seam + ": " + string.Join(" ", cols.Select(c => c.ToString("F1"))));
         }
 
-        /// <summary>Answers every modal dialog (FrmMsg) while it runs and keeps its texts.</summary>
-        sealed class DialogCloser : IDisposable
-        {
-            readonly Timer timer = new Timer { Interval = 50 };
-            public readonly List<string> Seen = new List<string>();
-            public DialogCloser()
-            {
-                timer.Tick += (s, e) =>
-                {
-                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
-                    {
-                        Seen.Add(string.Join(" ", f.Controls.Cast<Control>().Select(c => c.Text)));
-                        f.DialogResult = DialogResult.Cancel;
-                    }
-                };
-                timer.Start();
-            }
-            public void Dispose() { timer.Dispose(); }
-        }
-
         static void Pump(Func<bool> done, double seconds, string what)
         {
             var watch = Stopwatch.StartNew();
@@ -198,7 +178,7 @@ namespace Tests
             lang.ReadIniFile();
             HObject[] photos = Photos();
             Process line = null;
-            using (var closer = new DialogCloser())
+            using (var closer = new ViewTests.DialogCloser())
             using (var frm = new FrmMosaic(ref config, ref lang, IntPtr.Zero, Bin))
             {
                 try
@@ -330,7 +310,7 @@ namespace Tests
 
             string savedDir = Environment.GetEnvironmentVariable("CAMERA_IMAGE_DIR");
             Environment.SetEnvironmentVariable("CAMERA_IMAGE_DIR", cams);
-            using (var closer = new DialogCloser())
+            using (var closer = new ViewTests.DialogCloser())
             using (var host = new HostWindow())
             {
                 FrmMain frm = null;

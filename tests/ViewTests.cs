@@ -71,7 +71,7 @@ namespace Tests
         }
 
         /// <summary>Answers every modal dialog (name prompt, message box) with Cancel while it runs; keeps their texts.</summary>
-        sealed class DialogCloser : IDisposable
+        internal sealed class DialogCloser : IDisposable
         {
             readonly Timer timer = new Timer { Interval = 50 };
             public readonly List<string> Seen = new List<string>();
