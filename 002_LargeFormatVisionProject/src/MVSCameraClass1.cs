@@ -215,12 +215,12 @@ namespace LargeFormatVisionProject
                 // frame.
                 m_pMyCamera.MV_CC_SetEnumValue_NET("TriggerMode", 1);
                 m_pMyCamera.MV_CC_SetEnumValue_NET("TriggerSource", 7);
-                SnapOver.Reset();
                 nRet = m_pMyCamera.MV_CC_SetCommandValue_NET("TriggerSoftware");
                 if (nRet != 0)
                 {
                     MessageBox.Show("Trigger Fail");
                 }
+                SnapOver.Reset();
                 // Waits up to 5000 ms for GrabImage to signal. On timeout it returns false, and
                 // m_bGrabbing stays true.
                 if (SnapOver.WaitOne(5000))

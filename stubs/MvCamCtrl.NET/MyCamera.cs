@@ -22,13 +22,12 @@ namespace MvCamCtrl.NET
             MV_E_GC_RANGE = unchecked((int)0x80000102), MV_E_GC_PROPERTY = unchecked((int)0x80000103),
             MV_E_GC_ACCESS = unchecked((int)0x80000106), MV_E_GC_DYNAMICCAST = unchecked((int)0x80000108),
             MV_E_ACCESS_DENIED = unchecked((int)0x80000203);
-        const uint PixelType_Gvsp_Mono8 = 0x01080001, PixelType_Gvsp_BGR8_Packed = 0x02180015;
 
         public delegate void cbOutputExdelegate(IntPtr pData, ref MV_FRAME_OUT_INFO_EX pFrameInfo, IntPtr pUser);
 
         public enum MV_CAM_TRIGGER_MODE { MV_TRIGGER_MODE_OFF = 0, MV_TRIGGER_MODE_ON = 1 }
-        public enum MV_CAM_TRIGGER_SOURCE { MV_TRIGGER_SOURCE_LINE0 = 0, MV_TRIGGER_SOURCE_LINE1 = 1, MV_TRIGGER_SOURCE_LINE2 = 2, MV_TRIGGER_SOURCE_LINE3 = 3, MV_TRIGGER_SOURCE_COUNTER0 = 4, MV_TRIGGER_SOURCE_SOFTWARE = 7, MV_TRIGGER_SOURCE_FrequencyConverter = 8 }
-        public enum MV_CAM_ACQUISITION_MODE { MV_ACQ_MODE_SINGLE = 0, MV_ACQ_MODE_MUTLI = 1, MV_ACQ_MODE_CONTINUOUS = 2 }
+        public enum MV_CAM_TRIGGER_SOURCE { MV_TRIGGER_SOURCE_LINE0 = 0, MV_TRIGGER_SOURCE_LINE3 = 3, MV_TRIGGER_SOURCE_SOFTWARE = 7 }
+        public enum MV_CAM_ACQUISITION_MODE { MV_ACQ_MODE_CONTINUOUS = 2 }
 
         [StructLayout(LayoutKind.Sequential)]
         public struct MV_CC_DEVICE_INFO_LIST
@@ -41,44 +40,21 @@ namespace MvCamCtrl.NET
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
         public struct MV_GIGE_DEVICE_INFO
         {
-            public uint nIpCfgOption;
-            public uint nIpCfgCurrent;
-            public uint nCurrentIp;
-            public uint nCurrentSubNetMask;
-            public uint nDefultGateWay;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 32)]
-            public string chManufacturerName;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 32)]
-            public string chModelName;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 32)]
-            public string chDeviceVersion;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 48)]
-            public string chManufacturerSpecificInfo;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 16)]
-            public string chSerialNumber;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 16)]
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = GigEInfoSize)]
             public string chUserDefinedName;
-            public uint nNetExport;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 4)]
-            public uint[] nReserved;
         }
+        const int GigEInfoSize = 16;
 
         [StructLayout(LayoutKind.Sequential)]
         public struct MV_CC_DEVICE_INFO
         {
-            public ushort nMajorVer;
-            public ushort nMinorVer;
-            public uint nMacAddrHigh;
-            public uint nMacAddrLow;
             public uint nTLayerType;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 4)]
-            public uint[] nReserved;
             public SPECIAL_INFO SpecialInfo;
 
             [StructLayout(LayoutKind.Sequential)]
             public struct SPECIAL_INFO
             {
-                [MarshalAs(UnmanagedType.ByValArray, SizeConst = 540)]
+                [MarshalAs(UnmanagedType.ByValArray, SizeConst = GigEInfoSize)]
                 public byte[] stGigEInfo;
             }
         }
@@ -88,9 +64,6 @@ namespace MvCamCtrl.NET
         {
             public ushort nWidth;
             public ushort nHeight;
-            public uint enPixelType;
-            public uint nFrameNum;
-            public uint nFrameLen;
         }
 
         /// <summary>
@@ -129,7 +102,6 @@ namespace MvCamCtrl.NET
             public readonly Dictionary<string, double> Values = new Dictionary<string, double>();
             public MyCamera Owner;
             public int NextFile;
-            public uint FrameNum;
 
             public string Folder
             {
@@ -201,18 +173,16 @@ namespace MvCamCtrl.NET
         /// <summary>An unmanaged MV_CC_DEVICE_INFO of a GigE device whose SpecialInfo holds its MV_GIGE_DEVICE_INFO; kept for the process, as the SDK keeps its list.</summary>
         static IntPtr DeviceInfo(string name)
         {
-            var gige = new MV_GIGE_DEVICE_INFO { chUserDefinedName = name, nReserved = new uint[4],
-                chManufacturerName = "", chModelName = "", chDeviceVersion = "", chManufacturerSpecificInfo = "", chSerialNumber = "" };
-            byte[] gigeBytes = new byte[540];
-            IntPtr tmp = Marshal.AllocHGlobal(540);
+            var gige = new MV_GIGE_DEVICE_INFO { chUserDefinedName = name };
+            byte[] gigeBytes = new byte[GigEInfoSize];
+            IntPtr tmp = Marshal.AllocHGlobal(GigEInfoSize);
             try
             {
-                Marshal.Copy(new byte[540], 0, tmp, 540);
                 Marshal.StructureToPtr(gige, tmp, false);
-                Marshal.Copy(tmp, gigeBytes, 0, 540);
+                Marshal.Copy(tmp, gigeBytes, 0, GigEInfoSize);
             }
             finally { Marshal.FreeHGlobal(tmp); }
-            var info = new MV_CC_DEVICE_INFO { nTLayerType = MV_GIGE_DEVICE, nReserved = new uint[4],
+            var info = new MV_CC_DEVICE_INFO { nTLayerType = MV_GIGE_DEVICE,
                 SpecialInfo = new MV_CC_DEVICE_INFO.SPECIAL_INFO { stGigEInfo = gigeBytes } };
             IntPtr p = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(MV_CC_DEVICE_INFO)));
             Marshal.StructureToPtr(info, p, false);
@@ -378,7 +348,8 @@ namespace MvCamCtrl.NET
 
         /// <summary>
         /// The acquisition thread of one run: with the frame trigger off it delivers a frame every FramePeriod; with it on
-        /// it delivers one frame per trigger, an exposure time after the trigger.
+        /// it delivers one frame per trigger, after the exposure and the frame's readout and transfer, which take one
+        /// frame time at the camera's highest frame rate.
         /// </summary>
         void Acquire(int run)
         {
@@ -393,7 +364,7 @@ namespace MvCamCtrl.NET
                     {
                         if (pendingTriggers == 0) { Monitor.Wait(d); continue; }
                         pendingTriggers--;
-                        long ready = Clock.ElapsedMilliseconds + (long)(d.Get("ExposureTime") / 1000.0);
+                        long ready = Clock.ElapsedMilliseconds + (long)(d.Get("ExposureTime") / 1000.0 + 1000.0 / Features["AcquisitionFrameRate"].Max);
                         while (session == run && (wait = (int)(ready - Clock.ElapsedMilliseconds)) > 0) Monitor.Wait(d, wait);
                         if (session != run) return;
                     }
@@ -415,18 +386,16 @@ namespace MvCamCtrl.NET
             IntPtr user;
             bool bgr;
             string file;
-            uint num;
             lock (d)
             {
                 cb = callback; user = callbackUser; bgr = callbackBgr;
                 file = d.TakeNextFile();
-                num = ++d.FrameNum;
             }
             if (file == null || cb == null) return;
             IntPtr buf = IntPtr.Zero;
             try
             {
-                var info = new MV_FRAME_OUT_INFO_EX { nFrameNum = num };
+                var info = new MV_FRAME_OUT_INFO_EX();
                 using (var bmp = new Bitmap(file))
                 {
                     int w = bmp.Width, h = bmp.Height, ch = bgr ? 3 : 1;
@@ -444,8 +413,6 @@ namespace MvCamCtrl.NET
                     bmp.UnlockBits(data);
                     info.nWidth = (ushort)w;
                     info.nHeight = (ushort)h;
-                    info.enPixelType = bgr ? PixelType_Gvsp_BGR8_Packed : PixelType_Gvsp_Mono8;
-                    info.nFrameLen = (uint)(w * h * ch);
                 }
                 cb(buf, ref info, user);
             }
