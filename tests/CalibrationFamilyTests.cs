@@ -86,13 +86,6 @@ namespace Tests
             ((Button)frm.GetType().GetField(button, Any).GetValue(frm)).PerformClick();
         }
 
-        static HObject Gray(byte[] px, int w, int h)
-        {
-            GCHandle g = GCHandle.Alloc(px, GCHandleType.Pinned);
-            try { HObject img; HOperatorSet.GenImage1(out img, "byte", w, h, g.AddrOfPinnedObject()); return img; }
-            finally { g.Free(); }
-        }
-
         /// <summary>Cali.param as YMLine writes it: 14 camera values, 7 pose values, then scaleX and scaleY.</summary>
         static void WriteCali(string file, double scaleX, double scaleY)
         {
@@ -146,7 +139,7 @@ namespace Tests
                 {
                     frm.Show();
                     Application.DoEvents();
-                    cam.ho_Image = Gray(photo, GW, GH);
+                    cam.ho_Image = CalibrationTests.Gray(photo, GW, GH);
                     SendMessage(main.Handle, 1226, (IntPtr)455, (IntPtr)1);
                     Assert.IsTrue(((HObject)typeof(FrmCalibration).GetField("ho_Image", Any).GetValue(frm)).IsInitialized(), "photo received");
                     Click(frm, "CalibrateCam");
@@ -226,7 +219,7 @@ namespace Tests
             {
                 frm.Show();
                 Application.DoEvents();
-                typeof(FrmScannerCali).GetField("ho_Image", Any).SetValue(frm, Gray(px, w, h));
+                typeof(FrmScannerCali).GetField("ho_Image", Any).SetValue(frm, CalibrationTests.Gray(px, w, h));
                 ((ROICross)typeof(FrmScannerCali).GetField("RoiCross", Any).GetValue(frm)).createROI(300, 250);
                 Click(frm, "BtnCorrection");
                 var rois = ((ROIController)typeof(FrmScannerCali).GetField("roiController1", Any).GetValue(frm)).ROIList;
@@ -269,7 +262,7 @@ namespace Tests
             {
                 frm.Show();
                 Application.DoEvents();
-                typeof(FrmWidthMeasure).GetField("DispImage1", Any).SetValue(frm, Gray(px, w, h));
+                typeof(FrmWidthMeasure).GetField("DispImage1", Any).SetValue(frm, CalibrationTests.Gray(px, w, h));
                 Click(frm, "bntMeasure");
                 string text = ((Label)typeof(FrmWidthMeasure).GetField("labResultDis", Any).GetValue(frm)).Text;
                 double width = double.Parse(text.Substring(text.IndexOf('：') + 1).Replace("mm", ""), CultureInfo.InvariantCulture);

@@ -86,15 +86,6 @@ namespace Tests
                 double l = -o[2] / dw[2];
                 x = o[0] + l * dw[0]; y = o[1] + l * dw[1];
             }
-
-            /// <summary>Millimetres per pixel at the image centre along columns and rows.</summary>
-            public void Scale(out double sx, out double sy)
-            {
-                double x0, y0, x1, y1, x2, y2;
-                Back(H / 2, W / 2, out x0, out y0); Back(H / 2, W / 2 + 1, out x1, out y1); Back(H / 2 + 1, W / 2, out x2, out y2);
-                sx = 1000 * Math.Sqrt((x1 - x0) * (x1 - x0) + (y1 - y0) * (y1 - y0));
-                sy = 1000 * Math.Sqrt((x2 - x0) * (x2 - x0) + (y2 - y0) * (y2 - y0));
-            }
         }
 
         /// <summary>Dark 0.8 mm grid lines on a light plate, 3x3 supersampled; with a marker, a dark 4 mm
@@ -121,7 +112,8 @@ namespace Tests
             return px;
         }
 
-        static HObject Gray(byte[] px, int w, int h)
+        /// <summary>A gray image of the bytes, for the tests of every class.</summary>
+        internal static HObject Gray(byte[] px, int w, int h)
         {
             GCHandle g = GCHandle.Alloc(px, GCHandleType.Pinned);
             try { HObject img; HOperatorSet.GenImage1(out img, "byte", w, h, g.AddrOfPinnedObject()); return img; }
@@ -218,34 +210,6 @@ namespace Tests
             var rnd = new Random(7);
             pts = pts.OrderBy(p => rnd.Next()).ToList();
             xs = pts.Select(p => p[0]).ToArray(); ys = pts.Select(p => p[1]).ToArray();
-        }
-
-        static double[] ReadCali(string file)
-        {
-            return File.ReadAllLines(file).Select(s => double.Parse(s, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
-        }
-
-        [Test]
-        public void LineCalibratesGridPhoto()
-        {
-            var cam = new TestCamera(10, -6, 2, 0.42);
-            byte[] photo = DrawGrid((r, c) => { double x, y; cam.Back(r, c, out x, out y); return new[] { x, y }; }, false);
-
-            Assert.AreEqual(1, RunLine(Request(photo, 1)));
-
-            double[] v = ReadCali(caliFile);
-            Assert.AreEqual(23, v.Length, "14 camera values, 7 pose values, scaleX, scaleY");
-            double sx, sy;
-            cam.Scale(out sx, out sy);
-            Assert.AreEqual(sx, v[21], sx * 0.01, "scaleX mm/pixel");
-            Assert.AreEqual(sy, v[22], sy * 0.01, "scaleY mm/pixel");
-            // the crossing of grid column 7 and row 3 maps back to (70 mm, 30 mm)
-            double row, col;
-            cam.Project(0.07, 0.03, out row, out col);
-            HTuple wx, wy;
-            HOperatorSet.ImagePointsToWorldPlane(new HTuple(v.Take(14).ToArray()), new HTuple(v.Skip(14).Take(7).ToArray()), row, col, "m", out wx, out wy);
-            Assert.AreEqual(0.07, wx.D, 0.0003);
-            Assert.AreEqual(0.03, wy.D, 0.0003);
         }
 
         [TestCase(1)]

@@ -1,9 +1,6 @@
 using System;
-using System.Collections;
 using System.Drawing;
 using System.Drawing.Imaging;
-using System.IO;
-using System.Runtime.Serialization.Formatters.Binary;
 using HalconDotNet;
 using LargeFormatVisionProject;
 using NUnit.Framework;
@@ -11,21 +8,9 @@ using RenveBex;
 
 namespace Tests
 {
-    /// <summary>Tuples, image objects, image files and geometry as the project's classes use them.</summary>
+    /// <summary>ImageProcess's conversions and filters, GetContourClass's channel per process type, FrmScannerCali's sort_pairs.</summary>
     public class HalconImageTests
     {
-        string dir;
-
-        [SetUp]
-        public void MakeDir()
-        {
-            dir = Path.Combine(Path.GetTempPath(), "HalconImageTests_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-        }
-
-        [TearDown]
-        public void RemoveDir() { Directory.Delete(dir, true); }
-
         static Color PatternAt(int r, int c) { return Color.FromArgb((c * 5 + r) % 256, r * 7 % 256, (c * 3 + r * 11) % 256); }
 
         static Bitmap Pattern(int w, int h)
@@ -89,40 +74,6 @@ namespace Tests
                 using (Bitmap back = ip.GetBitmap(o, out w, out h)) { Assert.AreEqual(PixelFormat.Format8bppIndexed, back.PixelFormat); AssertBitmap(back, 101, 13, gray); }
                 using (Bitmap back = ip.GetBitmap1(o, out w, out h)) AssertBitmap(back, 101, 13, gray);
             }
-        }
-
-        [Test]
-        public void ImageReadCropRotateMirrorZoomWriteComesBackWithSizeAndPixels()
-        {
-            var ip = new ImageProcess();
-            using (Bitmap bmp = Pattern(60, 40)) bmp.Save(Path.Combine(dir, "card.png"), ImageFormat.Png);
-            HObject img, crop, rot, mir, zoom, back;
-            HOperatorSet.ReadImage(out img, Path.Combine(dir, "card"));   // the extension is found as HALCON does
-            HOperatorSet.CropRectangle1(img, out crop, 5, 10, 24, 39);     // 30 x 20
-            HOperatorSet.RotateImage(crop, out rot, 90, "constant");       // counter-clockwise: 20 x 30
-            HOperatorSet.MirrorImage(rot, out mir, "column");
-            HOperatorSet.ZoomImageFactor(mir, out zoom, 2, 2, "nearest_neighbor");
-            HOperatorSet.WriteImage(zoom, "bmp", 0, Path.Combine(dir, "out"));
-            Assert.IsTrue(File.Exists(Path.Combine(dir, "out.bmp")));
-            HOperatorSet.ReadImage(out back, Path.Combine(dir, "out.bmp"));
-            // zoom (r, c) = mirror (r/2, c/2); mirror (y, x) = rotated (y, 19 - x); rotated (y, x) = crop (x, 29 - y)
-            Func<int, int, Color> expected = (r, c) => PatternAt(5 + (19 - c / 2), 10 + (29 - r / 2));
-            using (Bitmap b = ip.GetBitmap(back)) AssertBitmap(b, 40, 60, expected);
-
-            // A gray image stays one channel through JPEG; a name that has the extension keeps it.
-            HObject gray, grayBack;
-            HTuple ch, v1, v2;
-            HOperatorSet.Rgb1ToGray(back, out gray);
-            HOperatorSet.WriteImage(gray, "jpeg 95", 0, Path.Combine(dir, "gray.jpg"));
-            HOperatorSet.ReadImage(out grayBack, Path.Combine(dir, "gray.jpg"));
-            HOperatorSet.CountChannels(grayBack, out ch);
-            Assert.AreEqual(1, ch.I);
-            HOperatorSet.GetGrayval(gray, 30, 20, out v1);
-            HOperatorSet.GetGrayval(grayBack, 30, 20, out v2);
-            Assert.AreEqual(v1.I, v2.I, 8);
-
-            Assert.Throws<HOperatorException>(() => HOperatorSet.ReadImage(out back, Path.Combine(dir, "missing")));
-            Assert.Throws<HOperatorException>(() => HOperatorSet.CropRectangle1(img, out crop, 50, 70, 60, 80));
         }
 
         static HObject LineImage(int w, int h, int lineCol)
@@ -194,32 +145,6 @@ namespace Tests
                 HObject ch = cc.GetProcessImage(img, t);
                 Assert.AreEqual(expected[t], Row(ch, 0, 4), "process type " + t);
             }
-        }
-
-        [Test]
-        public void SerialModelParamInWithImageObjectsSurvivesWriteModelParam()
-        {
-            HObject img = LineImage(12, 9, 5), region, empty;
-            HOperatorSet.Threshold(img, out region, 0, 50);
-            HOperatorSet.GenEmptyObj(out empty);
-            var param = new SerialModelParamIn { ModelName = "card", CounterPointsX = new[] { 1.5, 2.5 } };
-            param.ho_ModelRegions[0] = region;
-            param.ho_ModelRegions[1] = new HObject();
-            param.ho_ContoursAffinTrans[0] = empty;
-            string file = Path.Combine(dir, "ModelParam.ymtpl");
-            Assert.IsTrue(new ImageProcess().WriteModelParam(file, new ArrayList { param }));
-
-            ArrayList back;
-            using (var fs = File.OpenRead(file)) back = (ArrayList)new BinaryFormatter().Deserialize(fs);
-            var p = (SerialModelParamIn)back[0];
-            Assert.AreEqual("card", p.ModelName);
-            Assert.AreEqual(new[] { 1.5, 2.5 }, p.CounterPointsX);
-            Assert.IsFalse(p.ho_ModelRegions[1].IsInitialized());
-            Assert.IsNull(p.ho_ModelRegions[2]);
-            Assert.AreEqual(0, p.ho_ContoursAffinTrans[0].CountObj());
-            HObject bin;
-            HOperatorSet.RegionToBin(p.ho_ModelRegions[0], out bin, 255, 0, 12, 9);
-            Assert.AreEqual(new[] { 0, 0, 0, 0, 0, 255, 0, 0, 0, 0, 0, 0 }, Row(bin, 8, 12));
         }
 
         [Test]

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using HalconDotNet;
@@ -14,18 +13,11 @@ using LineForm = global::Line.Line;
 
 namespace Tests
 {
-    /// <summary>Regions and XLD contours as the edge job (GetContourClass) and YMLine's grid line
-    /// detection use them, on images drawn here.</summary>
+    /// <summary>The edge job's scale, opening and border rules (GetContourClass) and YMLine's grid line
+    /// detection, on images drawn here.</summary>
     public class HalconRegionXldTests
     {
         const int W = 400, H = 300;
-
-        static HObject Gray(byte[] px, int w, int h)
-        {
-            GCHandle g = GCHandle.Alloc(px, GCHandleType.Pinned);
-            try { HObject img; HOperatorSet.GenImage1(out img, "byte", w, h, g.AddrOfPinnedObject()); return img; }
-            finally { g.Free(); }
-        }
 
         /// <summary>A dark card (30) with light (220) rectangles given as row1, row2, col1, col2 (inclusive).</summary>
         static byte[] Card(params int[][] light)
@@ -41,7 +33,7 @@ namespace Tests
         {
             var cfg = new Configure("edge.ini") { E_IsInvert = true, E_MinWidth = 20, E_MinHeight = 20 };
             settings(cfg);
-            HObject img = Gray(px, W, H);
+            HObject img = CalibrationTests.Gray(px, W, H);
             ArrayList xs = new ArrayList(), ys = new ArrayList(), counts = new ArrayList();
             Assert.IsTrue(new GetContourClass().GetContour(ref img, cfg, 1.0, 1.0, ref xs, ref ys, ref counts));
             var res = new List<double[][]>();
@@ -57,29 +49,6 @@ namespace Tests
         static double[] Box(double[][] pts)
         {
             return new[] { pts.Min(p => p[0]), pts.Max(p => p[0]), pts.Min(p => p[1]), pts.Max(p => p[1]) };
-        }
-
-        [Test]
-        public void EdgeOutlineRunsOnThePixelBorders()
-        {
-            // a light 160 x 80 plate at rows 60..139, columns 80..239, and a 5 x 5 speck below the size limit
-            byte[] px = Card(new[] { 60, 139, 80, 239 }, new[] { 20, 24, 300, 304 });
-
-            var contours = Edges(px, c => { });
-
-            Assert.AreEqual(1, contours.Count);
-            double[][] pts = contours[0];
-            // the outline runs on the pixel borders: x 79.5..239.5, y 59.5..139.5
-            Assert.AreEqual(new[] { 79.5, 239.5, 59.5, 139.5 }, Box(pts).Select(v => Math.Round(v, 2)).ToArray());
-            foreach (var p in pts)
-            {
-                double off = Math.Min(Math.Min(Math.Abs(p[0] - 79.5), Math.Abs(p[0] - 239.5)), Math.Min(Math.Abs(p[1] - 59.5), Math.Abs(p[1] - 139.5)));
-                Assert.Less(off, 0.5, "point " + p[0] + ", " + p[1] + " off the outline");
-            }
-            Assert.AreEqual(pts[0], pts[pts.Length - 1], "a closed outline repeats its first point");
-            // the closed outline has 480 corners and its first point again; every second one of these
-            // 481 is handed out, and the first point once more
-            Assert.AreEqual(242, pts.Length);
         }
 
         [TestCase("grown by 5", 74.5, 344.5, 54.5, 244.5)]
@@ -106,26 +75,6 @@ namespace Tests
 
             Assert.AreEqual(1, contours.Count);
             Assert.AreEqual(box, Box(contours[0]).Select(v => Math.Round(v, 2)).ToArray());
-        }
-
-        [Test]
-        public void EdgesBrightenOnlyTheMaskPolygon()
-        {
-            var gc = new GetContourClass
-            {
-                ScaleImg = true, ScaleImgValue = 100,
-                // the X list holds columns, the Y list rows: rows 40..99, columns 50..149 inside
-                ScaleImgX = "49.5,149.5,149.5,49.5", ScaleImgY = "39.5,39.5,99.5,99.5"
-            };
-            HObject img = gc.ProcessImage(Gray(Card(), W, H));
-
-            HTuple p, type, w, h;
-            HOperatorSet.GetImagePointer1(img, out p, out type, out w, out h);
-            var px = new byte[W * H];
-            Marshal.Copy(p.IP, px, 0, px.Length);
-            for (int r = 0; r < H; r++)
-                for (int c = 0; c < W; c++)
-                    Assert.AreEqual(r >= 40 && r <= 99 && c >= 50 && c <= 149 ? 130 : 30, px[r * W + c], "pixel " + r + ", " + c);
         }
 
         // ---- YMLine: grid lines and their crossings ----

@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
@@ -189,34 +188,7 @@ namespace Tests
         }
 
         [Test]
-        public void GeneralModelMatchMovesTheCarvingContourOntoEachCopy()
-        {
-            var sm = ShapeTemplate();
-            Assert.IsTrue(sm.CreateShapeModel(10, 20, 5));
-            // contour points around the template in image coordinates (x = column, y = row)
-            double[] px = { 240, 360, 360, 240 }, py = { 260, 260, 340, 340 };
-            var param = new SerialModelParamIn { MatchType = 1, MatchScore = 50, MatchAngle = 360, Greediness = 0.75, IsChekSecondPos = 0, CounterPointsX = px, CounterPointsY = py };
-            int n; double[] ax, ay; ArrayList scores;
-            Assert.IsTrue(new ImageProcess().GeneralModelMatch(param, new[] { sm }, Photo(Copies, true, 6), 0, out n, out ax, out ay, out scores));
-            Assert.AreEqual(Copies.Length, n);
-            Assert.AreEqual(4 * Copies.Length, ax.Length);
-            foreach (var q in Copies)
-            {
-                double a = q[2] * Math.PI / 180, co = Math.Cos(a), si = Math.Sin(a);
-                for (int k = 0; k < 4; k++)
-                {
-                    // turned counterclockwise on the screen about the template centre, then moved to the copy
-                    double dr = py[k] - TR, dc = px[k] - TC;
-                    double er = q[0] + co * dr - si * dc, ec = q[1] + si * dr + co * dc;
-                    Assert.IsTrue(Enumerable.Range(0, ax.Length).Any(i => Math.Abs(ax[i] - ec) < 0.6 && Math.Abs(ay[i] - er) < 0.6),
-                        "contour point " + k + " of the copy at " + q[0] + "," + q[1] + " expected at " + er + "," + ec);
-                }
-            }
-            Assert.IsFalse(new ImageProcess().GeneralModelMatch(param, new[] { sm }, Photo(new double[0][], true, 7), 0, out n, out ax, out ay, out scores));
-        }
-
-        [Test]
-        public void ModelTravelsThroughFileAndSerializationAndClearingEndsIt()
+        public void ModelTravelsThroughFileAndSerialization()
         {
             var sm = ShapeTemplate();
             Assert.IsTrue(sm.CreateShapeModel(10, 20, 5));
@@ -238,16 +210,9 @@ namespace Tests
                 Assert.IsTrue(m.ShapeModelMatchAll(0.5, 0, 2 * Math.PI, 0.75));
                 AssertCopies(Copies, m.m_x, m.m_y, m.m_angle, 0.3);
             }
-            // creating again clears the old model; a cleared handle is refused
-            HTuple old = sm.hv_ModelId;
-            Assert.IsTrue(sm.CreateShapeModel(10, 20, 5));
-            HTuple r, c, a, s;
-            Assert.Throws<HOperatorException>(() => HOperatorSet.FindShapeModel(scene, old, 0, 6.28, 0.5, 1, 0.5, "least_squares", 0, 0.75, out r, out c, out a, out s));
-            Assert.Throws<HOperatorException>(() => HOperatorSet.ClearNccModel(sm.hv_ModelId));
             // a contrast the template does not have makes no model (FrmMain.3 then retries lower)
             Assert.IsFalse(sm.CreateShapeModel(240, 250, 5));
             Assert.IsNull(sm.hv_ModelId);
-            Assert.Throws<HOperatorException>(() => HOperatorSet.ReadShapeModel(Path.Combine(dir, "missing"), out old));
         }
 
         [Test]

@@ -94,14 +94,7 @@ namespace Tests
         /// <summary>Camera 1 sees grid columns 0..11 and camera 2 columns 8..19, rows 0..9 both.</summary>
         static HObject[] Photos()
         {
-            return new[] { Gray(GridPhoto(1.5, -2, 0.5, 5.5 * Pitch, 4.5 * Pitch)), Gray(GridPhoto(-1.5, 2, -0.5, 13.5 * Pitch, 4.5 * Pitch)) };
-        }
-
-        static HObject Gray(byte[] px)
-        {
-            GCHandle h = GCHandle.Alloc(px, GCHandleType.Pinned);
-            try { HObject img; HOperatorSet.GenImage1(out img, "byte", W, H, h.AddrOfPinnedObject()); return img; }
-            finally { h.Free(); }
+            return new[] { CalibrationTests.Gray(GridPhoto(1.5, -2, 0.5, 5.5 * Pitch, 4.5 * Pitch), W, H), CalibrationTests.Gray(GridPhoto(-1.5, 2, -0.5, 13.5 * Pitch, 4.5 * Pitch), W, H) };
         }
 
         static byte[] Pixels(HObject img, out int w, out int h)
