@@ -40,6 +40,8 @@ namespace Tests
         public static int Main(string[] args)
         {
             TextWriter console = Console.Out;
+            // Mono's X input method is not safe with file dialogs on threads of their own, as the project opens them.
+            Environment.SetEnvironmentVariable("MONO_WINFORMS_XIM_STYLE", "disabled");
             var runner = new NUnitTestAssemblyRunner(new DefaultTestAssemblyBuilder());
             runner.Load(typeof(Program).Assembly, new Dictionary<string, object>());
             ITestFilter filter = TestFilter.Empty;

@@ -190,23 +190,32 @@ namespace Tests
                     foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
                     {
                         bool fileDialog = f.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm";
+                        Button focused;
+                        lock (pressing)
+                            if (pressing.TryGetValue(f, out focused)) pressing.Remove(f);
+                        if (focused != null)
+                        {
+                            if (f.Visible) f.BeginInvoke((Action)focused.PerformClick);
+                            answered[f] = DateTime.Now;
+                            continue;
+                        }
                         if (!f.Visible || answered.ContainsKey(f) && (!fileDialog || answered[f] > DateTime.Now.AddSeconds(-1))) continue;
                         if (f is FrmMsg)
                         {
                             Seen.Add(f.Controls.OfType<Label>().First().Text);
-                            f.BeginInvoke((Action)(() => ((Button)f.AcceptButton).PerformClick()));
+                            Click(f, () => (Button)f.AcceptButton);
                         }
                         else if (f is FrmModelName)
-                            f.BeginInvoke((Action)(() => { ((FrmModelName)f).textBox1.Text = Name; ((Button)f.AcceptButton).PerformClick(); }));
+                            Click(f, () => { ((FrmModelName)f).textBox1.Text = Name; return (Button)f.AcceptButton; });
                         else if (fileDialog)
                         {
                             string file = File;
-                            f.BeginInvoke((Action)(() =>
+                            Click(f, () =>
                             {
                                 int top = f.Controls.OfType<Label>().First(l => l.Text == "File name:").Top;
                                 f.Controls.OfType<ComboBox>().Where(c => c.GetType() == typeof(ComboBox)).OrderBy(c => Math.Abs(c.Top - top)).First().Text = file;
-                                f.Controls.OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open").PerformClick();
-                            }));
+                                return f.Controls.OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open");
+                            });
                         }
                         else continue;
                         answered[f] = DateTime.Now;
@@ -227,6 +236,24 @@ namespace Tests
                     }, null);
                 };
                 timer.Start();
+            }
+
+            /// <summary>The forms filled whose button has the focus; it is clicked on the next tick.</summary>
+            readonly Dictionary<Form, Button> pressing = new Dictionary<Form, Button>();
+
+            /// <summary>
+            /// Fills the form and gives its button the focus on the form's own thread; the next tick clicks it. Mono keeps
+            /// one caret for all its UI threads: the caret goes with the focus while the form stands, and not while a form
+            /// closing on another thread uncovers this thread's windows, whose painting uses the caret.
+            /// </summary>
+            void Click(Form f, Func<Button> fill)
+            {
+                f.BeginInvoke((Action)(() =>
+                {
+                    Button button = fill();
+                    button.Focus();
+                    lock (pressing) pressing[f] = button;
+                }));
             }
 
             public void Dispose() { timer.Dispose(); }
