@@ -100,86 +100,433 @@ namespace LargeFormatVisionProject
 
         private void InitializeComponent()
         {
-            panel1 = new Panel { BackColor = SystemColors.Desktop, Location = new Point(0, 0), Size = new Size(989, 751) };
-            viewPort1 = new HWindowControl { BackColor = Color.LightSkyBlue, BorderColor = Color.LightSkyBlue, Location = new Point(0, 0), Size = new Size(977, 733) };
-            清除ToolStripMenuItem = new ToolStripMenuItem { Name = "清除ToolStripMenuItem" };
-            打开图像ToolStripMenuItem = new ToolStripMenuItem { Name = "打开图像ToolStripMenuItem" };
-            保存图像ToolStripMenuItem = new ToolStripMenuItem { Name = "保存图像ToolStripMenuItem" };
-            contextMenuStrip1 = new ContextMenuStrip();
-            contextMenuStrip1.Items.AddRange(new ToolStripItem[] { 清除ToolStripMenuItem, 打开图像ToolStripMenuItem, 保存图像ToolStripMenuItem });
-            foreach (ToolStripItem item in contextMenuStrip1.Items) item.Click += ToolStripMenuItem_Click;
-            viewPort1.ContextMenuStrip = contextMenuStrip1;
-            viewPort1.HMouseDown += viewPort1_HMouseDown;
-            viewPort1.HMouseUp += viewPort1_HMouseUp;
-            viewPort1.HMouseWheel += viewPort1_HMouseWheel;
-            panel1.Controls.Add(viewPort1);
-
-            CamSnap = NewButton("CamSnap", 1000, 8, CamSnap_Click);
-            OpenImage = NewButton("OpenImage", 1000, 44, OpenImage_Click);
-            SaveImage = NewButton("SaveImage", 1128, 44, SaveImage_Click);
-
-            //网格数据
-            groupBox2 = new GroupBox { Location = new Point(996, 80), Size = new Size(256, 190) };
-            numOffsetX = NewNum(groupBox2, label7 = new Label(), 0, -100000, 100000, 0);
-            numOffsetY = NewNum(groupBox2, label4 = new Label(), 1, -100000, 100000, 0);
-            numGridWidth = NewNum(groupBox2, label11 = new Label(), 2, 1, 100000, 0);
-            numGridHeight = NewNum(groupBox2, label12 = new Label(), 3, 1, 100000, 0);
-            numRowNum = NewNum(groupBox2, label15 = new Label(), 4, 0, 1000, 0);
-            numColumnNum = NewNum(groupBox2, label16 = new Label(), 5, 0, 1000, 0);
-
-            //网格线提取参数
-            groupBox1 = new GroupBox { Location = new Point(996, 276), Size = new Size(256, 218) };
-            numSmooth = NewNum(groupBox1, label1 = new Label(), 0, 0, 100, 2);
-            numContractLow = NewNum(groupBox1, label2 = new Label(), 1, 0, 255, 2);
-            numContractHeigh = NewNum(groupBox1, label3 = new Label(), 2, 0, 255, 2);
-            numLineMin1 = NewNum(groupBox1, label6 = new Label(), 3, 0, 100000, 1);
-            numLineMin2 = NewNum(groupBox1, label13 = new Label(), 4, 0, 100000, 1);
-            numLineMax = NewNum(groupBox1, label14 = new Label(), 5, 0, 100000, 1);
-            labLineType = new Label { Location = new Point(8, 22 + 6 * 28 + 3), Size = new Size(120, 20) };
-            cbLineType = new ComboBox { Name = "cbLineType", DropDownStyle = ComboBoxStyle.DropDownList, Location = new Point(132, 22 + 6 * 28), Size = new Size(112, 24) };
-            cbLineType.Items.AddRange(new object[] { "暗线", "亮线" });
-            groupBox1.Controls.AddRange(new Control[] { labLineType, cbLineType });
-
-            cbRoiRegion = new CheckBox { Name = "cbRoiRegion", Location = new Point(1000, 500), Size = new Size(250, 24) };
-            cbRoiRegion.CheckedChanged += cbRoiRegion_CheckedChanged;
-            labProcessArea = new Label { Location = new Point(1000, 530), Size = new Size(250, 20) };
-            numAreaWidth = new NumericUpDown { Location = new Point(1000, 552), Size = new Size(120, 24), Maximum = 100000, DecimalPlaces = 1 };
-            numAreaHeight = new NumericUpDown { Location = new Point(1128, 552), Size = new Size(120, 24), Maximum = 100000, DecimalPlaces = 1 };
-
-            CutGrid = NewButton("CutGrid", 1000, 590, CutGrid_Click);
-            CalibrateCam = NewButton("CalibrateCam", 1128, 590, CalibrateCam_Click);
-            OutCalibration = NewButton("OutCalibration", 1000, 630, OutCalibration_Click);
-            LoadCalibration = NewButton("LoadCalibration", 1128, 630, LoadCalibration_Click);
-            labelCalStep = new Label { Location = new Point(1000, 672), Size = new Size(250, 70) };
-
-            Controls.AddRange(new Control[] { panel1, CamSnap, OpenImage, SaveImage, groupBox2, groupBox1, cbRoiRegion,
-                labProcessArea, numAreaWidth, numAreaHeight, CutGrid, CalibrateCam, OutCalibration, LoadCalibration, labelCalStep });
-            ClientSize = new Size(1257, 759);
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            MaximizeBox = false;
-            StartPosition = FormStartPosition.CenterScreen;
-            Name = "FrmCalibration";
-            Load += FrmCalibration_Load;
-            FormClosed += FrmCalibration_FormClosed;
-        }
-
-        private Button NewButton(string name, int x, int y, EventHandler click)
-        {
-            Button btn = new Button { Name = name, Location = new Point(x, y), Size = new Size(120, 30), UseVisualStyleBackColor = true };
-            btn.Click += click;
-            return btn;
-        }
-
-        /// <summary>
-        /// 分组框中第row行：左侧标签，右侧数值框
-        /// </summary>
-        private NumericUpDown NewNum(GroupBox group, Label lab, int row, decimal min, decimal max, int decimals)
-        {
-            lab.Location = new Point(8, 22 + row * 28 + 3);
-            lab.Size = new Size(120, 20);
-            NumericUpDown num = new NumericUpDown { Location = new Point(132, 22 + row * 28), Size = new Size(112, 24), Minimum = min, Maximum = max, DecimalPlaces = decimals };
-            group.Controls.AddRange(new Control[] { lab, num });
-            return num;
+            this.panel1 = new Panel();
+            this.viewPort1 = new HWindowControl();
+            this.contextMenuStrip1 = new ContextMenuStrip();
+            this.清除ToolStripMenuItem = new ToolStripMenuItem();
+            this.打开图像ToolStripMenuItem = new ToolStripMenuItem();
+            this.保存图像ToolStripMenuItem = new ToolStripMenuItem();
+            this.CamSnap = new Button();
+            this.OpenImage = new Button();
+            this.SaveImage = new Button();
+            this.groupBox2 = new GroupBox();
+            this.label7 = new Label();
+            this.numOffsetX = new NumericUpDown();
+            this.label4 = new Label();
+            this.numOffsetY = new NumericUpDown();
+            this.label11 = new Label();
+            this.numGridWidth = new NumericUpDown();
+            this.label12 = new Label();
+            this.numGridHeight = new NumericUpDown();
+            this.label15 = new Label();
+            this.numRowNum = new NumericUpDown();
+            this.label16 = new Label();
+            this.numColumnNum = new NumericUpDown();
+            this.groupBox1 = new GroupBox();
+            this.label1 = new Label();
+            this.numSmooth = new NumericUpDown();
+            this.label2 = new Label();
+            this.numContractLow = new NumericUpDown();
+            this.label3 = new Label();
+            this.numContractHeigh = new NumericUpDown();
+            this.label6 = new Label();
+            this.numLineMin1 = new NumericUpDown();
+            this.label13 = new Label();
+            this.numLineMin2 = new NumericUpDown();
+            this.label14 = new Label();
+            this.numLineMax = new NumericUpDown();
+            this.labLineType = new Label();
+            this.cbLineType = new ComboBox();
+            this.cbRoiRegion = new CheckBox();
+            this.labProcessArea = new Label();
+            this.numAreaWidth = new NumericUpDown();
+            this.numAreaHeight = new NumericUpDown();
+            this.CutGrid = new Button();
+            this.CalibrateCam = new Button();
+            this.OutCalibration = new Button();
+            this.LoadCalibration = new Button();
+            this.labelCalStep = new Label();
+            this.panel1.SuspendLayout();
+            this.groupBox2.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.numOffsetX)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numOffsetY)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numGridWidth)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numGridHeight)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numRowNum)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numColumnNum)).BeginInit();
+            this.groupBox1.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.numSmooth)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numContractLow)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numContractHeigh)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numLineMin1)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numLineMin2)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numLineMax)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numAreaWidth)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numAreaHeight)).BeginInit();
+            this.SuspendLayout();
+            // 
+            // panel1
+            // 
+            this.panel1.BackColor = SystemColors.Desktop;
+            this.panel1.Controls.Add(this.viewPort1);
+            this.panel1.Location = new Point(0, 0);
+            this.panel1.Size = new Size(989, 751);
+            // 
+            // viewPort1
+            // 
+            this.viewPort1.BackColor = Color.LightSkyBlue;
+            this.viewPort1.BorderColor = Color.LightSkyBlue;
+            this.viewPort1.ContextMenuStrip = this.contextMenuStrip1;
+            this.viewPort1.Location = new Point(0, 0);
+            this.viewPort1.Size = new Size(977, 733);
+            this.viewPort1.HMouseDown += new HMouseEventHandler(this.viewPort1_HMouseDown);
+            this.viewPort1.HMouseUp += new HMouseEventHandler(this.viewPort1_HMouseUp);
+            this.viewPort1.HMouseWheel += new HMouseEventHandler(this.viewPort1_HMouseWheel);
+            // 
+            // contextMenuStrip1
+            // 
+            this.contextMenuStrip1.Items.AddRange(new ToolStripItem[] {
+            this.清除ToolStripMenuItem,
+            this.打开图像ToolStripMenuItem,
+            this.保存图像ToolStripMenuItem});
+            // 
+            // 清除ToolStripMenuItem
+            // 
+            this.清除ToolStripMenuItem.Name = "清除ToolStripMenuItem";
+            this.清除ToolStripMenuItem.Click += new EventHandler(this.ToolStripMenuItem_Click);
+            // 
+            // 打开图像ToolStripMenuItem
+            // 
+            this.打开图像ToolStripMenuItem.Name = "打开图像ToolStripMenuItem";
+            this.打开图像ToolStripMenuItem.Click += new EventHandler(this.ToolStripMenuItem_Click);
+            // 
+            // 保存图像ToolStripMenuItem
+            // 
+            this.保存图像ToolStripMenuItem.Name = "保存图像ToolStripMenuItem";
+            this.保存图像ToolStripMenuItem.Click += new EventHandler(this.ToolStripMenuItem_Click);
+            // 
+            // CamSnap
+            // 
+            this.CamSnap.Location = new Point(1000, 8);
+            this.CamSnap.Name = "CamSnap";
+            this.CamSnap.Size = new Size(120, 30);
+            this.CamSnap.UseVisualStyleBackColor = true;
+            this.CamSnap.Click += new EventHandler(this.CamSnap_Click);
+            // 
+            // OpenImage
+            // 
+            this.OpenImage.Location = new Point(1000, 44);
+            this.OpenImage.Name = "OpenImage";
+            this.OpenImage.Size = new Size(120, 30);
+            this.OpenImage.UseVisualStyleBackColor = true;
+            this.OpenImage.Click += new EventHandler(this.OpenImage_Click);
+            // 
+            // SaveImage
+            // 
+            this.SaveImage.Location = new Point(1128, 44);
+            this.SaveImage.Name = "SaveImage";
+            this.SaveImage.Size = new Size(120, 30);
+            this.SaveImage.UseVisualStyleBackColor = true;
+            this.SaveImage.Click += new EventHandler(this.SaveImage_Click);
+            // 
+            // groupBox2 网格数据
+            // 
+            this.groupBox2.Controls.Add(this.label7);
+            this.groupBox2.Controls.Add(this.numOffsetX);
+            this.groupBox2.Controls.Add(this.label4);
+            this.groupBox2.Controls.Add(this.numOffsetY);
+            this.groupBox2.Controls.Add(this.label11);
+            this.groupBox2.Controls.Add(this.numGridWidth);
+            this.groupBox2.Controls.Add(this.label12);
+            this.groupBox2.Controls.Add(this.numGridHeight);
+            this.groupBox2.Controls.Add(this.label15);
+            this.groupBox2.Controls.Add(this.numRowNum);
+            this.groupBox2.Controls.Add(this.label16);
+            this.groupBox2.Controls.Add(this.numColumnNum);
+            this.groupBox2.Location = new Point(996, 80);
+            this.groupBox2.Size = new Size(256, 190);
+            // 
+            // label7
+            // 
+            this.label7.Location = new Point(8, 25);
+            this.label7.Size = new Size(120, 20);
+            // 
+            // numOffsetX
+            // 
+            this.numOffsetX.Location = new Point(132, 22);
+            this.numOffsetX.Maximum = 100000;
+            this.numOffsetX.Minimum = -100000;
+            this.numOffsetX.Size = new Size(112, 24);
+            // 
+            // label4
+            // 
+            this.label4.Location = new Point(8, 53);
+            this.label4.Size = new Size(120, 20);
+            // 
+            // numOffsetY
+            // 
+            this.numOffsetY.Location = new Point(132, 50);
+            this.numOffsetY.Maximum = 100000;
+            this.numOffsetY.Minimum = -100000;
+            this.numOffsetY.Size = new Size(112, 24);
+            // 
+            // label11
+            // 
+            this.label11.Location = new Point(8, 81);
+            this.label11.Size = new Size(120, 20);
+            // 
+            // numGridWidth
+            // 
+            this.numGridWidth.Location = new Point(132, 78);
+            this.numGridWidth.Maximum = 100000;
+            this.numGridWidth.Minimum = 1;
+            this.numGridWidth.Size = new Size(112, 24);
+            // 
+            // label12
+            // 
+            this.label12.Location = new Point(8, 109);
+            this.label12.Size = new Size(120, 20);
+            // 
+            // numGridHeight
+            // 
+            this.numGridHeight.Location = new Point(132, 106);
+            this.numGridHeight.Maximum = 100000;
+            this.numGridHeight.Minimum = 1;
+            this.numGridHeight.Size = new Size(112, 24);
+            // 
+            // label15
+            // 
+            this.label15.Location = new Point(8, 137);
+            this.label15.Size = new Size(120, 20);
+            // 
+            // numRowNum
+            // 
+            this.numRowNum.Location = new Point(132, 134);
+            this.numRowNum.Maximum = 1000;
+            this.numRowNum.Size = new Size(112, 24);
+            // 
+            // label16
+            // 
+            this.label16.Location = new Point(8, 165);
+            this.label16.Size = new Size(120, 20);
+            // 
+            // numColumnNum
+            // 
+            this.numColumnNum.Location = new Point(132, 162);
+            this.numColumnNum.Maximum = 1000;
+            this.numColumnNum.Size = new Size(112, 24);
+            // 
+            // groupBox1 网格线提取参数
+            // 
+            this.groupBox1.Controls.Add(this.label1);
+            this.groupBox1.Controls.Add(this.numSmooth);
+            this.groupBox1.Controls.Add(this.label2);
+            this.groupBox1.Controls.Add(this.numContractLow);
+            this.groupBox1.Controls.Add(this.label3);
+            this.groupBox1.Controls.Add(this.numContractHeigh);
+            this.groupBox1.Controls.Add(this.label6);
+            this.groupBox1.Controls.Add(this.numLineMin1);
+            this.groupBox1.Controls.Add(this.label13);
+            this.groupBox1.Controls.Add(this.numLineMin2);
+            this.groupBox1.Controls.Add(this.label14);
+            this.groupBox1.Controls.Add(this.numLineMax);
+            this.groupBox1.Controls.Add(this.labLineType);
+            this.groupBox1.Controls.Add(this.cbLineType);
+            this.groupBox1.Location = new Point(996, 276);
+            this.groupBox1.Size = new Size(256, 218);
+            // 
+            // label1
+            // 
+            this.label1.Location = new Point(8, 25);
+            this.label1.Size = new Size(120, 20);
+            // 
+            // numSmooth
+            // 
+            this.numSmooth.DecimalPlaces = 2;
+            this.numSmooth.Location = new Point(132, 22);
+            this.numSmooth.Maximum = 100;
+            this.numSmooth.Size = new Size(112, 24);
+            // 
+            // label2
+            // 
+            this.label2.Location = new Point(8, 53);
+            this.label2.Size = new Size(120, 20);
+            // 
+            // numContractLow
+            // 
+            this.numContractLow.DecimalPlaces = 2;
+            this.numContractLow.Location = new Point(132, 50);
+            this.numContractLow.Maximum = 255;
+            this.numContractLow.Size = new Size(112, 24);
+            // 
+            // label3
+            // 
+            this.label3.Location = new Point(8, 81);
+            this.label3.Size = new Size(120, 20);
+            // 
+            // numContractHeigh
+            // 
+            this.numContractHeigh.DecimalPlaces = 2;
+            this.numContractHeigh.Location = new Point(132, 78);
+            this.numContractHeigh.Maximum = 255;
+            this.numContractHeigh.Size = new Size(112, 24);
+            // 
+            // label6
+            // 
+            this.label6.Location = new Point(8, 109);
+            this.label6.Size = new Size(120, 20);
+            // 
+            // numLineMin1
+            // 
+            this.numLineMin1.DecimalPlaces = 1;
+            this.numLineMin1.Location = new Point(132, 106);
+            this.numLineMin1.Maximum = 100000;
+            this.numLineMin1.Size = new Size(112, 24);
+            // 
+            // label13
+            // 
+            this.label13.Location = new Point(8, 137);
+            this.label13.Size = new Size(120, 20);
+            // 
+            // numLineMin2
+            // 
+            this.numLineMin2.DecimalPlaces = 1;
+            this.numLineMin2.Location = new Point(132, 134);
+            this.numLineMin2.Maximum = 100000;
+            this.numLineMin2.Size = new Size(112, 24);
+            // 
+            // label14
+            // 
+            this.label14.Location = new Point(8, 165);
+            this.label14.Size = new Size(120, 20);
+            // 
+            // numLineMax
+            // 
+            this.numLineMax.DecimalPlaces = 1;
+            this.numLineMax.Location = new Point(132, 162);
+            this.numLineMax.Maximum = 100000;
+            this.numLineMax.Size = new Size(112, 24);
+            // 
+            // labLineType
+            // 
+            this.labLineType.Location = new Point(8, 193);
+            this.labLineType.Size = new Size(120, 20);
+            // 
+            // cbLineType
+            // 
+            this.cbLineType.DropDownStyle = ComboBoxStyle.DropDownList;
+            this.cbLineType.Items.AddRange(new object[] {
+            "暗线",
+            "亮线"});
+            this.cbLineType.Location = new Point(132, 190);
+            this.cbLineType.Name = "cbLineType";
+            this.cbLineType.Size = new Size(112, 24);
+            // 
+            // cbRoiRegion
+            // 
+            this.cbRoiRegion.Location = new Point(1000, 500);
+            this.cbRoiRegion.Name = "cbRoiRegion";
+            this.cbRoiRegion.Size = new Size(250, 24);
+            this.cbRoiRegion.CheckedChanged += new EventHandler(this.cbRoiRegion_CheckedChanged);
+            // 
+            // labProcessArea
+            // 
+            this.labProcessArea.Location = new Point(1000, 530);
+            this.labProcessArea.Size = new Size(250, 20);
+            // 
+            // numAreaWidth
+            // 
+            this.numAreaWidth.DecimalPlaces = 1;
+            this.numAreaWidth.Location = new Point(1000, 552);
+            this.numAreaWidth.Maximum = 100000;
+            this.numAreaWidth.Size = new Size(120, 24);
+            // 
+            // numAreaHeight
+            // 
+            this.numAreaHeight.DecimalPlaces = 1;
+            this.numAreaHeight.Location = new Point(1128, 552);
+            this.numAreaHeight.Maximum = 100000;
+            this.numAreaHeight.Size = new Size(120, 24);
+            // 
+            // CutGrid
+            // 
+            this.CutGrid.Location = new Point(1000, 590);
+            this.CutGrid.Name = "CutGrid";
+            this.CutGrid.Size = new Size(120, 30);
+            this.CutGrid.UseVisualStyleBackColor = true;
+            this.CutGrid.Click += new EventHandler(this.CutGrid_Click);
+            // 
+            // CalibrateCam
+            // 
+            this.CalibrateCam.Location = new Point(1128, 590);
+            this.CalibrateCam.Name = "CalibrateCam";
+            this.CalibrateCam.Size = new Size(120, 30);
+            this.CalibrateCam.UseVisualStyleBackColor = true;
+            this.CalibrateCam.Click += new EventHandler(this.CalibrateCam_Click);
+            // 
+            // OutCalibration
+            // 
+            this.OutCalibration.Location = new Point(1000, 630);
+            this.OutCalibration.Name = "OutCalibration";
+            this.OutCalibration.Size = new Size(120, 30);
+            this.OutCalibration.UseVisualStyleBackColor = true;
+            this.OutCalibration.Click += new EventHandler(this.OutCalibration_Click);
+            // 
+            // LoadCalibration
+            // 
+            this.LoadCalibration.Location = new Point(1128, 630);
+            this.LoadCalibration.Name = "LoadCalibration";
+            this.LoadCalibration.Size = new Size(120, 30);
+            this.LoadCalibration.UseVisualStyleBackColor = true;
+            this.LoadCalibration.Click += new EventHandler(this.LoadCalibration_Click);
+            // 
+            // labelCalStep
+            // 
+            this.labelCalStep.Location = new Point(1000, 672);
+            this.labelCalStep.Size = new Size(250, 70);
+            // 
+            // FrmCalibration
+            // 
+            this.ClientSize = new Size(1257, 759);
+            this.Controls.Add(this.panel1);
+            this.Controls.Add(this.CamSnap);
+            this.Controls.Add(this.OpenImage);
+            this.Controls.Add(this.SaveImage);
+            this.Controls.Add(this.groupBox2);
+            this.Controls.Add(this.groupBox1);
+            this.Controls.Add(this.cbRoiRegion);
+            this.Controls.Add(this.labProcessArea);
+            this.Controls.Add(this.numAreaWidth);
+            this.Controls.Add(this.numAreaHeight);
+            this.Controls.Add(this.CutGrid);
+            this.Controls.Add(this.CalibrateCam);
+            this.Controls.Add(this.OutCalibration);
+            this.Controls.Add(this.LoadCalibration);
+            this.Controls.Add(this.labelCalStep);
+            this.FormBorderStyle = FormBorderStyle.FixedDialog;
+            this.MaximizeBox = false;
+            this.Name = "FrmCalibration";
+            this.StartPosition = FormStartPosition.CenterScreen;
+            this.FormClosed += new FormClosedEventHandler(this.FrmCalibration_FormClosed);
+            this.Load += new EventHandler(this.FrmCalibration_Load);
+            this.panel1.ResumeLayout(false);
+            this.groupBox2.ResumeLayout(false);
+            ((System.ComponentModel.ISupportInitialize)(this.numOffsetX)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numOffsetY)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numGridWidth)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numGridHeight)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numRowNum)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numColumnNum)).EndInit();
+            this.groupBox1.ResumeLayout(false);
+            ((System.ComponentModel.ISupportInitialize)(this.numSmooth)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numContractLow)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numContractHeigh)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numLineMin1)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numLineMin2)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numLineMax)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numAreaWidth)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numAreaHeight)).EndInit();
+            this.ResumeLayout(false);
         }
         #endregion
 
