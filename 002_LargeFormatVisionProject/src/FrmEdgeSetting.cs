@@ -50,6 +50,7 @@ namespace LargeFormatVisionProject
         private Label labelA_MinAngle, labelA_PointsBetween, labelA_LineLimitDeg, labelA_GapPointNum, labelA_FitLinePointNum, labelA_DivNum;
         private NumericUpDown numA_MinAngle, numA_PointsBetween, numA_LineLimitDeg, numA_GapPointNum, numA_FitLinePointNum, numA_DivNum;
         private Button btnDrawScaleImg, btnSubRegion, btnDrawFinish, btnEdgePre, btnClearContour;
+        private Label labelWidthTo, labelHeightTo;
         #endregion
 
         //构造函数
@@ -458,168 +459,589 @@ namespace LargeFormatVisionProject
 
         private void InitializeComponent()
         {
-            Label NewLabel(Control Parent, int X, int Y, int Width)
-            {
-                Label Lab = new Label();
-                Lab.Location = new Point(X, Y + 2);
-                Lab.Size = new Size(Width, 20);
-                Lab.TextAlign = ContentAlignment.MiddleRight;
-                Parent.Controls.Add(Lab);
-                return Lab;
-            }
-            NumericUpDown NewNum(Control Parent, int X, int Y, decimal Min, decimal Max, int Decimals)
-            {
-                NumericUpDown Num = new NumericUpDown();
-                Num.Location = new Point(X, Y);
-                Num.Size = new Size(76, 21);
-                Num.Minimum = Min;
-                Num.Maximum = Max;
-                Num.DecimalPlaces = Decimals;
-                Num.Increment = Decimals == 0 ? 1 : 0.1m;
-                Parent.Controls.Add(Num);
-                return Num;
-            }
-            CheckBox NewCheck(Control Parent, int X, int Y)
-            {
-                CheckBox Check = new CheckBox();
-                Check.Location = new Point(X, Y);
-                Check.Size = new Size(140, 22);
-                Check.CheckedChanged += new EventHandler(cBox_CheckedChanged);
-                Parent.Controls.Add(Check);
-                return Check;
-            }
-            Button NewButton(Control Parent, int X, int Y, EventHandler Click)
-            {
-                Button Btn = new Button();
-                Btn.Location = new Point(X, Y);
-                Btn.Size = new Size(110, 28);
-                Btn.UseVisualStyleBackColor = true;
-                Btn.Click += Click;
-                Parent.Controls.Add(Btn);
-                return Btn;
-            }
-            ComboBox NewCombo(Control Parent, int X, int Y, object[] Items)
-            {
-                ComboBox Comb = new ComboBox();
-                Comb.Location = new Point(X, Y);
-                Comb.Size = new Size(100, 20);
-                Comb.DropDownStyle = ComboBoxStyle.DropDownList;
-                Comb.Items.AddRange(Items);
-                Parent.Controls.Add(Comb);
-                return Comb;
-            }
-
-            SuspendLayout();
-            Font = new Font("Microsoft Sans Serif", 9F);
+            this.viewPort1 = new HWindowControl();
+            this.tabControl1 = new TabControl();
+            this.tPageImgProcess = new TabPage();
+            this.labelProcessType = new Label();
+            this.combProcessType = new ComboBox();
+            this.labelContourTreshold = new Label();
+            this.numThreshold = new NumericUpDown();
+            this.tBarThreshold = new TrackBar();
+            this.cBoxHoldInnerContour = new CheckBox();
+            this.cBoxHoldOpenEdge = new CheckBox();
+            this.cBoxHoldAngle = new CheckBox();
+            this.groupBoxSetGetEdge = new GroupBox();
+            this.labelWidth = new Label();
+            this.numMinWidth = new NumericUpDown();
+            this.labelWidthTo = new Label();
+            this.numMaxWidth = new NumericUpDown();
+            this.labelHeight = new Label();
+            this.numMinHeight = new NumericUpDown();
+            this.labelHeightTo = new Label();
+            this.numMaxHeight = new NumericUpDown();
+            this.labelSmooth = new Label();
+            this.combSmooth = new ComboBox();
+            this.labelZoom = new Label();
+            this.numZoom = new NumericUpDown();
+            this.groupBoxHoldAngle = new GroupBox();
+            this.labelA_MinAngle = new Label();
+            this.numA_MinAngle = new NumericUpDown();
+            this.labelA_PointsBetween = new Label();
+            this.numA_PointsBetween = new NumericUpDown();
+            this.labelA_LineLimitDeg = new Label();
+            this.numA_LineLimitDeg = new NumericUpDown();
+            this.labelA_GapPointNum = new Label();
+            this.numA_GapPointNum = new NumericUpDown();
+            this.labelA_FitLinePointNum = new Label();
+            this.numA_FitLinePointNum = new NumericUpDown();
+            this.labelA_DivNum = new Label();
+            this.numA_DivNum = new NumericUpDown();
+            this.tPageProcessing = new TabPage();
+            this.lblOCoperation = new Label();
+            this.numOCoperation = new NumericUpDown();
+            this.cBoxInvert = new CheckBox();
+            this.cBoxScaleImg = new CheckBox();
+            this.numScaleImgValue = new NumericUpDown();
+            this.btnDrawScaleImg = new Button();
+            this.cBoxSubRegion = new CheckBox();
+            this.btnSubRegion = new Button();
+            this.btnDrawFinish = new Button();
+            this.btnEdgePre = new Button();
+            this.btnClearContour = new Button();
+            this.tabControl1.SuspendLayout();
+            this.tPageImgProcess.SuspendLayout();
+            this.groupBoxSetGetEdge.SuspendLayout();
+            this.groupBoxHoldAngle.SuspendLayout();
+            this.tPageProcessing.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.numThreshold)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.tBarThreshold)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numMinWidth)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numMaxWidth)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numMinHeight)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numMaxHeight)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numZoom)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numA_MinAngle)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numA_PointsBetween)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numA_LineLimitDeg)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numA_GapPointNum)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numA_FitLinePointNum)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numA_DivNum)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numOCoperation)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numScaleImgValue)).BeginInit();
+            this.SuspendLayout();
             // 
             // viewPort1
             // 
-            viewPort1 = new HWindowControl();
-            viewPort1.BackColor = Color.LightSkyBlue;
-            viewPort1.BorderColor = Color.LightSkyBlue;
-            viewPort1.Location = new Point(8, 8);
-            viewPort1.Size = new Size(640, 520);
-            viewPort1.Name = "viewPort1";
-            viewPort1.HMouseDown += new HMouseEventHandler(viewPort1_HMouseDown);
-            viewPort1.HMouseUp += new HMouseEventHandler(viewPort1_HMouseUp);
-            viewPort1.HMouseWheel += new HMouseEventHandler(viewPort1_HMouseWheel);
-            Controls.Add(viewPort1);
+            this.viewPort1.BackColor = Color.LightSkyBlue;
+            this.viewPort1.BorderColor = Color.LightSkyBlue;
+            this.viewPort1.Location = new Point(8, 8);
+            this.viewPort1.Name = "viewPort1";
+            this.viewPort1.Size = new Size(640, 520);
+            this.viewPort1.HMouseDown += new HMouseEventHandler(this.viewPort1_HMouseDown);
+            this.viewPort1.HMouseUp += new HMouseEventHandler(this.viewPort1_HMouseUp);
+            this.viewPort1.HMouseWheel += new HMouseEventHandler(this.viewPort1_HMouseWheel);
             // 
             // tabControl1
             // 
-            tabControl1 = new TabControl();
-            tabControl1.Location = new Point(656, 8);
-            tabControl1.Size = new Size(340, 480);
-            tPageImgProcess = new TabPage();
-            tPageProcessing = new TabPage();
-            tabControl1.TabPages.Add(tPageImgProcess);
-            tabControl1.TabPages.Add(tPageProcessing);
-            Controls.Add(tabControl1);
+            this.tabControl1.Controls.Add(this.tPageImgProcess);
+            this.tabControl1.Controls.Add(this.tPageProcessing);
+            this.tabControl1.Location = new Point(656, 8);
+            this.tabControl1.Size = new Size(340, 480);
             // 
             // tPageImgProcess 图像处理
             // 
-            labelProcessType = NewLabel(tPageImgProcess, 4, 10, 104);
-            combProcessType = NewCombo(tPageImgProcess, 112, 10, new object[] { "灰度", "H通道", "S通道", "V通道" });
-            labelContourTreshold = NewLabel(tPageImgProcess, 4, 40, 104);
-            numThreshold = NewNum(tPageImgProcess, 112, 40, 0, 255, 0);
-            numThreshold.ValueChanged += new EventHandler(numThreshold_ValueChanged);
-            tBarThreshold = new TrackBar();
-            tBarThreshold.AutoSize = false;
-            tBarThreshold.Location = new Point(192, 38);
-            tBarThreshold.Size = new Size(136, 27);
-            tBarThreshold.Maximum = 255;
-            tBarThreshold.TickStyle = TickStyle.None;
-            tBarThreshold.Scroll += new EventHandler(tBarThreshold_Scroll);
-            tPageImgProcess.Controls.Add(tBarThreshold);
-            cBoxHoldInnerContour = NewCheck(tPageImgProcess, 16, 70);
-            cBoxHoldOpenEdge = NewCheck(tPageImgProcess, 168, 70);
-            cBoxHoldAngle = NewCheck(tPageImgProcess, 16, 96);
-
-            groupBoxSetGetEdge = new GroupBox();
-            groupBoxSetGetEdge.Location = new Point(6, 124);
-            groupBoxSetGetEdge.Size = new Size(320, 146);
-            tPageImgProcess.Controls.Add(groupBoxSetGetEdge);
-            labelWidth = NewLabel(groupBoxSetGetEdge, 4, 22, 90);
-            numMinWidth = NewNum(groupBoxSetGetEdge, 98, 22, 0, 100000, 2);
-            NewLabel(groupBoxSetGetEdge, 174, 22, 24).Text = "~";
-            numMaxWidth = NewNum(groupBoxSetGetEdge, 200, 22, 0, 100000, 2);
-            labelHeight = NewLabel(groupBoxSetGetEdge, 4, 52, 90);
-            numMinHeight = NewNum(groupBoxSetGetEdge, 98, 52, 0, 100000, 2);
-            NewLabel(groupBoxSetGetEdge, 174, 52, 24).Text = "~";
-            numMaxHeight = NewNum(groupBoxSetGetEdge, 200, 52, 0, 100000, 2);
-            labelSmooth = NewLabel(groupBoxSetGetEdge, 4, 82, 90);
-            combSmooth = NewCombo(groupBoxSetGetEdge, 98, 82, SmoothItems);
-            labelZoom = NewLabel(groupBoxSetGetEdge, 4, 112, 90);
-            numZoom = NewNum(groupBoxSetGetEdge, 98, 112, -100, 100, 2);
-
-            groupBoxHoldAngle = new GroupBox();
-            groupBoxHoldAngle.Location = new Point(6, 278);
-            groupBoxHoldAngle.Size = new Size(320, 116);
-            tPageImgProcess.Controls.Add(groupBoxHoldAngle);
-            labelA_MinAngle = NewLabel(groupBoxHoldAngle, 4, 22, 80);
-            numA_MinAngle = NewNum(groupBoxHoldAngle, 86, 22, 1, 180, 0);
-            labelA_PointsBetween = NewLabel(groupBoxHoldAngle, 160, 22, 80);
-            numA_PointsBetween = NewNum(groupBoxHoldAngle, 242, 22, 1, 1000, 0);
-            labelA_LineLimitDeg = NewLabel(groupBoxHoldAngle, 4, 52, 80);
-            numA_LineLimitDeg = NewNum(groupBoxHoldAngle, 86, 52, 1, 90, 0);
-            labelA_GapPointNum = NewLabel(groupBoxHoldAngle, 160, 52, 80);
-            numA_GapPointNum = NewNum(groupBoxHoldAngle, 242, 52, 0, 100, 0);
-            labelA_FitLinePointNum = NewLabel(groupBoxHoldAngle, 4, 82, 80);
-            numA_FitLinePointNum = NewNum(groupBoxHoldAngle, 86, 82, 2, 100, 0);
-            labelA_DivNum = NewLabel(groupBoxHoldAngle, 160, 82, 80);
-            numA_DivNum = NewNum(groupBoxHoldAngle, 242, 82, 1, 20, 0);
-            foreach (Control Num in groupBoxHoldAngle.Controls.OfType<NumericUpDown>())
-                Num.Width = 70;
+            this.tPageImgProcess.Controls.Add(this.labelProcessType);
+            this.tPageImgProcess.Controls.Add(this.combProcessType);
+            this.tPageImgProcess.Controls.Add(this.labelContourTreshold);
+            this.tPageImgProcess.Controls.Add(this.numThreshold);
+            this.tPageImgProcess.Controls.Add(this.tBarThreshold);
+            this.tPageImgProcess.Controls.Add(this.cBoxHoldInnerContour);
+            this.tPageImgProcess.Controls.Add(this.cBoxHoldOpenEdge);
+            this.tPageImgProcess.Controls.Add(this.cBoxHoldAngle);
+            this.tPageImgProcess.Controls.Add(this.groupBoxSetGetEdge);
+            this.tPageImgProcess.Controls.Add(this.groupBoxHoldAngle);
+            // 
+            // labelProcessType
+            // 
+            this.labelProcessType.Location = new Point(4, 12);
+            this.labelProcessType.Size = new Size(104, 20);
+            this.labelProcessType.TextAlign = ContentAlignment.MiddleRight;
+            // 
+            // combProcessType
+            // 
+            this.combProcessType.DropDownStyle = ComboBoxStyle.DropDownList;
+            this.combProcessType.Items.AddRange(new object[] {
+            "灰度",
+            "H通道",
+            "S通道",
+            "V通道"});
+            this.combProcessType.Location = new Point(112, 10);
+            this.combProcessType.Size = new Size(100, 20);
+            // 
+            // labelContourTreshold
+            // 
+            this.labelContourTreshold.Location = new Point(4, 42);
+            this.labelContourTreshold.Size = new Size(104, 20);
+            this.labelContourTreshold.TextAlign = ContentAlignment.MiddleRight;
+            // 
+            // numThreshold
+            // 
+            this.numThreshold.Location = new Point(112, 40);
+            this.numThreshold.Maximum = new decimal(new int[] {
+            255,
+            0,
+            0,
+            0});
+            this.numThreshold.Size = new Size(76, 21);
+            this.numThreshold.ValueChanged += new EventHandler(this.numThreshold_ValueChanged);
+            // 
+            // tBarThreshold
+            // 
+            this.tBarThreshold.AutoSize = false;
+            this.tBarThreshold.Location = new Point(192, 38);
+            this.tBarThreshold.Maximum = 255;
+            this.tBarThreshold.Size = new Size(136, 27);
+            this.tBarThreshold.TickStyle = TickStyle.None;
+            this.tBarThreshold.Scroll += new EventHandler(this.tBarThreshold_Scroll);
+            // 
+            // cBoxHoldInnerContour
+            // 
+            this.cBoxHoldInnerContour.Location = new Point(16, 70);
+            this.cBoxHoldInnerContour.Size = new Size(140, 22);
+            this.cBoxHoldInnerContour.CheckedChanged += new EventHandler(this.cBox_CheckedChanged);
+            // 
+            // cBoxHoldOpenEdge
+            // 
+            this.cBoxHoldOpenEdge.Location = new Point(168, 70);
+            this.cBoxHoldOpenEdge.Size = new Size(140, 22);
+            this.cBoxHoldOpenEdge.CheckedChanged += new EventHandler(this.cBox_CheckedChanged);
+            // 
+            // cBoxHoldAngle
+            // 
+            this.cBoxHoldAngle.Location = new Point(16, 96);
+            this.cBoxHoldAngle.Size = new Size(140, 22);
+            this.cBoxHoldAngle.CheckedChanged += new EventHandler(this.cBox_CheckedChanged);
+            // 
+            // groupBoxSetGetEdge
+            // 
+            this.groupBoxSetGetEdge.Controls.Add(this.labelWidth);
+            this.groupBoxSetGetEdge.Controls.Add(this.numMinWidth);
+            this.groupBoxSetGetEdge.Controls.Add(this.labelWidthTo);
+            this.groupBoxSetGetEdge.Controls.Add(this.numMaxWidth);
+            this.groupBoxSetGetEdge.Controls.Add(this.labelHeight);
+            this.groupBoxSetGetEdge.Controls.Add(this.numMinHeight);
+            this.groupBoxSetGetEdge.Controls.Add(this.labelHeightTo);
+            this.groupBoxSetGetEdge.Controls.Add(this.numMaxHeight);
+            this.groupBoxSetGetEdge.Controls.Add(this.labelSmooth);
+            this.groupBoxSetGetEdge.Controls.Add(this.combSmooth);
+            this.groupBoxSetGetEdge.Controls.Add(this.labelZoom);
+            this.groupBoxSetGetEdge.Controls.Add(this.numZoom);
+            this.groupBoxSetGetEdge.Location = new Point(6, 124);
+            this.groupBoxSetGetEdge.Size = new Size(320, 146);
+            // 
+            // labelWidth
+            // 
+            this.labelWidth.Location = new Point(4, 24);
+            this.labelWidth.Size = new Size(90, 20);
+            this.labelWidth.TextAlign = ContentAlignment.MiddleRight;
+            // 
+            // numMinWidth
+            // 
+            this.numMinWidth.DecimalPlaces = 2;
+            this.numMinWidth.Increment = new decimal(new int[] {
+            1,
+            0,
+            0,
+            65536});
+            this.numMinWidth.Location = new Point(98, 22);
+            this.numMinWidth.Maximum = new decimal(new int[] {
+            100000,
+            0,
+            0,
+            0});
+            this.numMinWidth.Size = new Size(76, 21);
+            // 
+            // labelWidthTo
+            // 
+            this.labelWidthTo.Location = new Point(174, 24);
+            this.labelWidthTo.Size = new Size(24, 20);
+            this.labelWidthTo.Text = "~";
+            this.labelWidthTo.TextAlign = ContentAlignment.MiddleRight;
+            // 
+            // numMaxWidth
+            // 
+            this.numMaxWidth.DecimalPlaces = 2;
+            this.numMaxWidth.Increment = new decimal(new int[] {
+            1,
+            0,
+            0,
+            65536});
+            this.numMaxWidth.Location = new Point(200, 22);
+            this.numMaxWidth.Maximum = new decimal(new int[] {
+            100000,
+            0,
+            0,
+            0});
+            this.numMaxWidth.Size = new Size(76, 21);
+            // 
+            // labelHeight
+            // 
+            this.labelHeight.Location = new Point(4, 54);
+            this.labelHeight.Size = new Size(90, 20);
+            this.labelHeight.TextAlign = ContentAlignment.MiddleRight;
+            // 
+            // numMinHeight
+            // 
+            this.numMinHeight.DecimalPlaces = 2;
+            this.numMinHeight.Increment = new decimal(new int[] {
+            1,
+            0,
+            0,
+            65536});
+            this.numMinHeight.Location = new Point(98, 52);
+            this.numMinHeight.Maximum = new decimal(new int[] {
+            100000,
+            0,
+            0,
+            0});
+            this.numMinHeight.Size = new Size(76, 21);
+            // 
+            // labelHeightTo
+            // 
+            this.labelHeightTo.Location = new Point(174, 54);
+            this.labelHeightTo.Size = new Size(24, 20);
+            this.labelHeightTo.Text = "~";
+            this.labelHeightTo.TextAlign = ContentAlignment.MiddleRight;
+            // 
+            // numMaxHeight
+            // 
+            this.numMaxHeight.DecimalPlaces = 2;
+            this.numMaxHeight.Increment = new decimal(new int[] {
+            1,
+            0,
+            0,
+            65536});
+            this.numMaxHeight.Location = new Point(200, 52);
+            this.numMaxHeight.Maximum = new decimal(new int[] {
+            100000,
+            0,
+            0,
+            0});
+            this.numMaxHeight.Size = new Size(76, 21);
+            // 
+            // labelSmooth
+            // 
+            this.labelSmooth.Location = new Point(4, 84);
+            this.labelSmooth.Size = new Size(90, 20);
+            this.labelSmooth.TextAlign = ContentAlignment.MiddleRight;
+            // 
+            // combSmooth
+            // 
+            this.combSmooth.DropDownStyle = ComboBoxStyle.DropDownList;
+            this.combSmooth.Items.AddRange(new object[] {
+            "3",
+            "5",
+            "7",
+            "9",
+            "11",
+            "13",
+            "15",
+            "17",
+            "19",
+            "21",
+            "31",
+            "41",
+            "51"});
+            this.combSmooth.Location = new Point(98, 82);
+            this.combSmooth.Size = new Size(100, 20);
+            // 
+            // labelZoom
+            // 
+            this.labelZoom.Location = new Point(4, 114);
+            this.labelZoom.Size = new Size(90, 20);
+            this.labelZoom.TextAlign = ContentAlignment.MiddleRight;
+            // 
+            // numZoom
+            // 
+            this.numZoom.DecimalPlaces = 2;
+            this.numZoom.Increment = new decimal(new int[] {
+            1,
+            0,
+            0,
+            65536});
+            this.numZoom.Location = new Point(98, 112);
+            this.numZoom.Minimum = new decimal(new int[] {
+            100,
+            0,
+            0,
+            -2147483648});
+            this.numZoom.Size = new Size(76, 21);
+            // 
+            // groupBoxHoldAngle
+            // 
+            this.groupBoxHoldAngle.Controls.Add(this.labelA_MinAngle);
+            this.groupBoxHoldAngle.Controls.Add(this.numA_MinAngle);
+            this.groupBoxHoldAngle.Controls.Add(this.labelA_PointsBetween);
+            this.groupBoxHoldAngle.Controls.Add(this.numA_PointsBetween);
+            this.groupBoxHoldAngle.Controls.Add(this.labelA_LineLimitDeg);
+            this.groupBoxHoldAngle.Controls.Add(this.numA_LineLimitDeg);
+            this.groupBoxHoldAngle.Controls.Add(this.labelA_GapPointNum);
+            this.groupBoxHoldAngle.Controls.Add(this.numA_GapPointNum);
+            this.groupBoxHoldAngle.Controls.Add(this.labelA_FitLinePointNum);
+            this.groupBoxHoldAngle.Controls.Add(this.numA_FitLinePointNum);
+            this.groupBoxHoldAngle.Controls.Add(this.labelA_DivNum);
+            this.groupBoxHoldAngle.Controls.Add(this.numA_DivNum);
+            this.groupBoxHoldAngle.Location = new Point(6, 278);
+            this.groupBoxHoldAngle.Size = new Size(320, 116);
+            // 
+            // labelA_MinAngle
+            // 
+            this.labelA_MinAngle.Location = new Point(4, 24);
+            this.labelA_MinAngle.Size = new Size(80, 20);
+            this.labelA_MinAngle.TextAlign = ContentAlignment.MiddleRight;
+            // 
+            // numA_MinAngle
+            // 
+            this.numA_MinAngle.Location = new Point(86, 22);
+            this.numA_MinAngle.Maximum = new decimal(new int[] {
+            180,
+            0,
+            0,
+            0});
+            this.numA_MinAngle.Minimum = new decimal(new int[] {
+            1,
+            0,
+            0,
+            0});
+            this.numA_MinAngle.Size = new Size(70, 21);
+            // 
+            // labelA_PointsBetween
+            // 
+            this.labelA_PointsBetween.Location = new Point(160, 24);
+            this.labelA_PointsBetween.Size = new Size(80, 20);
+            this.labelA_PointsBetween.TextAlign = ContentAlignment.MiddleRight;
+            // 
+            // numA_PointsBetween
+            // 
+            this.numA_PointsBetween.Location = new Point(242, 22);
+            this.numA_PointsBetween.Maximum = new decimal(new int[] {
+            1000,
+            0,
+            0,
+            0});
+            this.numA_PointsBetween.Minimum = new decimal(new int[] {
+            1,
+            0,
+            0,
+            0});
+            this.numA_PointsBetween.Size = new Size(70, 21);
+            // 
+            // labelA_LineLimitDeg
+            // 
+            this.labelA_LineLimitDeg.Location = new Point(4, 54);
+            this.labelA_LineLimitDeg.Size = new Size(80, 20);
+            this.labelA_LineLimitDeg.TextAlign = ContentAlignment.MiddleRight;
+            // 
+            // numA_LineLimitDeg
+            // 
+            this.numA_LineLimitDeg.Location = new Point(86, 52);
+            this.numA_LineLimitDeg.Maximum = new decimal(new int[] {
+            90,
+            0,
+            0,
+            0});
+            this.numA_LineLimitDeg.Minimum = new decimal(new int[] {
+            1,
+            0,
+            0,
+            0});
+            this.numA_LineLimitDeg.Size = new Size(70, 21);
+            // 
+            // labelA_GapPointNum
+            // 
+            this.labelA_GapPointNum.Location = new Point(160, 54);
+            this.labelA_GapPointNum.Size = new Size(80, 20);
+            this.labelA_GapPointNum.TextAlign = ContentAlignment.MiddleRight;
+            // 
+            // numA_GapPointNum
+            // 
+            this.numA_GapPointNum.Location = new Point(242, 52);
+            this.numA_GapPointNum.Size = new Size(70, 21);
+            // 
+            // labelA_FitLinePointNum
+            // 
+            this.labelA_FitLinePointNum.Location = new Point(4, 84);
+            this.labelA_FitLinePointNum.Size = new Size(80, 20);
+            this.labelA_FitLinePointNum.TextAlign = ContentAlignment.MiddleRight;
+            // 
+            // numA_FitLinePointNum
+            // 
+            this.numA_FitLinePointNum.Location = new Point(86, 82);
+            this.numA_FitLinePointNum.Minimum = new decimal(new int[] {
+            2,
+            0,
+            0,
+            0});
+            this.numA_FitLinePointNum.Size = new Size(70, 21);
+            // 
+            // labelA_DivNum
+            // 
+            this.labelA_DivNum.Location = new Point(160, 84);
+            this.labelA_DivNum.Size = new Size(80, 20);
+            this.labelA_DivNum.TextAlign = ContentAlignment.MiddleRight;
+            // 
+            // numA_DivNum
+            // 
+            this.numA_DivNum.Location = new Point(242, 82);
+            this.numA_DivNum.Maximum = new decimal(new int[] {
+            20,
+            0,
+            0,
+            0});
+            this.numA_DivNum.Minimum = new decimal(new int[] {
+            1,
+            0,
+            0,
+            0});
+            this.numA_DivNum.Size = new Size(70, 21);
             // 
             // tPageProcessing 图像预处理
             // 
-            lblOCoperation = NewLabel(tPageProcessing, 4, 10, 104);
-            numOCoperation = NewNum(tPageProcessing, 112, 10, -50, 50, 0);
-            cBoxInvert = NewCheck(tPageProcessing, 16, 42);
-            cBoxScaleImg = NewCheck(tPageProcessing, 16, 74);
-            cBoxScaleImg.Width = 90;
-            numScaleImgValue = NewNum(tPageProcessing, 112, 74, -255, 255, 0);
-            btnDrawScaleImg = NewButton(tPageProcessing, 200, 70, btnDrawScaleImg_Click);
-            cBoxSubRegion = NewCheck(tPageProcessing, 16, 108);
-            btnSubRegion = NewButton(tPageProcessing, 200, 104, btnSubRegion_Click);
-            btnDrawFinish = NewButton(tPageProcessing, 200, 138, btnDrawFinish_Click);
+            this.tPageProcessing.Controls.Add(this.lblOCoperation);
+            this.tPageProcessing.Controls.Add(this.numOCoperation);
+            this.tPageProcessing.Controls.Add(this.cBoxInvert);
+            this.tPageProcessing.Controls.Add(this.cBoxScaleImg);
+            this.tPageProcessing.Controls.Add(this.numScaleImgValue);
+            this.tPageProcessing.Controls.Add(this.btnDrawScaleImg);
+            this.tPageProcessing.Controls.Add(this.cBoxSubRegion);
+            this.tPageProcessing.Controls.Add(this.btnSubRegion);
+            this.tPageProcessing.Controls.Add(this.btnDrawFinish);
             // 
-            // 预览、清除
+            // lblOCoperation
             // 
-            btnEdgePre = NewButton(this, 680, 496, btnEdgePre_Click);
-            btnClearContour = NewButton(this, 840, 496, btnClearContour_Click);
+            this.lblOCoperation.Location = new Point(4, 12);
+            this.lblOCoperation.Size = new Size(104, 20);
+            this.lblOCoperation.TextAlign = ContentAlignment.MiddleRight;
+            // 
+            // numOCoperation
+            // 
+            this.numOCoperation.Location = new Point(112, 10);
+            this.numOCoperation.Maximum = new decimal(new int[] {
+            50,
+            0,
+            0,
+            0});
+            this.numOCoperation.Minimum = new decimal(new int[] {
+            50,
+            0,
+            0,
+            -2147483648});
+            this.numOCoperation.Size = new Size(76, 21);
+            // 
+            // cBoxInvert
+            // 
+            this.cBoxInvert.Location = new Point(16, 42);
+            this.cBoxInvert.Size = new Size(140, 22);
+            this.cBoxInvert.CheckedChanged += new EventHandler(this.cBox_CheckedChanged);
+            // 
+            // cBoxScaleImg
+            // 
+            this.cBoxScaleImg.Location = new Point(16, 74);
+            this.cBoxScaleImg.Size = new Size(90, 22);
+            this.cBoxScaleImg.CheckedChanged += new EventHandler(this.cBox_CheckedChanged);
+            // 
+            // numScaleImgValue
+            // 
+            this.numScaleImgValue.Location = new Point(112, 74);
+            this.numScaleImgValue.Maximum = new decimal(new int[] {
+            255,
+            0,
+            0,
+            0});
+            this.numScaleImgValue.Minimum = new decimal(new int[] {
+            255,
+            0,
+            0,
+            -2147483648});
+            this.numScaleImgValue.Size = new Size(76, 21);
+            // 
+            // btnDrawScaleImg
+            // 
+            this.btnDrawScaleImg.Location = new Point(200, 70);
+            this.btnDrawScaleImg.Size = new Size(110, 28);
+            this.btnDrawScaleImg.UseVisualStyleBackColor = true;
+            this.btnDrawScaleImg.Click += new EventHandler(this.btnDrawScaleImg_Click);
+            // 
+            // cBoxSubRegion
+            // 
+            this.cBoxSubRegion.Location = new Point(16, 108);
+            this.cBoxSubRegion.Size = new Size(140, 22);
+            this.cBoxSubRegion.CheckedChanged += new EventHandler(this.cBox_CheckedChanged);
+            // 
+            // btnSubRegion
+            // 
+            this.btnSubRegion.Location = new Point(200, 104);
+            this.btnSubRegion.Size = new Size(110, 28);
+            this.btnSubRegion.UseVisualStyleBackColor = true;
+            this.btnSubRegion.Click += new EventHandler(this.btnSubRegion_Click);
+            // 
+            // btnDrawFinish
+            // 
+            this.btnDrawFinish.Location = new Point(200, 138);
+            this.btnDrawFinish.Size = new Size(110, 28);
+            this.btnDrawFinish.UseVisualStyleBackColor = true;
+            this.btnDrawFinish.Click += new EventHandler(this.btnDrawFinish_Click);
+            // 
+            // btnEdgePre
+            // 
+            this.btnEdgePre.Location = new Point(680, 496);
+            this.btnEdgePre.Size = new Size(110, 28);
+            this.btnEdgePre.UseVisualStyleBackColor = true;
+            this.btnEdgePre.Click += new EventHandler(this.btnEdgePre_Click);
+            // 
+            // btnClearContour
+            // 
+            this.btnClearContour.Location = new Point(840, 496);
+            this.btnClearContour.Size = new Size(110, 28);
+            this.btnClearContour.UseVisualStyleBackColor = true;
+            this.btnClearContour.Click += new EventHandler(this.btnClearContour_Click);
             // 
             // FrmEdgeSetting
             // 
-            ClientSize = new Size(1004, 536);
-            Name = "FrmEdgeSetting";
-            ShowIcon = false;
-            StartPosition = FormStartPosition.CenterParent;
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            MaximizeBox = false;
-            FormClosed += new FormClosedEventHandler(FrmEdgeSetting_FormClosed);
-            Load += new EventHandler(FrmEdgeSetting_Load);
-            ResumeLayout(false);
+            this.ClientSize = new Size(1004, 536);
+            this.Controls.Add(this.viewPort1);
+            this.Controls.Add(this.tabControl1);
+            this.Controls.Add(this.btnEdgePre);
+            this.Controls.Add(this.btnClearContour);
+            this.Font = new Font("Microsoft Sans Serif", 9F);
+            this.FormBorderStyle = FormBorderStyle.FixedDialog;
+            this.MaximizeBox = false;
+            this.Name = "FrmEdgeSetting";
+            this.ShowIcon = false;
+            this.StartPosition = FormStartPosition.CenterParent;
+            this.FormClosed += new FormClosedEventHandler(this.FrmEdgeSetting_FormClosed);
+            this.Load += new EventHandler(this.FrmEdgeSetting_Load);
+            this.tabControl1.ResumeLayout(false);
+            this.tPageImgProcess.ResumeLayout(false);
+            this.groupBoxSetGetEdge.ResumeLayout(false);
+            this.groupBoxHoldAngle.ResumeLayout(false);
+            this.tPageProcessing.ResumeLayout(false);
+            ((System.ComponentModel.ISupportInitialize)(this.numThreshold)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.tBarThreshold)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numMinWidth)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numMaxWidth)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numMinHeight)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numMaxHeight)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numZoom)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numA_MinAngle)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numA_PointsBetween)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numA_LineLimitDeg)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numA_GapPointNum)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numA_FitLinePointNum)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numA_DivNum)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numOCoperation)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numScaleImgValue)).EndInit();
+            this.ResumeLayout(false);
         }
     }
 }
