@@ -88,35 +88,203 @@ namespace LargeFormatVisionProject
         }
         #endregion
 
+        private void btnOK_Click(object sender, EventArgs e)
+        {
+            Close();
+        }
+
         private void InitializeComponent()
         {
-            SuspendLayout();
-            for (int i = 0; i < UDValues.Length; i++)
-            {
-                //两列排列，每行一对
-                int x = 15 + (i % 2) * 200, y = 20 + (i / 2) * 35;
-                lblValues[i] = new Label { Location = new Point(x, y + 3), Size = new Size(85, 15), TextAlign = ContentAlignment.MiddleRight };
-                UDValues[i] = new NumericUpDown { Location = new Point(x + 90, y), Size = new Size(80, 21), Maximum = 100000, TabIndex = i };
-                if (i >= 4) UDValues[i].Minimum = 1;//区域宽高和行列数至少为1
-                Controls.Add(lblValues[i]);
-                Controls.Add(UDValues[i]);
-            }
-            chkYCenter = new CheckBox { Location = new Point(30, 162), Size = new Size(150, 20), CheckAlign = ContentAlignment.MiddleRight, TabIndex = 8 };
-            btnOK = new Button { Location = new Point(305, 160), Size = new Size(80, 25), TabIndex = 9 };
-            btnOK.Click += (s, e) => Close();
-            Controls.Add(chkYCenter);
-            Controls.Add(btnOK);
-            AutoScaleDimensions = new SizeF(6F, 12F);
-            AutoScaleMode = AutoScaleMode.Font;
-            ClientSize = new Size(410, 200);
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            MaximizeBox = false;
-            MinimizeBox = false;
-            ShowIcon = false;
-            StartPosition = FormStartPosition.CenterParent;
-            Name = "FrmMatchRegSetting";
-            FormClosed += new FormClosedEventHandler(FrmMatchRegSetting_FormClosed);
-            ResumeLayout(false);
+            this.lblValues[0] = new Label();
+            this.UDValues[0] = new NumericUpDown();
+            this.lblValues[1] = new Label();
+            this.UDValues[1] = new NumericUpDown();
+            this.lblValues[2] = new Label();
+            this.UDValues[2] = new NumericUpDown();
+            this.lblValues[3] = new Label();
+            this.UDValues[3] = new NumericUpDown();
+            this.lblValues[4] = new Label();
+            this.UDValues[4] = new NumericUpDown();
+            this.lblValues[5] = new Label();
+            this.UDValues[5] = new NumericUpDown();
+            this.lblValues[6] = new Label();
+            this.UDValues[6] = new NumericUpDown();
+            this.lblValues[7] = new Label();
+            this.UDValues[7] = new NumericUpDown();
+            this.chkYCenter = new CheckBox();
+            this.btnOK = new Button();
+            ((System.ComponentModel.ISupportInitialize)(this.UDValues[0])).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.UDValues[1])).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.UDValues[2])).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.UDValues[3])).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.UDValues[4])).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.UDValues[5])).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.UDValues[6])).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.UDValues[7])).BeginInit();
+            this.SuspendLayout();
+            //两列排列，每行一对
+            // 
+            // lblValues[0]
+            // 
+            this.lblValues[0].Location = new Point(15, 23);
+            this.lblValues[0].Size = new Size(85, 15);
+            this.lblValues[0].TextAlign = ContentAlignment.MiddleRight;
+            // 
+            // UDValues[0]
+            // 
+            this.UDValues[0].Location = new Point(105, 20);
+            this.UDValues[0].Maximum = 100000;
+            this.UDValues[0].Size = new Size(80, 21);
+            this.UDValues[0].TabIndex = 0;
+            // 
+            // lblValues[1]
+            // 
+            this.lblValues[1].Location = new Point(215, 23);
+            this.lblValues[1].Size = new Size(85, 15);
+            this.lblValues[1].TextAlign = ContentAlignment.MiddleRight;
+            // 
+            // UDValues[1]
+            // 
+            this.UDValues[1].Location = new Point(305, 20);
+            this.UDValues[1].Maximum = 100000;
+            this.UDValues[1].Size = new Size(80, 21);
+            this.UDValues[1].TabIndex = 1;
+            // 
+            // lblValues[2]
+            // 
+            this.lblValues[2].Location = new Point(15, 58);
+            this.lblValues[2].Size = new Size(85, 15);
+            this.lblValues[2].TextAlign = ContentAlignment.MiddleRight;
+            // 
+            // UDValues[2]
+            // 
+            this.UDValues[2].Location = new Point(105, 55);
+            this.UDValues[2].Maximum = 100000;
+            this.UDValues[2].Size = new Size(80, 21);
+            this.UDValues[2].TabIndex = 2;
+            // 
+            // lblValues[3]
+            // 
+            this.lblValues[3].Location = new Point(215, 58);
+            this.lblValues[3].Size = new Size(85, 15);
+            this.lblValues[3].TextAlign = ContentAlignment.MiddleRight;
+            // 
+            // UDValues[3]
+            // 
+            this.UDValues[3].Location = new Point(305, 55);
+            this.UDValues[3].Maximum = 100000;
+            this.UDValues[3].Size = new Size(80, 21);
+            this.UDValues[3].TabIndex = 3;
+            // 
+            // lblValues[4]
+            // 
+            this.lblValues[4].Location = new Point(15, 93);
+            this.lblValues[4].Size = new Size(85, 15);
+            this.lblValues[4].TextAlign = ContentAlignment.MiddleRight;
+            // 
+            // UDValues[4]
+            // 
+            this.UDValues[4].Location = new Point(105, 90);
+            this.UDValues[4].Maximum = 100000;
+            this.UDValues[4].Minimum = 1;//区域宽高和行列数至少为1
+            this.UDValues[4].Size = new Size(80, 21);
+            this.UDValues[4].TabIndex = 4;
+            // 
+            // lblValues[5]
+            // 
+            this.lblValues[5].Location = new Point(215, 93);
+            this.lblValues[5].Size = new Size(85, 15);
+            this.lblValues[5].TextAlign = ContentAlignment.MiddleRight;
+            // 
+            // UDValues[5]
+            // 
+            this.UDValues[5].Location = new Point(305, 90);
+            this.UDValues[5].Maximum = 100000;
+            this.UDValues[5].Minimum = 1;
+            this.UDValues[5].Size = new Size(80, 21);
+            this.UDValues[5].TabIndex = 5;
+            // 
+            // lblValues[6]
+            // 
+            this.lblValues[6].Location = new Point(15, 128);
+            this.lblValues[6].Size = new Size(85, 15);
+            this.lblValues[6].TextAlign = ContentAlignment.MiddleRight;
+            // 
+            // UDValues[6]
+            // 
+            this.UDValues[6].Location = new Point(105, 125);
+            this.UDValues[6].Maximum = 100000;
+            this.UDValues[6].Minimum = 1;
+            this.UDValues[6].Size = new Size(80, 21);
+            this.UDValues[6].TabIndex = 6;
+            // 
+            // lblValues[7]
+            // 
+            this.lblValues[7].Location = new Point(215, 128);
+            this.lblValues[7].Size = new Size(85, 15);
+            this.lblValues[7].TextAlign = ContentAlignment.MiddleRight;
+            // 
+            // UDValues[7]
+            // 
+            this.UDValues[7].Location = new Point(305, 125);
+            this.UDValues[7].Maximum = 100000;
+            this.UDValues[7].Minimum = 1;
+            this.UDValues[7].Size = new Size(80, 21);
+            this.UDValues[7].TabIndex = 7;
+            // 
+            // chkYCenter
+            // 
+            this.chkYCenter.CheckAlign = ContentAlignment.MiddleRight;
+            this.chkYCenter.Location = new Point(30, 162);
+            this.chkYCenter.Size = new Size(150, 20);
+            this.chkYCenter.TabIndex = 8;
+            // 
+            // btnOK
+            // 
+            this.btnOK.Location = new Point(305, 160);
+            this.btnOK.Size = new Size(80, 25);
+            this.btnOK.TabIndex = 9;
+            this.btnOK.Click += new EventHandler(this.btnOK_Click);
+            // 
+            // FrmMatchRegSetting
+            // 
+            this.AutoScaleDimensions = new SizeF(6F, 12F);
+            this.AutoScaleMode = AutoScaleMode.Font;
+            this.ClientSize = new Size(410, 200);
+            this.Controls.Add(this.lblValues[0]);
+            this.Controls.Add(this.UDValues[0]);
+            this.Controls.Add(this.lblValues[1]);
+            this.Controls.Add(this.UDValues[1]);
+            this.Controls.Add(this.lblValues[2]);
+            this.Controls.Add(this.UDValues[2]);
+            this.Controls.Add(this.lblValues[3]);
+            this.Controls.Add(this.UDValues[3]);
+            this.Controls.Add(this.lblValues[4]);
+            this.Controls.Add(this.UDValues[4]);
+            this.Controls.Add(this.lblValues[5]);
+            this.Controls.Add(this.UDValues[5]);
+            this.Controls.Add(this.lblValues[6]);
+            this.Controls.Add(this.UDValues[6]);
+            this.Controls.Add(this.lblValues[7]);
+            this.Controls.Add(this.UDValues[7]);
+            this.Controls.Add(this.chkYCenter);
+            this.Controls.Add(this.btnOK);
+            this.FormBorderStyle = FormBorderStyle.FixedDialog;
+            this.MaximizeBox = false;
+            this.MinimizeBox = false;
+            this.ShowIcon = false;
+            this.StartPosition = FormStartPosition.CenterParent;
+            this.Name = "FrmMatchRegSetting";
+            this.FormClosed += new FormClosedEventHandler(this.FrmMatchRegSetting_FormClosed);
+            ((System.ComponentModel.ISupportInitialize)(this.UDValues[0])).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.UDValues[1])).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.UDValues[2])).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.UDValues[3])).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.UDValues[4])).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.UDValues[5])).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.UDValues[6])).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.UDValues[7])).EndInit();
+            this.ResumeLayout(false);
         }
     }
 }
