@@ -579,6 +579,7 @@ namespace LargeFormatVisionProject
                     {
                         Logger.Instance.WriteException(ex, "----------ThreadMatch---匹配出错------");
                     }
+                    if (!MatchInterrupted)
                     {
                         IsMatchStart = false;
                         IsAutoMatchStart = false;

@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Runtime.InteropServices;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using System.Xml.Serialization;
@@ -324,26 +325,37 @@ namespace LargeFormatVisionProject
 
         private bool OpenImageFile(ref HObject image)
         {
-            using (OpenFileDialog dlg = new OpenFileDialog())
+            //本窗体由线程池线程打开，对话框在单独的STA线程中打开
+            string fileName = null;
+            Thread openThr = new Thread(() =>
             {
-                dlg.Filter = "Image|*.bmp;*.jpg;*.png;*.tif;*.tiff|All|*.*";
-                if (dlg.ShowDialog() != DialogResult.OK)
+                using (OpenFileDialog dlg = new OpenFileDialog())
                 {
-                    return false;
+                    dlg.Filter = "Image|*.bmp;*.jpg;*.png;*.tif;*.tiff|All|*.*";
+                    if (dlg.ShowDialog() == DialogResult.OK)
+                    {
+                        fileName = dlg.FileName;
+                    }
                 }
-                try
-                {
-                    HObject temp;
-                    HOperatorSet.ReadImage(out temp, dlg.FileName);
-                    image.Dispose();
-                    image = temp;
-                    return true;
-                }
-                catch (Exception ex)
-                {
-                    myMsg.Show(ex.Message, MsgOK, "OK", "Cancel");
-                    return false;
-                }
+            }) { ApartmentState = ApartmentState.STA };
+            openThr.Start();
+            openThr.Join();
+            if (fileName == null)
+            {
+                return false;
+            }
+            try
+            {
+                HObject temp;
+                HOperatorSet.ReadImage(out temp, fileName);
+                image.Dispose();
+                image = temp;
+                return true;
+            }
+            catch (Exception ex)
+            {
+                myMsg.Show(ex.Message, MsgOK, "OK", "Cancel");
+                return false;
             }
         }
 
