@@ -77,6 +77,21 @@ namespace Tests
         [TearDown]
         public void PutBack()
         {
+            CloseHost();
+            answers.Dispose();
+            foreach (string sub in new[] { "Template", "Template2" })
+                foreach (string f in Directory.GetFiles(Path.Combine(bin, sub)))
+                    File.Delete(f);
+            foreach (var k in kept)
+                if (k.Value != null) File.WriteAllBytes(Path.Combine(bin, k.Key), k.Value);
+                else File.Delete(Path.Combine(bin, k.Key));
+            Environment.SetEnvironmentVariable("CAMERA_IMAGE_DIR", savedCameraDir);
+            Directory.Delete(dir, true);
+        }
+
+        /// <summary>Closes the host, which ends FrmMain's helpers, and lets the cameras go.</summary>
+        void CloseHost()
+        {
             if (host != null && !host.IsDisposed)
             {
                 Process[] helpers = { Field<Process>("MemoryReceive"), Field<Process>("MemoryReceiveL") };
@@ -90,15 +105,6 @@ namespace Tests
                 }
                 host.Dispose();
             }
-            answers.Dispose();
-            foreach (string sub in new[] { "Template", "Template2" })
-                foreach (string f in Directory.GetFiles(Path.Combine(bin, sub)))
-                    File.Delete(f);
-            foreach (var k in kept)
-                if (k.Value != null) File.WriteAllBytes(Path.Combine(bin, k.Key), k.Value);
-                else File.Delete(Path.Combine(bin, k.Key));
-            Environment.SetEnvironmentVariable("CAMERA_IMAGE_DIR", savedCameraDir);
-            Directory.Delete(dir, true);
         }
 
         /// <summary>A camera straight above the plane: 14 camera values, the pose with the world origin at pixel 0,0, scaleX, scaleY.</summary>
@@ -514,11 +520,10 @@ namespace Tests
         [Test]
         public void LargeFormatTemplateIsMatchedThroughYMMemoryReceiveL()
         {
-            // The second industrial camera's photos, 1600 x 1000 at 0.5 mm a pixel; FrmLFormatMatch shows them mirrored
-            // left to right, FrmMain's AutoCapMatchL matches them as taken, in the columns from 700 on.
+            // The second industrial camera's photos, 1600 x 1000 at 0.5 mm a pixel, with copies of the "F"; FrmLFormatMatch
+            // and FrmMain's AutoCapMatchL both see them mirrored left to right, AutoCapMatchL in the columns up to 900.
             const int W2 = 1600, H2 = 1000;
-            PointF[] t = { new PointF(-60, -50), new PointF(60, -50), new PointF(60, -20), new PointF(15, -20), new PointF(15, 50),
-                new PointF(-15, 50), new PointF(-15, -20), new PointF(-60, -20) };
+            PointF[] t = F;
             double[][] copies = { new[] { 900.0, 250, 0 }, new[] { 1250.0, 300, 40 }, new[] { 1400.0, 700, 120 }, new[] { 950.0, 720, 250 } };
             for (int i = 0; i < 2; i++) Card(Path.Combine(dir, "Camera2", i + ".png"), W2, H2, t, copies);
             File.WriteAllLines(Path.Combine(bin, "Cali2.param"), Cali(W2, H2, 0.5));
@@ -526,7 +531,7 @@ namespace Tests
             string ini = bin + "Config\\ShapeMatchPara.ini";
             C_APILib.WriteIni("Other", "O_CameraType", "3", ini);
             C_APILib.WriteIni("Match", "M_MatchAngle", "360", ini);
-            C_APILib.WriteIni("Match", "M_MatchScore", "70", ini);   // a T half on a copy turned round scores about 50
+            C_APILib.WriteIni("Match", "M_MatchScore", "70", ini);
             StartHost(3);
             Assert.IsNotNull(Field<Process>("MemoryReceiveL"), "YMMemoryReceiveL started");
 
@@ -574,22 +579,40 @@ namespace Tests
             // the drawing box moved onto each copy, as FrmLFormatMatch shows them: mirrored, turned the other way
             var box = Get<ROIRectangle2>(form, "RectRegion2");
             double[] t0 = { W2 - 1 - copies[0][0], copies[0][1], 0 };
-            var found = new List<int>();
-            for (int i = 0; i < px.Count; i++)
+            Action<List<double[]>, List<double[]>, string> onEveryCopy = (xs, ys, what) =>
             {
-                double[] x = (double[])px[i], y = (double[])py[i];
-                Assert.AreEqual(5, x.Length);
-                int k = Enumerable.Range(0, copies.Length).OrderBy(j => Math.Abs(x.Average() - (W2 - 1 - copies[j][0])) + Math.Abs(y.Average() - copies[j][1])).First();
-                double[] tk = { W2 - 1 - copies[k][0], copies[k][1], -copies[k][2] };
-                foreach (var d in new[] { new[] { -1, -1 }, new[] { 1, -1 }, new[] { 1, 1 }, new[] { -1, 1 } })
+                var found = new List<int>();
+                for (int i = 0; i < xs.Count; i++)
                 {
-                    double[] want = OnCopy(box.midC + d[0] * box.length1, box.midR + d[1] * box.length2, t0, tk);
-                    Assert.IsTrue(Enumerable.Range(0, 4).Any(j => Math.Abs(x[j] - want[0]) < 2 && Math.Abs(y[j] - want[1]) < 2),
-                        "copy " + k + ": no corner near " + want[0] + ", " + want[1]);
+                    double[] x = xs[i], y = ys[i];
+                    Assert.AreEqual(5, x.Length);
+                    int k = Enumerable.Range(0, copies.Length).OrderBy(j => Math.Abs(x.Average() - (W2 - 1 - copies[j][0])) + Math.Abs(y.Average() - copies[j][1])).First();
+                    double[] tk = { W2 - 1 - copies[k][0], copies[k][1], -copies[k][2] };
+                    foreach (var d in new[] { new[] { -1, -1 }, new[] { 1, -1 }, new[] { 1, 1 }, new[] { -1, 1 } })
+                    {
+                        double[] want = OnCopy(box.midC + d[0] * box.length1, box.midR + d[1] * box.length2, t0, tk);
+                        Assert.IsTrue(Enumerable.Range(0, 4).Any(j => Math.Abs(x[j] - want[0]) < 2 && Math.Abs(y[j] - want[1]) < 2),
+                            what + ", copy " + k + ": no corner near " + want[0] + ", " + want[1]);
+                    }
+                    found.Add(k);
                 }
-                found.Add(k);
-            }
-            CollectionAssert.AreEquivalent(Enumerable.Range(0, copies.Length), found);
+                CollectionAssert.AreEquivalent(Enumerable.Range(0, copies.Length), found, what);
+            };
+            onEveryCopy(px.Cast<double[]>().ToList(), py.Cast<double[]>().ToList(), "FrmLFormatMatch");
+
+            // a new start, the form not opened: AutoCapMatchL finds the copies with the templates on disk, and
+            // GetMatchResultL gives the drawing box on each (5 points in mm); a card without the "F" gives 0
+            CloseHost();
+            StartHost(3);
+            host.Vision.AutoCapMatchL();
+            Assert.AreEqual("1226 481 " + copies.Length * 5, Await("1226 481 ", 0, 60));
+            double[] mx, my; int n;
+            host.Vision.GetMatchResultL(out mx, out my, out n);
+            Func<double[], List<double[]>> pixels = mm => Enumerable.Range(0, mm.Length / 5).Select(i => mm.Skip(i * 5).Take(5).Select(v => v / 0.5).ToArray()).ToList();
+            onEveryCopy(pixels(mx), pixels(my), "AutoCapMatchL");
+            foreach (string f in Directory.GetFiles(Path.Combine(dir, "Camera2"))) Card(f, W2, H2, t);
+            host.Vision.AutoCapMatchL();
+            Assert.AreEqual("1226 481 0", Await("1226 481 ", 1, 60));
         }
 
         [Test]

@@ -479,6 +479,8 @@ namespace LargeFormatVisionProject
                     || MConfig.O_CameraType == CameraControl.CAMERA_COLOR_LINE_MOSAIC)
                 {
                     SetParent(this.LFrageMatch.Handle, MainIntPtr);
+                    //相机初始化后读入大幅面模板
+                    LoadTempDia2(strPath + "ModelParam2.ymtpl");
                 }
                 else
                 {

@@ -629,6 +629,7 @@ namespace LargeFormatVisionProject
 				// This second path writes its results back into ho_Image2 in place, where the
 				// first path uses a temporary image.
 				HOperatorSet.MapImage(ho_Image2, ho_Map2, out ho_Image2);
+				HOperatorSet.MirrorImage(ho_Image2, out ho_Image2, (HTuple)"column");
 				HOperatorSet.ZoomImageFactor(ho_Image2, out ho_Image2, (HTuple)1, hv_scaleX2 / hv_scaleY2, (HTuple)"bilinear");
 				Logger.Instance.WriteLog("标定图片成功send！", Logger.LogType.Information);
 				result = true;

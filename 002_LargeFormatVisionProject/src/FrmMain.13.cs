@@ -527,11 +527,11 @@ namespace LargeFormatVisionProject
                             this.CalibrationImage2();
                             if (AxisX < 500) //传入位置为机械X 视觉Y
                             {
-                                HOperatorSet.GenRectangle1(out ho_Rectangle1, 0, (hv_Width2 / 2 - 100), hv_Height2, hv_Width2);
+                                HOperatorSet.GenRectangle1(out ho_Rectangle1, 0, 0, hv_Height2, (hv_Width2 / 2 + 100));
                             }
                             else
                             {
-                                HOperatorSet.GenRectangle1(out ho_Rectangle1, 0, 0, hv_Height2, (hv_Width2 / 2 - 50));
+                                HOperatorSet.GenRectangle1(out ho_Rectangle1, 0, (hv_Width2 / 2 + 50), hv_Height2, hv_Width2);
                             }
                             HOperatorSet.ReduceDomain(ho_Image2, ho_Rectangle1, out ho_Image2);
                             HOperatorSet.WriteImage(ho_Image2, "bmp", 0, strPath + "MatchImage");
