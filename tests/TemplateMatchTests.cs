@@ -610,9 +610,14 @@ namespace Tests
             host.Vision.GetMatchResultL(out mx, out my, out n);
             Func<double[], List<double[]>> pixels = mm => Enumerable.Range(0, mm.Length / 5).Select(i => mm.Skip(i * 5).Take(5).Select(v => v / 0.5).ToArray()).ToList();
             onEveryCopy(pixels(mx), pixels(my), "AutoCapMatchL");
-            foreach (string f in Directory.GetFiles(Path.Combine(dir, "Camera2"))) Card(f, W2, H2, t);
+            // at machine X 500 or more the other half of the scene is searched, where no copy lies
+            host.Vision.GetAxisCor(600, 0);
             host.Vision.AutoCapMatchL();
             Assert.AreEqual("1226 481 0", Await("1226 481 ", 1, 60));
+            host.Vision.GetAxisCor(0, 0);
+            foreach (string f in Directory.GetFiles(Path.Combine(dir, "Camera2"))) Card(f, W2, H2, t);
+            host.Vision.AutoCapMatchL();
+            Assert.AreEqual("1226 481 0", Await("1226 481 ", 2, 60));
         }
 
         [Test]
