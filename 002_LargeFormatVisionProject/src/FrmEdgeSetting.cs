@@ -738,20 +738,7 @@ namespace LargeFormatVisionProject
             // combSmooth
             // 
             this.combSmooth.DropDownStyle = ComboBoxStyle.DropDownList;
-            this.combSmooth.Items.AddRange(new object[] {
-            "3",
-            "5",
-            "7",
-            "9",
-            "11",
-            "13",
-            "15",
-            "17",
-            "19",
-            "21",
-            "31",
-            "41",
-            "51"});
+            this.combSmooth.Items.AddRange(SmoothItems);
             this.combSmooth.Location = new Point(98, 82);
             this.combSmooth.Size = new Size(100, 20);
             // 
