@@ -230,7 +230,7 @@ namespace Tests
 
             string path = Path.Combine(dir, "comp.cbm");
             Assert.IsTrue(tool.WriteComponentModel(path));
-            var read = new ComponentMatchTool { hv_RootRanking = tool.hv_RootRanking };
+            var read = new ComponentMatchTool();
             Assert.IsTrue(read.ReadComponentModel(path));
             read.m_Image = Photo(Copies, true, 9);
             Assert.IsTrue(read.ComponentModelMatch());

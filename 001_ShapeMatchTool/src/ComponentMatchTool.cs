@@ -239,9 +239,13 @@ namespace ShapeMatchTool
         {
             try
             {
-                // Only the component model handle is read; hv_RootRanking is not restored, so
-                // ComponentModelMatch after a read uses whatever ranking is already held.
+                // The component model handle is read and hv_RootRanking is taken from the model's
+                // stored parameters, so ComponentModelMatch uses the ranking of the loaded model.
                 HOperatorSet.ReadComponentModel(Path, out hv_ComponentModelID);
+                HTuple hv_MinScoreComp = null;
+                HTuple hv_ShapeModelIDs = null;
+                HOperatorSet.GetComponentModelParams(hv_ComponentModelID, out hv_MinScoreComp,
+                    out hv_RootRanking, out hv_ShapeModelIDs);
                 return true;
             }
             catch

@@ -13,6 +13,7 @@ namespace HalconDotNet
         public ShapeModel[] Comp;
         /// <summary>Reference point of each component (centre of gravity of its region) in the model image.</summary>
         public double[] Row, Col;
+        public double[] MinScore;
         public Reg[] Regions;
         public double VarRow, VarCol, VarAngle, AngleStart, AngleExtent;
         public int[] Ranking;
@@ -33,7 +34,7 @@ namespace HalconDotNet
             if (n == 0) throw new HOperatorException(op + ": no component regions");
             var m = new ComponentModel
             {
-                Comp = new ShapeModel[n], Row = new double[n], Col = new double[n], Regions = new Reg[n],
+                Comp = new ShapeModel[n], Row = new double[n], Col = new double[n], Regions = new Reg[n], MinScore = new double[n],
                 VarRow = variationRow.D, VarCol = variationColumn.D, VarAngle = variationAngle.D,
                 AngleStart = angleStart.D, AngleExtent = angleExtent.D
             };
@@ -45,6 +46,7 @@ namespace HalconDotNet
             {
                 double ms = Per(minScore, i, n, "MinScoreComp", op).D;
                 if (ms < 0 || ms > 1) throw new HOperatorException(op + ": wrong value of MinScoreComp");
+                m.MinScore[i] = ms;
                 string pg = Per(pregeneration, i, n, "PregenerationComp", op).S;
                 if (pg != "true" && pg != "false") throw new HOperatorException(op + ": wrong value of PregenerationComp");
                 var reg = regions[i].Intersect(dom).Clip(image.H, image.W);

@@ -218,6 +218,14 @@ namespace HalconDotNet
             angleCompInst = new HTuple(ai.ToArray()); scoreCompInst = new HTuple(si.ToArray());
         }
 
+        public static void GetComponentModelParams(HTuple componentModelID, out HTuple minScoreComp, out HTuple rootRanking, out HTuple shapeModelIDs)
+        {
+            var m = MatchHandle.Get<ComponentModel>(componentModelID, "GetComponentModelParams");
+            minScoreComp = new HTuple(m.MinScore);
+            rootRanking = new HTuple(m.Ranking);
+            shapeModelIDs = new HTuple(m.Comp.Select(c => (object)c).ToArray());
+        }
+
         public static void WriteComponentModel(HTuple componentModelID, HTuple fileName) { MatchHandle.Get<ComponentModel>(componentModelID, "WriteComponentModel").Write(fileName, "WriteComponentModel"); }
         public static void ReadComponentModel(HTuple fileName, out HTuple componentModelID) { componentModelID = MatchHandle.Read<ComponentModel>(fileName, ".cbm", "ReadComponentModel").Handle(); }
     }
