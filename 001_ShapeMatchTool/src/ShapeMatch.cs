@@ -371,8 +371,8 @@ namespace ShapeMatchTool
             HTuple hv_Row = null, hv_Column = null, hv_Angle = null, hv_Scale = null;
             HTuple hv_Score = null;
             HOperatorSet.FindScaledShapeModel(m_Image, hv_ModelId, StartRad, ExtentRad,
-                  0.8, 1.2, MinScore, 0, Green, ((new HTuple("interpolation")).TupleConcat("max_deformation 1")),
-                  ((new HTuple(7)).TupleConcat(1)), 0.75, out hv_Row, out hv_Column,
+                  0.8, 1.2, MinScore, 0, 0.75, ((new HTuple("interpolation")).TupleConcat("max_deformation 1")),
+                  ((new HTuple(7)).TupleConcat(1)), Green, out hv_Row, out hv_Column,
                   out hv_Angle, out hv_Scale, out hv_Score);
 
             HTuple hv_Metric = null, hv_MinSize = null, hv_MinScale = null;
@@ -410,11 +410,24 @@ namespace ShapeMatchTool
         {
             try
             {
-                // ClearNccModel is called on whatever handle is present, including one created by
-                // the shape-model methods, because shape and NCC models share hv_ModelId.
+                // Shape and NCC models share hv_ModelId, so a handle that cannot be cleared as an
+                // NCC model is cleared as a shape model instead.
                 if (hv_ModelId != null)
                 {
-                    HOperatorSet.ClearNccModel(hv_ModelId);
+                    try
+                    {
+                        HOperatorSet.ClearNccModel(hv_ModelId);
+                    }
+                    catch (HalconException)
+                    {
+                        try
+                        {
+                            HOperatorSet.ClearShapeModel(hv_ModelId);
+                        }
+                        catch (HalconException)
+                        {
+                        }
+                    }
                 }
                 HObject ho_ModelImage = null;
 
