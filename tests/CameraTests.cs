@@ -205,6 +205,14 @@ namespace Tests
                 boxes = AnswerMessageBoxes(() => industrial.GrapPicture());
                 CollectionAssert.IsEmpty(boxes);
                 Assert.AreEqual(0, window.Photos);
+
+                // a camera named Camera2 alone does not make camera type 1 connected
+                Photos("Camera2", 1, true);
+                var other = new CameraControl(window.Handle, 1);
+                boxes = AnswerMessageBoxes(() => other.initCamera(window.Handle));
+                CollectionAssert.AreEqual(new[] { " 未找到相机Camera1", "Camera can not connect!" }, boxes);
+                CollectionAssert.IsEmpty(AnswerMessageBoxes(() => other.GrapPicture()));
+                Assert.AreEqual(0, window.Photos);
             }
         }
     }

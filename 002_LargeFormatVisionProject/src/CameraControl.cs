@@ -413,6 +413,7 @@ namespace LargeFormatVisionProject
                 else
                 {
                     MessageBox.Show(" 未找到相机Camera1");
+                    return false;
                 }
 
                 // A test grab right after opening the camera, so a camera that cannot deliver
@@ -456,6 +457,7 @@ namespace LargeFormatVisionProject
                 else
                 {
                     MessageBox.Show(" 未找到相机Camera2");
+                    return false;
                 }
 
                 MVSCamera2.TakePicture();
@@ -511,6 +513,7 @@ namespace LargeFormatVisionProject
                 else
                 {
                     MessageBox.Show(" 未找到相机Camera1或者Camera2");
+                    return false;
                 }
 
                 return true;

@@ -375,9 +375,9 @@ namespace MosaicProgress
                 }
                 else
                 {
-                    // With neither name found no camera is opened, but the method still returns
-                    // true.
+                    // With neither name found no camera is opened, and the method returns false.
                     MessageBox.Show(" 未找到相机Camera1或者Camera2");
+                    return false;
                 }
                 return true;
             }
