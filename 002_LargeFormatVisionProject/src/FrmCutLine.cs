@@ -467,17 +467,21 @@ namespace LargeFormatVisionProject
                 };
                 if (openFileDialog1.ShowDialog() == DialogResult.OK)
                 {                          
-                    viewController1.clearList();
-                    this.ho_Image.Dispose();
-                    HImage temp = new HImage(openFileDialog1.FileName);
-                    this.ho_Image = temp;
-                    HTuple wide, high;
-                    HOperatorSet.GetImageSize(this.ho_Image, out wide, out high);
-                    ImageW = wide;
-                    ImageH = high;
-                    setViewPortPartKeepZoom(wide, high);
-                    viewController1.addIconicVar(this.ho_Image);
-                    viewController1.repaint();
+                    string fileName = openFileDialog1.FileName;
+                    this.Invoke((MethodInvoker)delegate
+                    {
+                        viewController1.clearList();
+                        this.ho_Image.Dispose();
+                        HImage temp = new HImage(fileName);
+                        this.ho_Image = temp;
+                        HTuple wide, high;
+                        HOperatorSet.GetImageSize(this.ho_Image, out wide, out high);
+                        ImageW = wide;
+                        ImageH = high;
+                        setViewPortPartKeepZoom(wide, high);
+                        viewController1.addIconicVar(this.ho_Image);
+                        viewController1.repaint();
+                    });
                 }
             }
             catch (Exception)
