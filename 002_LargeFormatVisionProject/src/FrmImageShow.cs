@@ -257,6 +257,7 @@ namespace LargeFormatVisionProject
         }
         private void FrmImageShow_FormClosed(object sender, FormClosedEventArgs e)
         {
+            mCamComtrol.MVSCamera1.eventProcessImage -= new MVSCameraClass1.delegateProcessHImage(CallBackDisImage);
             // StopContinueSnap is called only when a device is listed.
             if (mCamComtrol.m_pDeviceList.nDeviceNum != 0)
             {
