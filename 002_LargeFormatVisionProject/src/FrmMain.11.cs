@@ -13,6 +13,8 @@ namespace LargeFormatVisionProject
 {
 	public partial class FrmMain : Form
 	{
+		private HTuple hv_fileScaleX = new HTuple();
+
 		/// <summary>
 		/// Each case that the form handles returns early, so base.DefWndProc runs only for 506, 509
 		/// and for messages matched by no branch.
@@ -211,6 +213,7 @@ namespace LargeFormatVisionProject
 					hv_scaleY = null;
 					hv_scaleX = new HTuple();
 					hv_scaleY = new HTuple();
+					hv_fileScaleX = new HTuple();
 					while ((text2 = streamReader.ReadLine()) != null)
 					{
 						HTuple val = null;
@@ -223,6 +226,7 @@ namespace LargeFormatVisionProject
 						{
 							HOperatorSet.TupleNumber((HTuple)text2, out val);
 							hv_scaleX = val;
+							hv_fileScaleX = val;
 						}
 						else if (num == 22)
 						{
@@ -345,11 +349,15 @@ namespace LargeFormatVisionProject
 		}
 
 		/// <summary>
-		/// The three menu items share this handler and are told apart by Name. It assumes an item
-		/// is selected; with no selection, SelectedItems[0] throws.
+		/// The three menu items share this handler and are told apart by Name. With no selection
+		/// it returns without acting.
 		/// </summary>
 		private void 激活ToolStripMenuItem_Click(object sender, EventArgs e)
 		{
+			if (listView1.SelectedItems.Count == 0)
+			{
+				return;
+			}
 			int index = listView1.SelectedItems[0].Index;
 			ToolStripMenuItem toolStripMenuItem = (ToolStripMenuItem)sender;
 			if (toolStripMenuItem.Name == "激活ToolStripMenuItem")
@@ -520,7 +528,7 @@ namespace LargeFormatVisionProject
 					HOperatorSet.GetImageSize(ho_Image, out hv_Width, out hv_Height);
 					// Moves the plane along z by the thickness divided by the stored scaleX, so
 					// the map is taken at the top surface of the material.
-					HOperatorSet.SetOriginPose(hv_NFinalPose, (HTuple)0, (HTuple)0, (HTuple)(-num) / hv_scaleX / 1000.0, out val);
+					HOperatorSet.SetOriginPose(hv_NFinalPose, (HTuple)0, (HTuple)0, (HTuple)(-num) / hv_fileScaleX / 1000.0, out val);
 					HOperatorSet.ImagePointsToWorldPlane(hv_CameraParam, val, (hv_Height / 2).TupleConcat(hv_Height / 2).TupleConcat(hv_Height / 2 + 1), (hv_Width / 2).TupleConcat(hv_Width / 2 + 1).TupleConcat(hv_Width / 2), (HTuple)"m", out WorldX, out WorldY);
 					HOperatorSet.DistancePp(WorldX.TupleSelect((HTuple)0).TupleConcat(WorldX.TupleSelect((HTuple)0)), WorldY.TupleSelect((HTuple)0).TupleConcat(WorldY.TupleSelect((HTuple)0)), WorldX.TupleSelect((HTuple)1).TupleConcat(WorldX.TupleSelect((HTuple)2)), WorldY.TupleSelect((HTuple)1).TupleConcat(WorldY.TupleSelect((HTuple)2)), out Distance);
 					HOperatorSet.DistancePp(WorldX.TupleSelect((HTuple)0).TupleConcat(WorldX.TupleSelect((HTuple)0)), WorldY.TupleSelect((HTuple)0).TupleConcat(WorldY.TupleSelect((HTuple)0)), WorldX.TupleSelect((HTuple)1).TupleConcat(WorldX.TupleSelect((HTuple)2)), WorldY.TupleSelect((HTuple)1).TupleConcat(WorldY.TupleSelect((HTuple)2)), out Distance);
