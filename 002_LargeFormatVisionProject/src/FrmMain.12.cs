@@ -313,12 +313,20 @@ namespace LargeFormatVisionProject
             GC.WaitForPendingFinalizers();
 
             //读取模板库信息
-            using (FileStream FLibStream = new FileStream(myLibApplyPath, FileMode.OpenOrCreate, FileAccess.Read))
+            try
             {
-                BinaryFormatter BLibformatter = new BinaryFormatter();
-                ModLibPara = (VisionLib)BLibformatter.Deserialize(FLibStream);
-                FLibStream.Flush();
-                FLibStream.Dispose();
+                using (FileStream FLibStream = new FileStream(myLibApplyPath, FileMode.Open, FileAccess.Read))
+                {
+                    BinaryFormatter BLibformatter = new BinaryFormatter();
+                    ModLibPara = (VisionLib)BLibformatter.Deserialize(FLibStream);
+                    FLibStream.Flush();
+                    FLibStream.Dispose();
+                }
+            }
+            catch (Exception ex)
+            {
+                myMsg.Show(ex.Message, 0, "OK", "Cancel", "");
+                goto Err;
             }
 
             //将模板库信息加载进来
