@@ -129,10 +129,11 @@ namespace LargeFormatVisionProject
             double[] CounterPX = new double[AllPointLen2];
             double[] CounterPY = new double[AllPointLen2];
 
-            // This assumes every contour has the same point count. For example, with AllPointLen2
-            // = 300 and 3 contours, each contour has 100 points.
+            // PLen is the mean point count per contour. For example, with AllPointLen2
+            // = 300 and 3 contours, it is 100.
             int PLen = AllPointLen2 / AllMatchCounsPX2.Count;
 
+            int Offset = 0;
             for (int i = 0; i < AllMatchCounsPX2.Count; i++)
             {
                 double[] CounterPiontX1 = new double[PLen];
@@ -141,12 +142,13 @@ namespace LargeFormatVisionProject
                 CounterPiontY1 = (double[])AllMatchCounsPY2[i];
                 for (int j = 0; j < CounterPiontX1.Length; j++)
                 {
-                    // Contour i fills the slice starting at i * its length. With 100 points,
-                    // contour 2 writes entries 200..299. Each point is multiplied by the scale
+                    // Contour i fills the slice after the contours before it, so their point
+                    // counts may differ. Each point is multiplied by the scale
                     // factor as an HTuple and converted back to double.
-                    CounterPX[j + i * CounterPiontX1.Length] = (HTuple)CounterPiontX1[j] * hv_scaleX2;
-                    CounterPY[j + i * CounterPiontX1.Length] = (HTuple)CounterPiontY1[j] * hv_scaleY2;
+                    CounterPX[Offset + j] = (HTuple)CounterPiontX1[j] * hv_scaleX2;
+                    CounterPY[Offset + j] = (HTuple)CounterPiontY1[j] * hv_scaleY2;
                 }
+                Offset += CounterPiontX1.Length;
             }
 
             // number is the total point count over all contours, not the contour count.

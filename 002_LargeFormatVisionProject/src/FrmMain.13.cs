@@ -561,6 +561,7 @@ namespace LargeFormatVisionProject
                     try
                     {
                         AllMatchCounts2 = 0;
+                        AllPointLen2 = 0;
                         AllMatchCounsPX2.Clear();
                         AllMatchCounsPY2.Clear();
                         if (AllMatchScores2 != null)
@@ -673,7 +674,7 @@ namespace LargeFormatVisionProject
                                 ArrayList hv_CounterY = new ArrayList();
                                 hv_CounterX.Clear();
                                 hv_CounterY.Clear();
-                                int CounterLenth = 0;//单张匹配点的个数
+                                int CounterLenth = 0;//所有匹配点的总个数
                                 int LastLength = 0;
 
                                 for (int i = 0; i < serialMatchResultALL.AllMatchNums; i++)
@@ -696,9 +697,9 @@ namespace LargeFormatVisionProject
                                     }
                                     AllMatchCounsPX2.Add(ProCounsPX);
                                     AllMatchCounsPY2.Add(ProCounsPY);
-                                    CounterLenth = matchPointNum;
+                                    CounterLenth += matchPointNum;
                                 }
-                                AllPointLen2 = AllMatchCounts2 * CounterLenth; //用来和C++ int数据类型比较 Int64 uint取大值
+                                AllPointLen2 = CounterLenth; //用来和C++ int数据类型比较 Int64 uint取大值
                             }
                         }
 
