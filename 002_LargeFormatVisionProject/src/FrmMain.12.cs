@@ -421,7 +421,7 @@ namespace LargeFormatVisionProject
 
                     //清空图像集合->ImageDataFile
                     ArrayList ModelImagesArray = new ArrayList();
-                    using (FileStream fsTPLParam = new FileStream(strPath + "ImageDataFile", FileMode.OpenOrCreate, FileAccess.Write))
+                    using (FileStream fsTPLParam = new FileStream(strPath + "ImageDataFile", FileMode.Create, FileAccess.Write))
                     {
                         BinaryFormatter bfTPLFormatter = new BinaryFormatter();
                         bfTPLFormatter.Serialize(fsTPLParam, ModelImagesArray);

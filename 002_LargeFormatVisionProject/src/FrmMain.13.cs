@@ -302,7 +302,7 @@ namespace LargeFormatVisionProject
                     HOperatorSet.ClearAllShapeModels();
                     ArrayList modelParamSave = new ArrayList();
                     //序列化到文件
-                    using (FileStream fs = new FileStream(strPath + "ImageDataFile", FileMode.OpenOrCreate, FileAccess.Write))
+                    using (FileStream fs = new FileStream(strPath + "ImageDataFile", FileMode.Create, FileAccess.Write))
                     {
 
                         BinaryFormatter Formatter_data = new BinaryFormatter();

@@ -613,7 +613,7 @@ namespace LargeFormatVisionProject
                 {
                     ArrayList AryIn = new ArrayList();
 
-                    using (FileStream fs = new FileStream(this.strPath + "ImageDataFile", FileMode.OpenOrCreate, FileAccess.Write))
+                    using (FileStream fs = new FileStream(this.strPath + "ImageDataFile", FileMode.Create, FileAccess.Write))
                     {
                         BinaryFormatter aFormatter = new BinaryFormatter();
                         aFormatter.Serialize(fs, AryIn);
@@ -710,8 +710,10 @@ namespace LargeFormatVisionProject
                 }
                 SerialGenModelPar.CamExposure = Convert.ToInt32(numLight.Text);
                 //增加第几个模板
+                SerialModelParamIn oldModelPar = null;
                 if (IsModTemp)
                 {
+                    oldModelPar = (SerialModelParamIn)ModelParamArray[CurModeIndex];
                     ModelParamArray[CurModeIndex] = SerialGenModelPar;
                 }
                 else
@@ -769,8 +771,10 @@ namespace LargeFormatVisionProject
                 // The preview is read back from the file just written, so the stored HImage is the
                 // same as what is on disk.
                 HOperatorSet.ReadImage(out ImgMiddle, strPath + "Image1");
+                HImage oldModelImg = null;
                 if (IsModTemp)
                 {
+                    oldModelImg = (HImage)ModelImagesArray[CurModeIndex];
                     ModelImagesArray[CurModeIndex] = new HImage(ImgMiddle);
                 }
                 else
@@ -850,9 +854,18 @@ namespace LargeFormatVisionProject
                 {
                     #region 创建匹配模板失败
                     // When model creation fails, the parameter and image entries added above are
-                    // removed at the same index, which keeps the two lists in step.
-                    ModelParamArray.RemoveAt(CurModeIndex);
-                    ModelImagesArray.RemoveAt(CurModeIndex);
+                    // removed at the same index, which keeps the two lists in step. In edit mode
+                    // the previous entries are put back instead.
+                    if (IsModTemp)
+                    {
+                        ModelParamArray[CurModeIndex] = oldModelPar;
+                        ModelImagesArray[CurModeIndex] = oldModelImg;
+                    }
+                    else
+                    {
+                        ModelParamArray.RemoveAt(CurModeIndex);
+                        ModelImagesArray.RemoveAt(CurModeIndex);
+                    }
                     #endregion
                 }
                 regionIC.Dispose();

@@ -358,7 +358,7 @@ namespace LargeFormatVisionProject
                 HOperatorSet.ClearAllShapeModels();
 
                 ArrayList BytesList = new ArrayList();
-                using (FileStream BytesFile = new FileStream(strPath + "ImageDataFile", FileMode.OpenOrCreate, FileAccess.Write))
+                using (FileStream BytesFile = new FileStream(strPath + "ImageDataFile", FileMode.Create, FileAccess.Write))
                 {
                     BinaryFormatter ImageFormatter = new BinaryFormatter();
 

@@ -238,7 +238,7 @@ namespace LargeFormatVisionProject
 				{
 					HOperatorSet.ClearAllShapeModels();
 					ArrayList arrayList2 = new ArrayList();
-					using (FileStream serializationStream2 = new FileStream(strPath + "ImageDataFile2", FileMode.OpenOrCreate, FileAccess.Write))
+					using (FileStream serializationStream2 = new FileStream(strPath + "ImageDataFile2", FileMode.Create, FileAccess.Write))
 					{
 						BinaryFormatter binaryFormatter2 = new BinaryFormatter();
 						binaryFormatter2.Serialize(serializationStream2, arrayList2);
