@@ -452,7 +452,7 @@ namespace LargeFormatVisionProject
                             {
                                 ser1.Serialize(ms, MatchCounts);
                                 SerbytData = new byte[ms.Length];
-                                SerbytData = ms.GetBuffer();
+                                SerbytData = ms.ToArray();
 
                                 MemMatch.Write(SerbytData, 0, SerbytData.Length);
                                 Logger.Instance.WriteLog("----------ThreadMatch---保存模板匹配的模板到共享内存中------", Logger.LogType.Information, null);

@@ -587,7 +587,7 @@ namespace LargeFormatVisionProject
                             {
                                 formatter12.Serialize(ms, serialMatchCounts);
                                 SerbytData = new byte[ms.Length];
-                                SerbytData = ms.GetBuffer();//都会比Tolist 快很多
+                                SerbytData = ms.ToArray();
                                 MemMatch.Write(SerbytData, 0, SerbytData.Length);//获取内存空间 和偏移量
                                 //写入模板匹配输出的共享内存
                                 Logger.Instance.WriteLog("----------ThreadMatch---保存模板匹配的模板到共享内存中------", Logger.LogType.Information);

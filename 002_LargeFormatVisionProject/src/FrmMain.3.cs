@@ -697,7 +697,7 @@ namespace LargeFormatVisionProject
                             {
                                 Serializer.Serialize(Ms, SerMatchCounsData);
                                 SerbytData = new byte[Ms.Length];
-                                SerbytData = Ms.GetBuffer();
+                                SerbytData = Ms.ToArray();
 
                                 // The byte count written here is the same count passed in the
                                 // SendMessage below, and the receiver reads that many bytes from

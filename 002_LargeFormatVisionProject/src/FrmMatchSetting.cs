@@ -1765,7 +1765,7 @@ namespace LargeFormatVisionProject
                                 //将对象序列化输出到内存流中
                                 xs.Serialize(ms, TempMatchObject);
                                 SerbyteData = new Byte[ms.Length];
-                                SerbyteData = ms.GetBuffer();
+                                SerbyteData = ms.ToArray();
 
                                 MemMatch.Write(SerbyteData, 0, SerbyteData.Length);
                                 ms.Dispose();

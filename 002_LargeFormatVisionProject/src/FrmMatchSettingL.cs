@@ -1333,7 +1333,7 @@ namespace LargeFormatVisionProject
                                 // GetBuffer returns the stream's whole internal buffer, which can
                                 // be longer than the bytes actually written, so the length sent to
                                 // the helper below is the buffer length, not flow.Length.
-                                SerbyteData = flow.GetBuffer();//注意GetBuffer和ToArray方法的区别。
+                                SerbyteData = flow.ToArray();//注意GetBuffer和ToArray方法的区别。
                                 MemMatch.Write(SerbyteData, 0, SerbyteData.Length);
                                 flow.Dispose();
                                 flow.Close();
