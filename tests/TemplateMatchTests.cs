@@ -375,6 +375,7 @@ namespace Tests
         {
             Photos("copies", "copies");
             StartHost(0);
+            Field<Configure>("MConfig").M_MinL2 = 9;   // the second stage's minimum length differs from the first's
             CreateTemplate();
             string file = Path.Combine(dir, "saved.ymtpl");
             host.Vision.SaveDomainPath = file;
@@ -392,6 +393,7 @@ namespace Tests
             Await("1226 461 ", loaded);
             Pump(() => !Field<Thread>("LoadTemp").IsAlive, 20, "the load");
             Assert.AreEqual("F1", ((SerialModelParamIn)Field<ArrayList>("ModelParamArray")[0]).ModelName);
+            Assert.AreEqual(9, ((SerialModelParamIn)Field<ArrayList>("ModelParamArray")[0]).MinL2);
             Assert.AreEqual(Copies.Length, DoMatch());
             AssertResultsOnCopies(Copies.Length);
             Assert.AreEqual(1, answers.Seen.Count, string.Join(" | ", answers.Seen));   // "clear all templates?" answered OK

@@ -735,12 +735,20 @@ namespace LargeFormatVisionProject
             MyTempFile.FilterIndex = 1;
             if (MyTempFile.ShowDialog() == DialogResult.OK)
             {
-                using (FileStream fs1 = new FileStream(MyTempFile.FileName, FileMode.OpenOrCreate, FileAccess.Read))
+                try
                 {
-                    BinaryFormatter MyFormatter1 = new BinaryFormatter();
-                    ModelParamOutArray = (ArrayList)MyFormatter1.Deserialize(fs1);
-                    fs1.Flush();
-                    fs1.Dispose();
+                    using (FileStream fs1 = new FileStream(MyTempFile.FileName, FileMode.OpenOrCreate, FileAccess.Read))
+                    {
+                        BinaryFormatter MyFormatter1 = new BinaryFormatter();
+                        ModelParamOutArray = (ArrayList)MyFormatter1.Deserialize(fs1);
+                        fs1.Flush();
+                        fs1.Dispose();
+                    }
+                }
+                catch (Exception ex)
+                {
+                    myMsg.Show(ex.Message, MsgOK, "OK", "Cancel", "");
+                    return;
                 }
             }
             else

@@ -322,12 +322,20 @@ namespace LargeFormatVisionProject
 
                 if (OpenMatchModel.ShowDialog() == DialogResult.OK)
                 {
-                    using (FileStream OpenFile = new FileStream(OpenMatchModel.FileName, FileMode.OpenOrCreate, FileAccess.Read))
+                    try
                     {
-                        BinaryFormatter OutParamFormatter = new BinaryFormatter();
-                        ModelParamArrayIn = (ArrayList)(OutParamFormatter.Deserialize(OpenFile));
-                        OpenFile.Flush();
-                        OpenFile.Dispose();
+                        using (FileStream OpenFile = new FileStream(OpenMatchModel.FileName, FileMode.OpenOrCreate, FileAccess.Read))
+                        {
+                            BinaryFormatter OutParamFormatter = new BinaryFormatter();
+                            ModelParamArrayIn = (ArrayList)(OutParamFormatter.Deserialize(OpenFile));
+                            OpenFile.Flush();
+                            OpenFile.Dispose();
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        myMsg.Show(ex.Message, 0, "OK", "Cancel", "");
+                        return;
                     }
                 }
                 else
@@ -337,12 +345,20 @@ namespace LargeFormatVisionProject
             }
             else
             {
-                using (FileStream OpenFile = new FileStream(SaveDomainPath, FileMode.OpenOrCreate, FileAccess.Read))
+                try
                 {
-                    BinaryFormatter OutParamFormatter = new BinaryFormatter();
-                    ModelParamArrayIn = (ArrayList)(OutParamFormatter.Deserialize(OpenFile));
-                    OpenFile.Flush();
-                    OpenFile.Dispose();
+                    using (FileStream OpenFile = new FileStream(SaveDomainPath, FileMode.Open, FileAccess.Read))
+                    {
+                        BinaryFormatter OutParamFormatter = new BinaryFormatter();
+                        ModelParamArrayIn = (ArrayList)(OutParamFormatter.Deserialize(OpenFile));
+                        OpenFile.Flush();
+                        OpenFile.Dispose();
+                    }
+                }
+                catch (Exception ex)
+                {
+                    myMsg.Show(ex.Message, 0, "OK", "Cancel", "");
+                    return;
                 }
             }
             if (ModelParamArrayIn.Count + ModelParamArray.Count > 30)
@@ -413,7 +429,7 @@ namespace LargeFormatVisionProject
 
                 InParam.LowCon2 = OutParam.LowCon2;
                 InParam.HighCon2 = OutParam.HighCon2;
-                InParam.MinL2 = OutParam.MinL; ;
+                InParam.MinL2 = OutParam.MinL2; ;
 
                 InParam.MatchScore2 = OutParam.MatchScore2;
                 InParam.MatchAngle2 = OutParam.MatchAngle2;
@@ -558,13 +574,12 @@ namespace LargeFormatVisionProject
                 if (CreatMatchModels(ref TemParam, Ho_Image))
                 {
                     ListViewItem DataInfoItems = new ListViewItem(new string[] { (i + 1).ToString(), TemParam.ModelName });
-                    listView1.Items.Add(DataInfoItems);
+                    listView1.Invoke((MethodInvoker)delegate { listView1.Items.Add(DataInfoItems); });
                     if (ModelParamArray.Count < 10)
                     {
                         DisplayModel2(TemParam, i, true);
                         AllReturnPreview();
-                        listView1.SendToBack();
-                        listView1.Visible = false;
+                        listView1.Invoke((MethodInvoker)delegate { listView1.SendToBack(); listView1.Visible = false; });
                     }
                     else//多模板
                     {
