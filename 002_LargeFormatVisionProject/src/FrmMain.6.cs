@@ -408,33 +408,41 @@ namespace LargeFormatVisionProject
                 SendMessage(this.MainIntPtr, YM_GENERAL_EVENTS, YM_STARTPHOTO_STATUS, 0);//发送至主窗口修改采集按钮状态
                 FilePath = theDialog.FileName;
 
-                // The previous image is released before its field is replaced.
-                ho_Image.Dispose();
-
-                ho_Image = new HImage(FilePath);
-                if (MConfig.C_EnabledCailb == true)
+                try
                 {
-                    // When calibration is enabled, the loaded image is corrected with the
-                    // distortion map before anything else uses it.
-                    HOperatorSet.MapImage(ho_Image, ho_Map_Distortion, out ho_Image);
+                    // The previous image is released before its field is replaced.
+                    ho_Image.Dispose();
+
+                    ho_Image = new HImage(FilePath);
+                    if (MConfig.C_EnabledCailb == true)
+                    {
+                        // When calibration is enabled, the loaded image is corrected with the
+                        // distortion map before anything else uses it.
+                        HOperatorSet.MapImage(ho_Image, ho_Map_Distortion, out ho_Image);
+                    }
+                    // The map flag is cleared before the run-mode check. In run mode 0,
+                    // CalibrationImage then works on the newly loaded image.
+                    bExistMapData = false;
+                    if (MConfig.O_RunMode == 0)
+                        CalibrationImage();//图像校正,根据采图模式进行判断是否进行图像校正
+
+                    SendImageToMain(ho_Image);
+                    HObject temp = new HObject();
+                    // Matching reads a grayscale file, so a gray copy is written under a fixed name in
+                    // strPath.
+                    HOperatorSet.Rgb1ToGray(ho_Image, out temp);
+
+                    HOperatorSet.WriteImage(temp, "bmp", 0, strPath + "MatchImage");
+                    temp.Dispose();
+                    // The receiver is notified only after the match image has been written to disk.
+                    SendMessage(this.MemoryReceiveHandle, WM_SendImage, 1, 1);
+                    GC.Collect();
                 }
-                // The map flag is cleared before the run-mode check. In run mode 0,
-                // CalibrationImage then works on the newly loaded image.
-                bExistMapData = false;
-                if (MConfig.O_RunMode == 0)
-                    CalibrationImage();//图像校正,根据采图模式进行判断是否进行图像校正
-
-                SendImageToMain(ho_Image);
-                HObject temp = new HObject();
-                // Matching reads a grayscale file, so a gray copy is written under a fixed name in
-                // strPath.
-                HOperatorSet.Rgb1ToGray(ho_Image, out temp);
-
-                HOperatorSet.WriteImage(temp, "bmp", 0, strPath + "MatchImage");
-                temp.Dispose();
-                // The receiver is notified only after the match image has been written to disk.
-                SendMessage(this.MemoryReceiveHandle, WM_SendImage, 1, 1);
-                GC.Collect();
+                catch (Exception ex)
+                {
+                    this.Invoke((Action)(() => { myMsg.Show(ex.Message, 0, "OK", "Cancel", ""); }));
+                    return;
+                }
                 OpenFile.Abort();
             }
         }
@@ -449,10 +457,18 @@ namespace LargeFormatVisionProject
             {
 
                 FilePath = theDialog.FileName;
-                // The image is written as it is currently held, so it already includes any map or
-                // rectification applied at load.
-                HOperatorSet.WriteImage(ho_Image, "bmp", 0, FilePath);
-                GC.Collect();
+                try
+                {
+                    // The image is written as it is currently held, so it already includes any map or
+                    // rectification applied at load.
+                    HOperatorSet.WriteImage(ho_Image, "bmp", 0, FilePath);
+                    GC.Collect();
+                }
+                catch (Exception ex)
+                {
+                    this.Invoke((Action)(() => { myMsg.Show(ex.Message, 0, "OK", "Cancel", ""); }));
+                    return;
+                }
                 SaveFile.Abort();
             }
 
