@@ -831,13 +831,15 @@ namespace LargeFormatVisionProject
                 // Marshal.Copy throws. The catch then returns false, with any fields set before
                 // the throw already changed.
                 SerialGenModelPar.InOuttplExcbyte = new byte[tplExcLength];
-                Marshal.Copy(tplExc, SerialGenModelPar.InOuttplExcbyte, 0, (int)tplExcLength);
+                if (tplExcLength > 0)
+                    Marshal.Copy(tplExc, SerialGenModelPar.InOuttplExcbyte, 0, (int)tplExcLength);
 
 
                 SerialGenModelPar.tplExcLen = tplExcLength;
 
                 SerialGenModelPar.InOut_Tattrbyte = new byte[in_TattrLength];
-                System.Runtime.InteropServices.Marshal.Copy(in_Tattr, SerialGenModelPar.InOut_Tattrbyte, 0, (int)in_TattrLength);
+                if (in_TattrLength > 0)
+                    System.Runtime.InteropServices.Marshal.Copy(in_Tattr, SerialGenModelPar.InOut_Tattrbyte, 0, (int)in_TattrLength);
                 SerialGenModelPar.TattrLen = in_TattrLength;
 
                 SerialGenModelPar.GroupLen = in_GroupLength;
