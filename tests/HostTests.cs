@@ -140,8 +140,14 @@ namespace Tests
             Assert.Greater(vision.hWindowC9.Left, vision.hWindowC1.Right + 107);
             Assert.Greater(vision.hWindowC9.Top, vision.hWindowC1.Bottom + 84);
 
+            // light and thickness boxes left with text that is no number: the settings are saved all the same
+            Field<TextBox>("numLight").Text = "x";
+            Field<TextBox>("dThickness").Text = "-";
+            string ini = Path.Combine(bin, "Config", "ShapeMatchPara.ini");
+            File.Delete(ini);
             host.Close();
             Assert.IsTrue(helper.WaitForExit(5000), "closing the host ends YMMemoryReceive");
+            Assert.IsTrue(File.Exists(ini), "settings saved");
         }
 
         [Test]

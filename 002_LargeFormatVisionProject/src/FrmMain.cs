@@ -614,20 +614,25 @@ namespace LargeFormatVisionProject
             // box.
             MConfig.O_PicLight = ExposureData;
             // An empty box is turned into "0" because Convert.ToInt32 throws FormatException on an
-            // empty string. Any text that is not a number still throws here, before the settings
-            // are saved.
+            // empty string. Any text that is not a whole number leaves the previously loaded
+            // O_PicExposure in place.
             if (numLight.Text == "")
             {
                 numLight.Text = "0";
             }
 
-            MConfig.O_PicExposure = Convert.ToInt32(numLight.Text);
-
-            // A blank thickness box leaves the previously loaded O_Thickness in place, so it is
-            // saved unchanged.
-            if (dThickness.Text != "")
+            int nExposure;
+            if (int.TryParse(numLight.Text, out nExposure))
             {
-                MConfig.O_Thickness = Convert.ToDouble(dThickness.Text);
+                MConfig.O_PicExposure = nExposure;
+            }
+
+            // A thickness box that is blank or not a number leaves the previously loaded
+            // O_Thickness in place, so it is saved unchanged.
+            double dThick;
+            if (double.TryParse(dThickness.Text, out dThick))
+            {
+                MConfig.O_Thickness = dThick;
             }
 
             // Settings are written before any worker thread is aborted or any helper process is
