@@ -71,6 +71,8 @@ namespace LargeFormatVisionProject
         System.Collections.ArrayList ALLModelParam = new System.Collections.ArrayList();
         //是否重新创建模板
         bool IsReCreateTemp = false;
+        //是否重新创建第二模板
+        bool IsReCreateTemp2 = false;
 
         #endregion
 
@@ -1700,6 +1702,11 @@ namespace LargeFormatVisionProject
                         // Control values are saved into MyModelParam first, because CreateTemp
                         // reads its parameters from there and not from the controls.
                         SaveParameter();
+                        if (IsReCreateTemp2)
+                        {
+                            IsReCreateTemp2 = false;
+                            CreateTemp2();
+                        }
                         CreateTemp();
 
                         // The second template set is rebuilt only for modes 2 and 4 while the
@@ -3557,9 +3564,9 @@ namespace LargeFormatVisionProject
                     }
                 }
                 
-                // The second template is built at once on the UI thread, then a full rebuild is
-                // flagged for the worker.
-                CreateTemp2();
+                // The second template and a full rebuild are both flagged for the worker, which
+                // builds the second template first.
+                IsReCreateTemp2 = true;
                 IsReCreateTemp = true;
             }
         }
@@ -3656,7 +3663,7 @@ namespace LargeFormatVisionProject
                     }
                 }
 
-                CreateTemp2();
+                IsReCreateTemp2 = true;
                 IsReCreateTemp = true;
             }
         }

@@ -72,6 +72,8 @@ namespace LargeFormatVisionProject
         int ImageW = 0, ImageH = 0;
         Point StartShow = new Point();
         bool IsReCreateTemp = false;
+        //是否重新创建第二模板
+        bool IsReCreateTemp2 = false;
         byte[] SerbyteData;
         HObject MatchPoints;
         HImage H_ShowImage;
@@ -1268,6 +1270,11 @@ namespace LargeFormatVisionProject
                     try
                     {
                         SaveParameter();
+                        if (IsReCreateTemp2)
+                        {
+                            IsReCreateTemp2 = false;
+                            CreateTemp2();
+                        }
                         CreateTemp();
                         // The left model with the second parameter set is made only in the
                         // left-right modes when second settings are on.
@@ -2927,9 +2934,9 @@ namespace LargeFormatVisionProject
                     return;
                 }
                 SaveParameter();
-                // The left model is rebuilt with the second set on the UI thread, then a full
-                // rebuild is queued.
-                CreateTemp2();
+                // The left model with the second set and a full rebuild are both queued for the
+                // worker, which builds the left model first.
+                IsReCreateTemp2 = true;
                 IsReCreateTemp = true;
             }
         }
@@ -2979,7 +2986,7 @@ namespace LargeFormatVisionProject
                     return;
                 }
                 SaveParameter();
-                CreateTemp2();
+                IsReCreateTemp2 = true;
                 IsReCreateTemp = true;
             }
         }
