@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using System.Diagnostics;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -10,6 +12,8 @@ using HalconDotNet;
 using InteractiveROI;
 using LargeFormatVisionProject;
 using NUnit.Framework;
+using RenveBex;
+using ShapeMatchTool;
 
 namespace Tests
 {
@@ -252,6 +256,50 @@ namespace Tests
                 Assert.AreEqual(8, rois.ROIList.Count);
                 Assert.IsFalse(rois.ROIList.Cast<ROICross>().Any(c => Math.Abs(c.midC - marks[0].X) < 5 && Math.Abs(c.midR - marks[0].Y) < 5));
                 frm.Close();
+            }
+        }
+
+        /// <summary>
+        /// FrmMatchSettingL opened, with the arguments FrmLFormatMatch's MatchSetting passes, on a left-right model
+        /// (mode 2) whose second-position check and match region are on: showing the mode saves the model, and
+        /// it must save them as stored, not the boxes' defaults.
+        /// </summary>
+        [Test]
+        public void MatchSettingLKeepsTheSecondCheckOfALeftRightModel()
+        {
+            Directory.CreateDirectory(dir + "Template2");
+            string file = SaveBmp(dir, 400, 300, g => { g.FillRectangle(Brushes.Black, 70, 110, 60, 60); g.FillRectangle(Brushes.Black, 270, 110, 60, 60); });
+            var config = new Configure(dir);
+            var lang = new LanguageConfig(dir);
+            // Two square features (left, right) around the two squares; the first parameter set within the controls' ranges.
+            var model = new SerialModelParamIn { MatchType = 1, MatchMode = 2, MatchAllNums = 1, ImageProcessMode = 1, Smooth = 1, Contrast = 1,
+                OverlapWidth = 1, OverlapHeight = 1, LowCon = 35, HighCon = 60, MinL = 6, MatchScore = 60, MatchAngle = 180, Greediness = 0.5,
+                FTCount = 2, FTPLength = new[] { 5, 5 }, FTPointsX = new double[] { 50, 150, 150, 50, 50, 250, 350, 350, 250, 250 },
+                FTPointsY = new double[] { 90, 90, 190, 190, 90, 90, 90, 190, 190, 90 }, IsChekSecondPos = 1, M_IsMatchRegion = true };
+            for (int i = 0; i < 3; i++) HOperatorSet.GenEmptyObj(out model.ho_ContoursAffinTrans[i]);
+            var models = new ArrayList { model };
+            var shapes = new[] { new ShapeMatch(), new ShapeMatch(), new ShapeMatch() };
+            IntPtr receiver = IntPtr.Zero;
+            Process helper = null;
+            using (var closer = new DialogCloser())
+            using (var frm = new FrmMatchSettingL(ref config, ref model, ref shapes, new HImage(file), new HObject(), new ArrayList { 0 }, ref models,
+                null, null, null, ref receiver, ref helper, lang, dir))
+            {
+                frm.Show();
+                Application.DoEvents();
+                bool[] shown = { Get<RadioButton>(frm, "radioButton2").Checked, Get<CheckBox>(frm, "ChekSecondPos").Checked,
+                    Get<CheckBox>(frm, "ChekMatchRegion").Checked };
+                // Load's template rebuild on CreateTempThr is let finish: it ends with the right model placed and Match enabled.
+                for (DateTime end = DateTime.Now.AddSeconds(20); DateTime.Now < end && (model.ShapeModelX[1] == 0 || !Get<Button>(frm, "Match").Enabled); )
+                {
+                    System.Threading.Thread.Sleep(20);
+                    Application.DoEvents();
+                }
+                frm.Close();                       // saves again and ends Load's two threads
+                Assert.AreEqual(new[] { true, true, true }, shown, "mode 2, second-position check, match region");
+                Assert.AreEqual(1, model.IsChekSecondPos, "second-position check");
+                Assert.IsTrue(model.M_IsMatchRegion, "match region");
+                Assert.IsEmpty(closer.Seen);
             }
         }
     }

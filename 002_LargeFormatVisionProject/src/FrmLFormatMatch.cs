@@ -254,7 +254,17 @@ namespace LargeFormatVisionProject
             MyImageFile.FilterIndex = 1;
             if (MyImageFile.ShowDialog() == DialogResult.OK)
             {
-                HImage image = new HImage(MyImageFile.FileName);
+                HImage image;
+                try
+                {
+                    image = new HImage(MyImageFile.FileName);
+                }
+                catch (Exception ex)
+                {
+                    myMsg.Show(ex.Message, MsgOK, "OK", "Cancel", "");
+                    MyImageFile.Dispose();
+                    return;
+                }
                 ho_Image = image;
                 HOperatorSet.WriteImage(image, "bmp", 0, "VisionPic\\MatchHImage");
                 HOperatorSet.GetImageSize(ho_Image, out Width, out Height);

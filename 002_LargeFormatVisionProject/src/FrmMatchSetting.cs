@@ -682,7 +682,16 @@ namespace LargeFormatVisionProject
             {
                 // A newly opened image replaces the match image, which is saved again for labels
                 // and for the receiver.
-                MatchHImage = new HImage(dlg.FileName);
+                try
+                {
+                    MatchHImage = new HImage(dlg.FileName);
+                }
+                catch (Exception ex)
+                {
+                    myMsg.Show(ex.Message, MsgOK, "OK", "Cancel", "");
+                    dlg.Dispose();
+                    return;
+                }
 
                 try
                 {

@@ -463,7 +463,17 @@ namespace LargeFormatVisionProject
             fd2.FilterIndex = 1;
             if (fd2.ShowDialog() == DialogResult.OK)
             {
-                HImage file = new HImage(fd2.FileName);
+                HImage file;
+                try
+                {
+                    file = new HImage(fd2.FileName);
+                }
+                catch (Exception ex)
+                {
+                    myMsg.Show(ex.Message, MsgOK, "OK", "Cancel");
+                    fd2.Dispose();
+                    return;
+                }
                 // The loaded image replaces the match image only; the model image and templates
                 // stay as they were.
                 MatchHImage = file;
@@ -2352,22 +2362,6 @@ namespace LargeFormatVisionProject
                     {
                         radioNCCM.Checked = true;
                     }
-                    if (MyModelParam.MatchMode == 1)
-                    {
-                        radioButton1.Checked = true;
-                    }
-                    else if (MyModelParam.MatchMode == 2)
-                    {
-                        radioButton2.Checked = true;
-                    }
-                    else if (MyModelParam.MatchMode == 3)
-                    {
-                        radioButton3.Checked = true;
-                    }
-                    else if (MyModelParam.MatchMode == 4)
-                    {
-                        radioButton4.Checked = true;
-                    }
                     if (MyModelParam.ImageProcessMode == 1)
                     {
                         radioSmooth.Checked = true;
@@ -2397,6 +2391,22 @@ namespace LargeFormatVisionProject
                     else
                     {
                         this.ChekMatchRegion.Checked = false;
+                    }
+                    if (MyModelParam.MatchMode == 1)
+                    {
+                        radioButton1.Checked = true;
+                    }
+                    else if (MyModelParam.MatchMode == 2)
+                    {
+                        radioButton2.Checked = true;
+                    }
+                    else if (MyModelParam.MatchMode == 3)
+                    {
+                        radioButton3.Checked = true;
+                    }
+                    else if (MyModelParam.MatchMode == 4)
+                    {
+                        radioButton4.Checked = true;
                     }
                 }
                 // Track bars are set after the number boxes, so each pair shows the same value. A
