@@ -104,8 +104,8 @@ namespace LargeFormatVisionProject
             }
         }
         /// <summary>
-        /// Runs on the STA worker thread, yet it updates listBoxLib, which belongs to the UI
-        /// thread.
+        /// Runs on the STA worker thread and hands the listBoxLib update to the UI thread, which
+        /// owns the control.
         /// </summary>
         public void LoadLib()
         {
@@ -119,8 +119,12 @@ namespace LargeFormatVisionProject
                 if (LoadVLib != null)
                     LoadVLib.Abort();
             }
-            listBoxLib.Items.Add(System.IO.Path.GetFileName(OpenFile.FileName));
-            ListPaths.Add(OpenFile.FileName);
+            string fileName = OpenFile.FileName;
+            this.Invoke((MethodInvoker)delegate
+            {
+                listBoxLib.Items.Add(System.IO.Path.GetFileName(fileName));
+                ListPaths.Add(fileName);
+            });
             // Ends the worker thread through ThreadAbortException once the file has been added.
             if (LoadVLib != null)
                 LoadVLib.Abort();
@@ -134,7 +138,7 @@ namespace LargeFormatVisionProject
             for (int i = 0; i < PathLength; i++)
             {
                 listBoxLib.Items.Add(Path.GetFileName(LibPaths[i]));
-                ListPaths.Add(LibPaths[i]);
+                ListPaths.Add(Path.GetFullPath(LibPaths[i]));
             }
         }
 
