@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Drawing;
 using System.Drawing.Imaging;
 using HalconDotNet;
@@ -8,7 +9,7 @@ using RenveBex;
 
 namespace Tests
 {
-    /// <summary>ImageProcess's conversions and filters, GetContourClass's channel per process type, FrmScannerCali's sort_pairs.</summary>
+    /// <summary>ImageProcess's conversions and filters, GetContourClass's channel per process type and corners, FrmScannerCali's sort_pairs.</summary>
     public class HalconImageTests
     {
         static Color PatternAt(int r, int c) { return Color.FromArgb((c * 5 + r) % 256, r * 7 % 256, (c * 3 + r * 11) % 256); }
@@ -145,6 +146,19 @@ namespace Tests
                 HObject ch = cc.GetProcessImage(img, t);
                 Assert.AreEqual(expected[t], Row(ch, 0, 4), "process type " + t);
             }
+        }
+
+        [Test]
+        public void ContourCornerAcrossZeroDegreesIsOneTurn()
+        {
+            // a 160 degree turn whose angles pass 360 -> 0 is one corner; a gentle 18 degree bend there is none
+            var num = new ArrayList(); var sum = new ArrayList();
+            new GetContourClass().GetInterestPointSet(new double[] { 100, 100, 100, 60, 20, 340, 300, 260, 260, 260 }, 20, ref num, ref sum);
+            Assert.AreEqual(new[] { 7 }, num.ToArray());
+            Assert.AreEqual(new[] { 6 }, sum.ToArray());
+            num.Clear(); sum.Clear();
+            new GetContourClass().GetInterestPointSet(new double[] { 12, 12, 12, 6, 0, 354, 354, 354 }, 20, ref num, ref sum);
+            Assert.AreEqual(0, num.Count);
         }
 
         [Test]

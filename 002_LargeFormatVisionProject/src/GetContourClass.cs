@@ -1296,19 +1296,19 @@ namespace LargeFormatVisionProject
             {
                 // 计算前后度数之差，<-5时判断为 -1 ，>5时判断为 1 ，都不满足时为 0
                 double deltaDeg = Double_Deg[i - 1] - Double_Deg[i];
-                if (deltaDeg < -5)
-                {
-                    degFlag = -1;
-                }
-                else if (deltaDeg > 5)
-                {
-                    degFlag = 1;
-                }
-                else if (deltaDeg > 180 && deltaDeg < 355)//如果轮廓类型为不同方向.即一个为182度，一个为1度的情况.
+                if (deltaDeg > 180 && deltaDeg < 355)//如果轮廓类型为不同方向.即一个为182度，一个为1度的情况.
                 {
                     degFlag = -1;
                 }
                 else if (deltaDeg < -180 && deltaDeg > -355)
+                {
+                    degFlag = 1;
+                }
+                else if (deltaDeg < -5 && deltaDeg > -355)
+                {
+                    degFlag = -1;
+                }
+                else if (deltaDeg > 5 && deltaDeg < 355)
                 {
                     degFlag = 1;
                 }
@@ -1338,7 +1338,7 @@ namespace LargeFormatVisionProject
                             // A turn above 300 degrees usually means the angle wrapped past 0/360
                             // rather than a real sharp turn. The run is remapped to about
                             // -160..200 and kept only if its true spread is still above MinAngle.
-                            if (tempAngle > 300)// 第一步排除明显的拐角
+                            if (Math.Abs(tempAngle) > 300)// 第一步排除明显的拐角
                             {
                                 //保存上角度距离这几个连续的点的值
                                 ArrayList tempAngleList = new ArrayList();
