@@ -124,7 +124,10 @@ namespace MemoryReceive
                     {
                         BinaryFormatter binFormat = new BinaryFormatter();
                         ModelParamArray.Clear();
-                        ModelParamArray = (ArrayList)binFormat.Deserialize(fs);
+                        if (fs.Length > 0)
+                        {
+                            ModelParamArray = (ArrayList)binFormat.Deserialize(fs);
+                        }
                         fs.Flush();
                         fs.Dispose();
                     }
@@ -889,7 +892,7 @@ namespace MemoryReceive
                     {
                         xml.Serialize(xms, MySerialMatchResults);
                         tmpBytesWrite = new byte[xms.Length];
-                        tmpBytesWrite = xms.GetBuffer();
+                        tmpBytesWrite = xms.ToArray();
                         Logger.Instance.WriteLog("----------MemoryReceive---保存匹配结果到共享内存中------", Logger.LogType.Information, null);
                         MemMatchRes.Write(tmpBytesWrite, 0, tmpBytesWrite.Length);
                         xms.Dispose();
