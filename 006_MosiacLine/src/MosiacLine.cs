@@ -111,6 +111,7 @@ namespace MosiacLine
 
         private void MosaicRun(HObject Image1, HObject Image2, MosaicClass.MosiacDataStruct cds)
         {
+            bool bStateSent = false;
             try
             {
                 // The line objects from the last run are disposed before a new run. The null check
@@ -142,6 +143,7 @@ namespace MosiacLine
                     // lParam 1 means success and -1 means failure. On failure no files are
                     // written.
                     SendMessage(mainHandle, YM_MosaicLINE, YM_RESULT_STATE, 1);
+                    bStateSent = true;
                     #endregion
 
 
@@ -149,6 +151,7 @@ namespace MosiacLine
                 else
                 {
                    SendMessage(mainHandle, YM_MosaicLINE, YM_RESULT_STATE, -1);
+                   bStateSent = true;
                 }
                 // Forces collection after the large HALCON images are released, so memory use does
                 // not build up over repeated runs.
@@ -271,8 +274,13 @@ namespace MosiacLine
                 }
 
             }
-            catch (Exception )
+            catch (Exception ex)
             {
+                if (!bStateSent)
+                {
+                    SendMessage(mainHandle, YM_MosaicLINE, YM_RESULT_STATE, -1);
+                }
+                MessageBox.Show(ex.ToString());
             }
         }
 
