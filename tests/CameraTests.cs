@@ -100,7 +100,7 @@ namespace Tests
         }
 
         /// <summary>Closes the message boxes the code shows while it runs and returns their texts.</summary>
-        static List<string> AnswerMessageBoxes(Action action)
+        internal static List<string> AnswerMessageBoxes(Action action)
         {
             var texts = new List<string>();
             bool done = false;

@@ -243,5 +243,40 @@ namespace Tests
             two.SetComModelRegion(TC, TR, 0, TW, TH);
             Assert.IsFalse(two.CreateComponentModel(2, 10, 20, 5, 5), "two components' levels for one region");
         }
+
+        [Test]
+        public void LeftRightAngleMatchWithSecondPositionCheckFindsEveryCopy()
+        {
+            // as FrmMatchSetting builds them: model 1 finds the part, model 0 (the triangle, left) and
+            // model 2 (the disc and strip, right) are checked near it; the outline is a box round the part
+            var tpl = TemplatePhoto();
+            Func<double, double, double, double, ShapeMatch> model = (x, y, w, h) =>
+            {
+                var sm = new ShapeMatch { m_Image = tpl };
+                sm.SetModelRegion(x, y, 0, w, h);
+                Assert.IsTrue(sm.CreateShapeModel(10, 20, 5));
+                return sm;
+            };
+            var models = new[] { model(TC - 30, TR + 27, 76, 46), model(TC, TR, TW, TH), model(TC + 38, TR - 7, 52, 80) };
+            var param = new SerialModelParamIn
+            {
+                MatchType = 1, FTCount = 3, MatchScore = 50, MatchAngle = 360, Greediness = 0.75, MatchAngle2 = 360,
+                CounterPointsX = new[] { TC - 65, TC + 65, TC + 65, TC - 65 }, CounterPointsY = new[] { TR - 45, TR - 45, TR + 50, TR + 50 },
+                // the second check moves each outline onto the round dark blob (the disc) near it
+                IsChekSecondPos = 1, SecondPosMinGray = 0, SecondPosMaxGray = 100,
+            };
+            int n = 0;
+            double[] px = null, py = null;
+            System.Collections.ArrayList scores;
+            // a failure inside is shown in a message box and gives false
+            bool ok = false;
+            var boxes = CameraTests.AnswerMessageBoxes(() => ok = new ImageProcess().LRAndAngleModelMatch(param, models, Photo(Copies, false, 10), 0, out n, out px, out py, out scores));
+            Assert.IsTrue(ok, "match; " + string.Join("/", boxes));
+            Assert.AreEqual(Copies.Length, n, "matches");
+            Assert.AreEqual(4 * Copies.Length, px.Length, "outline points");
+            foreach (var q in Copies)
+                Assert.AreEqual(1, Enumerable.Range(0, n).Count(k => Math.Abs(px.Skip(4 * k).Take(4).Average() - q[1]) + Math.Abs(py.Skip(4 * k).Take(4).Average() - q[0]) < 90),
+                    "outline at copy " + q[0] + "," + q[1]);
+        }
     }
 }

@@ -1268,11 +1268,20 @@ namespace RenveBex
             else if ((int)(new HTuple(1 < Number)) != 0)
             {
                 // With several blobs, only those with circularity 0.7 to 1 are kept, then the
-                // largest one remains (max_area with a minimum of 70). If none survive, AreaCenter
-                // is expected to yield empty tuples and the exception propagates to the caller's
-                // catch.
+                // largest one remains (max_area with a minimum of 70). If none survive, this
+                // candidate is rejected.
                 HOperatorSet.SelectShape(ho_Regions1, out ho_Regions1, "circularity", "and", 0.7, 1);
                 HOperatorSet.SelectShapeStd(ho_Regions1, out ho_Regions1, "max_area", 70);
+                HOperatorSet.CountObj(ho_Regions1, out Number);
+                if ((int)Number == 0)
+                {
+                    ho_Qx.Dispose();
+                    ho_SearchRegionBase.Dispose();
+                    ho_SearchImage.Dispose();
+                    ho_Regions1.Dispose();
+                    ho_SearchRegion1.Dispose();
+                    return false;
+                }
                 HOperatorSet.AreaCenter(ho_Regions1, out hv_Area, out hv_Row1, out hv_Column1);
             }
             else
@@ -2461,7 +2470,7 @@ namespace RenveBex
                             if (MyModelParam.IsChekSecondPos == 1)
                             {
                                 //搜索框内图像输入，转化后的轮廓点，调整的区分度最小和最大参数
-                                bool SecondResult = SecondMatch(MyShapeMatchsAll[0].m_Image, ref rows2, ref columns2, MyModelParam.SecondPosMinGray, MyModelParam.SecondPosMaxGray, j);
+                                bool SecondResult = SecondMatch(MatchImage, ref rows2, ref columns2, MyModelParam.SecondPosMinGray, MyModelParam.SecondPosMaxGray, j);
                                 if (!SecondResult)
                                 {
                                     nRet = nRet - 1;
@@ -2790,7 +2799,7 @@ namespace RenveBex
                             if (MyModelParam.IsChekSecondPos == 1)
                             {
                                 //搜索框内图像输入，转化后的轮廓点，调整的区分度最小和最大参数
-                                bool SecondResult = SecondMatch(MyShapeMatchsAll[0].m_Image, ref rows2, ref columns2, MyModelParam.SecondPosMinGray, MyModelParam.SecondPosMaxGray, j);
+                                bool SecondResult = SecondMatch(MatchImage, ref rows2, ref columns2, MyModelParam.SecondPosMinGray, MyModelParam.SecondPosMaxGray, j);
                                 if (!SecondResult)
                                 {
                                     nRet = nRet - 1;
@@ -2975,9 +2984,9 @@ namespace RenveBex
                             if (IsContinue == true)
                             {
                                 nRet++;
-                                // In modes 1 to 3 only the score list and count are filled. The
-                                // transformed points in rows2/columns2 are not added to
-                                // AllCountersPX/PY; only mode 4 adds them.
+                                // In modes 1 to 3 the score list and count are filled. The
+                                // transformed points in rows2/columns2 are added to
+                                // AllCountersPX/PY, one array per match, as in mode 4.
                                 MatchScores.Add((int)MyShapeMatchsAll[0].m_score[j]);
                                 
                                 HOperatorSet.HomMat2dIdentity(out homMat2DRotate2);
@@ -2985,6 +2994,8 @@ namespace RenveBex
                                 HOperatorSet.HomMat2dTranslate(homMat2DRotate2, matchx[j] - MyShapeMatchsAll[0].m_ModelX, matchy[j] - MyShapeMatchsAll[0].m_ModelY, out homMat2DRotate2);
                                 
                                 HOperatorSet.AffineTransPoint2d(homMat2DRotate2, MyModelParam.CounterPointsX, MyModelParam.CounterPointsY, out rows2, out columns2);
+                                AllCountersPX.Add(rows2.ToDArr());
+                                AllCountersPY.Add(columns2.ToDArr());
                             }
                             #endregion
                         }
@@ -3107,6 +3118,8 @@ namespace RenveBex
                                 HOperatorSet.HomMat2dRotate(homMat2DRotate2, -(matchangle[j] - MyShapeMatchsAll[1].m_ModelAngle), MyShapeMatchsAll[1].m_ModelX, MyShapeMatchsAll[1].m_ModelY, out homMat2DRotate2);
                                 HOperatorSet.HomMat2dTranslate(homMat2DRotate2, matchx[j] - MyShapeMatchsAll[1].m_ModelX, matchy[j] - MyShapeMatchsAll[1].m_ModelY, out homMat2DRotate2);
                                 HOperatorSet.AffineTransPoint2d(homMat2DRotate2, MyModelParam.CounterPointsX, MyModelParam.CounterPointsY, out rows2, out columns2);
+                                AllCountersPX.Add(rows2.ToDArr());
+                                AllCountersPY.Add(columns2.ToDArr());
                             }
                         }
 
@@ -3237,6 +3250,8 @@ namespace RenveBex
                                 HOperatorSet.HomMat2dRotate(homMat2DRotate2, Angle_LY, matchx[j], matchy[j], out homMat2DRotate2);
 
                                 HOperatorSet.AffineTransPoint2d(homMat2DRotate2, MyModelParam.CounterPointsX, MyModelParam.CounterPointsY, out rows2, out columns2);
+                                AllCountersPX.Add(rows2.ToDArr());
+                                AllCountersPY.Add(columns2.ToDArr());
                             }
                         }
 

@@ -83,7 +83,7 @@ namespace HalconDotNet
         public IntPtr IP { get { return new IntPtr(Strict(Single())); } }
         internal object O { get { return Single(); } }
 
-        internal double[] ToDArr() { return v.Select(ToD).ToArray(); }
+        public double[] ToDArr() { return v.Select(ToD).ToArray(); }
         internal int[] ToIArr() { return v.Select(o => (int)Strict(o)).ToArray(); }
         /// <summary>Indices and integer parameters as the operators read them (whole reals accepted).</summary>
         internal int[] Ints() { return v.Select(o => (int)ToL(o)).ToArray(); }
