@@ -115,7 +115,7 @@ namespace Tests
         {
             var sm = ShapeTemplate();
             Assert.IsTrue(sm.CreateShapeModel(10, 20, 5));
-            // FrmMain.3 moves the contours by the region's centre to draw them over the template
+            // FrmMain.MatchModels moves the contours by the region's centre to draw them over the template
             HObject contours;
             HOperatorSet.GetShapeModelContours(out contours, sm.hv_ModelId, 1);
             HTuple rows = new HTuple(), cols = new HTuple();
@@ -210,7 +210,7 @@ namespace Tests
                 Assert.IsTrue(m.ShapeModelMatchAll(0.5, 0, 2 * Math.PI, 0.75));
                 AssertCopies(Copies, m.m_x, m.m_y, m.m_angle, 0.3);
             }
-            // a contrast the template does not have makes no model (FrmMain.3 then retries lower)
+            // a contrast the template does not have makes no model (FrmMain.MatchModels then retries lower)
             Assert.IsFalse(sm.CreateShapeModel(240, 250, 5));
             Assert.IsNull(sm.hv_ModelId);
         }
