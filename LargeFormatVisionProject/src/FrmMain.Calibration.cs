@@ -77,9 +77,9 @@ namespace LargeFormatVisionProject
 						LoadLibTemp.Start();
 					}
 				}
-				catch (Exception ex2)
+				catch (Exception ex)
 				{
-					myMsg.Show(ex2.Message, 0, "OK", "Cancel", "");
+					myMsg.Show(ex.Message, 0, "OK", "Cancel", "");
 				}
 				return;
 			case 506:
@@ -109,11 +109,11 @@ namespace LargeFormatVisionProject
 							// copying it, so it must be turned into an HObject before it is
 							// disposed. The stride of width*3 assumes rows with no padding, e.g.
 							// 1920 px gives 5760 bytes per row.
-							BM_Image bM_Image = (BM_Image)Marshal.PtrToStructure(m.LParam, typeof(BM_Image));
-							HTuple width = (HTuple)bM_Image.width;
-							HTuple height = (HTuple)bM_Image.height;
-							Bitmap bitmap = new Bitmap((int)width, (int)height, (int)(width * 3), PixelFormat.Format24bppRgb, bM_Image.pBuffer);
-							HOperatorSet.GenImageInterleaved(out ho_Image, bM_Image.pBuffer, "bgr", (int)width, (int)height, 0, "byte", 0, 0, 0, 0, -1, 0);//libgdiplus读24位Scan0缓冲时按32位解析，故直接从缓冲生成图像
+							BM_Image frame = (BM_Image)Marshal.PtrToStructure(m.LParam, typeof(BM_Image));
+							HTuple width = (HTuple)frame.width;
+							HTuple height = (HTuple)frame.height;
+							Bitmap bitmap = new Bitmap((int)width, (int)height, (int)(width * 3), PixelFormat.Format24bppRgb, frame.pBuffer);
+							HOperatorSet.GenImageInterleaved(out ho_Image, frame.pBuffer, "bgr", (int)width, (int)height, 0, "byte", 0, 0, 0, 0, -1, 0);//libgdiplus读24位Scan0缓冲时按32位解析，故直接从缓冲生成图像
 							if (bitmap != null)
 							{
 								bitmap.Dispose();
@@ -126,15 +126,15 @@ namespace LargeFormatVisionProject
 						}
 						else if (MConfig.O_CameraType == 2 || MConfig.O_CameraType == 4)
 						{
-							Bitmap bitmap2 = new Bitmap(strPath + "MosaicImage.bmp");
+							Bitmap mosaicBitmap = new Bitmap(strPath + "MosaicImage.bmp");
 							ho_Image.Dispose();
-							MyImagePro.Bitmap2HObjectBpp24S(bitmap2, out ho_Image);
-							bitmap2.Dispose();
+							MyImagePro.Bitmap2HObjectBpp24S(mosaicBitmap, out ho_Image);
+							mosaicBitmap.Dispose();
 							if (ContinueSnapFlag)
 							{
 								viewController0.clearList();
-								HImage val = new HImage(ho_Image);
-								viewController0.addIconicVar(val);
+								HImage image = new HImage(ho_Image);
+								viewController0.addIconicVar(image);
 								viewController0.repaint();
 							}
 						}
@@ -196,15 +196,15 @@ namespace LargeFormatVisionProject
 		{
 			try
 			{
-				string text = strPath;
-				text += "Cali.param";
-				if (File.Exists(text))
+				string paramPath = strPath;
+				paramPath += "Cali.param";
+				if (File.Exists(paramPath))
 				{
 					// Encoding.Default is the ANSI code page of the system, so the file has to be
 					// written with the same locale.
-					StreamReader streamReader = new StreamReader(text, Encoding.Default);
-					string text2;
-					int num = 0;
+					StreamReader reader = new StreamReader(paramPath, Encoding.Default);
+					string line;
+					int lineIndex = 0;
 					hv_CameraParam = null;
 					hv_CameraParam = new HTuple();
 					hv_NFinalPose = null;
@@ -214,34 +214,34 @@ namespace LargeFormatVisionProject
 					hv_scaleX = new HTuple();
 					hv_scaleY = new HTuple();
 					hv_fileScaleX = new HTuple();
-					while ((text2 = streamReader.ReadLine()) != null)
+					while ((line = reader.ReadLine()) != null)
 					{
-						HTuple val = null;
-						if (num < 14)
+						HTuple hv_Value = null;
+						if (lineIndex < 14)
 						{
-							HOperatorSet.TupleNumber((HTuple)text2, out val);
-							hv_CameraParam.Append(val);
+							HOperatorSet.TupleNumber((HTuple)line, out hv_Value);
+							hv_CameraParam.Append(hv_Value);
 						}
-						else if (num == 21)
+						else if (lineIndex == 21)
 						{
-							HOperatorSet.TupleNumber((HTuple)text2, out val);
-							hv_scaleX = val;
-							hv_fileScaleX = val;
+							HOperatorSet.TupleNumber((HTuple)line, out hv_Value);
+							hv_scaleX = hv_Value;
+							hv_fileScaleX = hv_Value;
 						}
-						else if (num == 22)
+						else if (lineIndex == 22)
 						{
-							HOperatorSet.TupleNumber((HTuple)text2, out val);
-							hv_scaleY = val;
+							HOperatorSet.TupleNumber((HTuple)line, out hv_Value);
+							hv_scaleY = hv_Value;
 						}
 						else
 						{
-							HOperatorSet.TupleNumber((HTuple)text2, out val);
-							hv_NFinalPose.Append(val);
+							HOperatorSet.TupleNumber((HTuple)line, out hv_Value);
+							hv_NFinalPose.Append(hv_Value);
 						}
-						num++;
+						lineIndex++;
 					}
-					streamReader.Close();
-					streamReader.Dispose();
+					reader.Close();
+					reader.Dispose();
 					return true;
 				}
 				myMsg.Show(MyLangConfig.FMain_CalDataErr, 1, MyLangConfig.FMsg_OKButton, MyLangConfig.FMsg_CancelButton, MyLangConfig.FMsg_FrmErr);
@@ -262,8 +262,8 @@ namespace LargeFormatVisionProject
 				HOperatorSet.ReadPose((HTuple)"pose.dat", out hv_CamPose_Distortion);
 				// Elements 10 and 11 of the camera parameters are used below as image width and
 				// height. The map is built at that full size.
-				HTuple val = (HTuple)hv_CamParam_Distortion[10];
-				HTuple val2 = (HTuple)hv_CamParam_Distortion[11];
+				HTuple hv_ImageWidth = (HTuple)hv_CamParam_Distortion[10];
+				HTuple hv_ImageHeight = (HTuple)hv_CamParam_Distortion[11];
 				// Sets the sixth pose element to zero before the origin is moved.
 				hv_CamPose_Distortion[5] = (HTupleElements)0;
 				HOperatorSet.ImagePointsToWorldPlane(hv_CamParam_Distortion, hv_CamPose_Distortion, (HTuple)0, (HTuple)0, (HTuple)"m", out var WorldX, out var WorldY);
@@ -272,15 +272,15 @@ namespace LargeFormatVisionProject
 				HOperatorSet.SetOriginPose(hv_CamPose_Distortion, WorldX, WorldY, (HTuple)0, out hv_CamPose_Distortion);
 				// Projects the centre pixel and its neighbours one column right and one row down.
 				// Their distances give metres per pixel along each axis.
-				HOperatorSet.ImagePointsToWorldPlane(hv_CamParam_Distortion, hv_CamPose_Distortion, (val2 / 2).TupleConcat(val2 / 2).TupleConcat(val2 / 2 + 1), (val / 2).TupleConcat(val / 2 + 1).TupleConcat(val / 2), (HTuple)"m", out var X2, out var Y2);
-				HOperatorSet.DistancePp(X2.TupleSelect((HTuple)0).TupleConcat(X2.TupleSelect((HTuple)0)), Y2.TupleSelect((HTuple)0).TupleConcat(Y2.TupleSelect((HTuple)0)), X2.TupleSelect((HTuple)1).TupleConcat(X2.TupleSelect((HTuple)2)), Y2.TupleSelect((HTuple)1).TupleConcat(Y2.TupleSelect((HTuple)2)), out var Distance);
-				HOperatorSet.DistancePp(X2.TupleSelect((HTuple)0).TupleConcat(X2.TupleSelect((HTuple)0)), Y2.TupleSelect((HTuple)0).TupleConcat(Y2.TupleSelect((HTuple)0)), X2.TupleSelect((HTuple)1).TupleConcat(X2.TupleSelect((HTuple)2)), Y2.TupleSelect((HTuple)1).TupleConcat(Y2.TupleSelect((HTuple)2)), out Distance);
+				HOperatorSet.ImagePointsToWorldPlane(hv_CamParam_Distortion, hv_CamPose_Distortion, (hv_ImageHeight / 2).TupleConcat(hv_ImageHeight / 2).TupleConcat(hv_ImageHeight / 2 + 1), (hv_ImageWidth / 2).TupleConcat(hv_ImageWidth / 2 + 1).TupleConcat(hv_ImageWidth / 2), (HTuple)"m", out var SampleX, out var SampleY);
+				HOperatorSet.DistancePp(SampleX.TupleSelect((HTuple)0).TupleConcat(SampleX.TupleSelect((HTuple)0)), SampleY.TupleSelect((HTuple)0).TupleConcat(SampleY.TupleSelect((HTuple)0)), SampleX.TupleSelect((HTuple)1).TupleConcat(SampleX.TupleSelect((HTuple)2)), SampleY.TupleSelect((HTuple)1).TupleConcat(SampleY.TupleSelect((HTuple)2)), out var Distance);
+				HOperatorSet.DistancePp(SampleX.TupleSelect((HTuple)0).TupleConcat(SampleX.TupleSelect((HTuple)0)), SampleY.TupleSelect((HTuple)0).TupleConcat(SampleY.TupleSelect((HTuple)0)), SampleX.TupleSelect((HTuple)1).TupleConcat(SampleX.TupleSelect((HTuple)2)), SampleY.TupleSelect((HTuple)1).TupleConcat(SampleY.TupleSelect((HTuple)2)), out Distance);
 				// Converts to millimetres: 0.0005 m becomes 0.5 mm per pixel. The map below
 				// divides by 1000 again, so it is built in metres per pixel.
-				HTuple val3 = Distance.TupleSelect((HTuple)0) * 1000.0;
+				HTuple hv_MmPerPixel = Distance.TupleSelect((HTuple)0) * 1000.0;
 				_ = Distance.TupleSelect((HTuple)1) * 1000.0;
 				ho_Map_Distortion.Dispose();
-				HOperatorSet.GenImageToWorldPlaneMap(out ho_Map_Distortion, hv_CamParam_Distortion, hv_CamPose_Distortion, val, val2, val, val2, val3 / 1000.0, (HTuple)"bilinear");
+				HOperatorSet.GenImageToWorldPlaneMap(out ho_Map_Distortion, hv_CamParam_Distortion, hv_CamPose_Distortion, hv_ImageWidth, hv_ImageHeight, hv_ImageWidth, hv_ImageHeight, hv_MmPerPixel / 1000.0, (HTuple)"bilinear");
 				return true;
 			}
 			catch
@@ -294,13 +294,13 @@ namespace LargeFormatVisionProject
 		{
 			try
 			{
-				string text = strPath;
-				text += "Cali2.param";
-				if (File.Exists(text))
+				string paramPath = strPath;
+				paramPath += "Cali2.param";
+				if (File.Exists(paramPath))
 				{
-					StreamReader streamReader = new StreamReader(text, Encoding.Default);
-					string text2;
-					int num = 0;
+					StreamReader reader = new StreamReader(paramPath, Encoding.Default);
+					string line;
+					int lineIndex = 0;
 					hv_CameraParam2 = null;
 					hv_CameraParam2 = new HTuple();
 					hv_NFinalPose2 = null;
@@ -309,33 +309,33 @@ namespace LargeFormatVisionProject
 					hv_scaleY2 = null;
 					hv_scaleX2 = new HTuple();
 					hv_scaleY2 = new HTuple();
-					while ((text2 = streamReader.ReadLine()) != null)
+					while ((line = reader.ReadLine()) != null)
 					{
-						HTuple val = null;
-						if (num < 14)
+						HTuple hv_Value = null;
+						if (lineIndex < 14)
 						{
-							HOperatorSet.TupleNumber((HTuple)text2, out val);
-							hv_CameraParam2.Append(val);
+							HOperatorSet.TupleNumber((HTuple)line, out hv_Value);
+							hv_CameraParam2.Append(hv_Value);
 						}
-						else if (num == 21)
+						else if (lineIndex == 21)
 						{
-							HOperatorSet.TupleNumber((HTuple)text2, out val);
-							hv_scaleX2 = val;
+							HOperatorSet.TupleNumber((HTuple)line, out hv_Value);
+							hv_scaleX2 = hv_Value;
 						}
-						else if (num == 22)
+						else if (lineIndex == 22)
 						{
-							HOperatorSet.TupleNumber((HTuple)text2, out val);
-							hv_scaleY2 = val;
+							HOperatorSet.TupleNumber((HTuple)line, out hv_Value);
+							hv_scaleY2 = hv_Value;
 						}
 						else
 						{
-							HOperatorSet.TupleNumber((HTuple)text2, out val);
-							hv_NFinalPose2.Append(val);
+							HOperatorSet.TupleNumber((HTuple)line, out hv_Value);
+							hv_NFinalPose2.Append(hv_Value);
 						}
-						num++;
+						lineIndex++;
 					}
-					streamReader.Close();
-					streamReader.Dispose();
+					reader.Close();
+					reader.Dispose();
 					return true;
 				}
 				myMsg.Show(MyLangConfig.FMain_CalDataErr, 0, "OK", "Cancel", "");
@@ -364,12 +364,12 @@ namespace LargeFormatVisionProject
 			{
 				// Only one model can be previewed at a time, so any other active entry is cleared
 				// first.
-				for (int num2 = 0; num2 < IsPreview.Length; num2++)
+				for (int i = 0; i < IsPreview.Length; i++)
 				{
-					if (IsPreview[num2])
+					if (IsPreview[i])
 					{
-						IsPreview[num2] = false;
-						listView1.Items[num2].BackColor = System.Drawing.Color.White;
+						IsPreview[i] = false;
+						listView1.Items[i].BackColor = System.Drawing.Color.White;
 					}
 				}
 				listView1.Items[index].BackColor = System.Drawing.Color.Green;
@@ -408,9 +408,9 @@ namespace LargeFormatVisionProject
 			{
 				if (ModelParamArray.Count < 10)
 				{
-					for (int num4 = 0; num4 < ModelParamArray.Count; num4++)
+					for (int i = 0; i < ModelParamArray.Count; i++)
 					{
-						DisplayModel2((SerialModelParamIn)ModelParamArray[num4], num4, true);
+						DisplayModel2((SerialModelParamIn)ModelParamArray[i], i, true);
 					}
 					ClearLastModel(ModelParamArray.Count);
 					listView1.SendToBack();
@@ -418,9 +418,9 @@ namespace LargeFormatVisionProject
 				}
 				else
 				{
-					for (int num6 = 0; num6 < 9; num6++)
+					for (int i = 0; i < 9; i++)
 					{
-						DisplayModel2((SerialModelParamIn)ModelParamArray[num6], num6, true);
+						DisplayModel2((SerialModelParamIn)ModelParamArray[i], i, true);
 					}
 					if (ModelParamArray.Count == 10)
 					{
@@ -472,12 +472,12 @@ namespace LargeFormatVisionProject
 				}
 				// Throws when nothing is selected. The empty catch then ignores the double click.
 				int index = listView1.SelectedItems[0].Index;
-				for (int num2 = 0; num2 < IsPreview.Length; num2++)
+				for (int i = 0; i < IsPreview.Length; i++)
 				{
-					if (IsPreview[num2])
+					if (IsPreview[i])
 					{
-						IsPreview[num2] = false;
-						listView1.Items[num2].BackColor = System.Drawing.Color.White;
+						IsPreview[i] = false;
+						listView1.Items[i].BackColor = System.Drawing.Color.White;
 					}
 				}
 				listView1.Items[index].BackColor = System.Drawing.Color.Green;
@@ -518,18 +518,18 @@ namespace LargeFormatVisionProject
 			{
 				if (!bExistMapData)
 				{
-					HTuple val = null;
+					HTuple hv_SurfacePose = null;
 					HTuple WorldX = null;
 					HTuple WorldY = null;
 					HTuple Distance = null;
 					// Bad thickness text throws here. The catch disposes the map and clears the
 					// flag, so the next frame tries again.
-					double num = Convert.ToDouble(dThickness.Text);
+					double thickness = Convert.ToDouble(dThickness.Text);
 					HOperatorSet.GetImageSize(ho_Image, out hv_Width, out hv_Height);
 					// Moves the plane along z by the thickness divided by the stored scaleX, so
 					// the map is taken at the top surface of the material.
-					HOperatorSet.SetOriginPose(hv_NFinalPose, (HTuple)0, (HTuple)0, (HTuple)(-num) / hv_fileScaleX / 1000.0, out val);
-					HOperatorSet.ImagePointsToWorldPlane(hv_CameraParam, val, (hv_Height / 2).TupleConcat(hv_Height / 2).TupleConcat(hv_Height / 2 + 1), (hv_Width / 2).TupleConcat(hv_Width / 2 + 1).TupleConcat(hv_Width / 2), (HTuple)"m", out WorldX, out WorldY);
+					HOperatorSet.SetOriginPose(hv_NFinalPose, (HTuple)0, (HTuple)0, (HTuple)(-thickness) / hv_fileScaleX / 1000.0, out hv_SurfacePose);
+					HOperatorSet.ImagePointsToWorldPlane(hv_CameraParam, hv_SurfacePose, (hv_Height / 2).TupleConcat(hv_Height / 2).TupleConcat(hv_Height / 2 + 1), (hv_Width / 2).TupleConcat(hv_Width / 2 + 1).TupleConcat(hv_Width / 2), (HTuple)"m", out WorldX, out WorldY);
 					HOperatorSet.DistancePp(WorldX.TupleSelect((HTuple)0).TupleConcat(WorldX.TupleSelect((HTuple)0)), WorldY.TupleSelect((HTuple)0).TupleConcat(WorldY.TupleSelect((HTuple)0)), WorldX.TupleSelect((HTuple)1).TupleConcat(WorldX.TupleSelect((HTuple)2)), WorldY.TupleSelect((HTuple)1).TupleConcat(WorldY.TupleSelect((HTuple)2)), out Distance);
 					HOperatorSet.DistancePp(WorldX.TupleSelect((HTuple)0).TupleConcat(WorldX.TupleSelect((HTuple)0)), WorldY.TupleSelect((HTuple)0).TupleConcat(WorldY.TupleSelect((HTuple)0)), WorldX.TupleSelect((HTuple)1).TupleConcat(WorldX.TupleSelect((HTuple)2)), WorldY.TupleSelect((HTuple)1).TupleConcat(WorldY.TupleSelect((HTuple)2)), out Distance);
 					hv_scaleX = Distance.TupleSelect((HTuple)0) * 1000.0;
@@ -540,58 +540,58 @@ namespace LargeFormatVisionProject
 						// Fits the area to a fixed output height. For example, with areaHeight
 						// 1000, scaleY 0.5 and CutImgHeight 1000: 2000 px / 1000 gives d = 2, and
 						// a width of 1500 / 0.5 / 2 gives 1500 px.
-						double num2 = MConfig.C_areaHeight / hv_scaleY.D;
-						double d = num2 / (double)MConfig.O_CutImgHeight;
-						int num3 = (int)((double)MConfig.C_areaWidth / hv_scaleX.D / d);
+						double areaHeightPx = MConfig.C_areaHeight / hv_scaleY.D;
+						double d = areaHeightPx / (double)MConfig.O_CutImgHeight;
+						int cutImgWidth = (int)((double)MConfig.C_areaWidth / hv_scaleX.D / d);
 						// After cutting, the scales become millimetres per output pixel of the cut
 						// image and no longer describe the camera image.
 						hv_scaleX = (HTuple)(MConfig.C_areaHeight / MConfig.O_CutImgHeight);
-						hv_scaleY = (HTuple)(MConfig.C_areaWidth / num3);
-						HOperatorSet.GenImageToWorldPlaneMap(out ho_Map, hv_CameraParam, val, hv_Width, hv_Height, (HTuple)num3, (HTuple)MConfig.O_CutImgHeight, hv_scaleX / 1000.0, (HTuple)"bilinear");
+						hv_scaleY = (HTuple)(MConfig.C_areaWidth / cutImgWidth);
+						HOperatorSet.GenImageToWorldPlaneMap(out ho_Map, hv_CameraParam, hv_SurfacePose, hv_Width, hv_Height, (HTuple)cutImgWidth, (HTuple)MConfig.O_CutImgHeight, hv_scaleX / 1000.0, (HTuple)"bilinear");
 					}
 					else
 					{
-						HOperatorSet.GenImageToWorldPlaneMap(out ho_Map, hv_CameraParam, val, hv_Width, hv_Height, (HTuple)MConfig.C_areaWidth / hv_scaleX, (HTuple)MConfig.C_areaHeight / hv_scaleY, hv_scaleX / 1000.0, (HTuple)"bilinear");
+						HOperatorSet.GenImageToWorldPlaneMap(out ho_Map, hv_CameraParam, hv_SurfacePose, hv_Width, hv_Height, (HTuple)MConfig.C_areaWidth / hv_scaleX, (HTuple)MConfig.C_areaHeight / hv_scaleY, hv_scaleX / 1000.0, (HTuple)"bilinear");
 					}
 					System.GC.Collect();
 					System.GC.WaitForPendingFinalizers();
-					HObject val3 = new HObject();
+					HObject ho_MapTemp = new HObject();
 					// Coordinate 0 mirrors rows, 2 mirrors columns and 3 mirrors both. Any other
 					// value leaves the map unchanged. Mirroring the map itself means every frame
 					// comes out flipped with no cost per frame.
 					switch (MConfig.C_Coordinate)
 					{
 					case 0:
-						val3.Dispose();
-						HOperatorSet.CopyObj(ho_Map, out val3, (HTuple)1, (HTuple)1);
+						ho_MapTemp.Dispose();
+						HOperatorSet.CopyObj(ho_Map, out ho_MapTemp, (HTuple)1, (HTuple)1);
 						ho_Map.Dispose();
-						HOperatorSet.MirrorImage(val3, out ho_Map, (HTuple)"row");
+						HOperatorSet.MirrorImage(ho_MapTemp, out ho_Map, (HTuple)"row");
 						break;
 					case 2:
-						val3.Dispose();
-						HOperatorSet.CopyObj(ho_Map, out val3, (HTuple)1, (HTuple)1);
+						ho_MapTemp.Dispose();
+						HOperatorSet.CopyObj(ho_Map, out ho_MapTemp, (HTuple)1, (HTuple)1);
 						ho_Map.Dispose();
-						HOperatorSet.MirrorImage(val3, out ho_Map, (HTuple)"column");
+						HOperatorSet.MirrorImage(ho_MapTemp, out ho_Map, (HTuple)"column");
 						break;
 					case 3:
-						val3.Dispose();
-						HOperatorSet.MirrorImage(ho_Map, out val3, (HTuple)"row");
+						ho_MapTemp.Dispose();
+						HOperatorSet.MirrorImage(ho_Map, out ho_MapTemp, (HTuple)"row");
 						ho_Map.Dispose();
-						HOperatorSet.MirrorImage(val3, out ho_Map, (HTuple)"column");
+						HOperatorSet.MirrorImage(ho_MapTemp, out ho_Map, (HTuple)"column");
 						break;
 					}
-					val3.Dispose();
+					ho_MapTemp.Dispose();
 					bExistMapData = true;
 					Logger.Instance.WriteLog("重新获取标定Map成功！", Logger.LogType.Information);
 				}
-				HObject val4 = new HObject();
-				val4.Dispose();
-				HOperatorSet.MapImage(ho_Image, ho_Map, out val4);
+				HObject ho_MappedImage = new HObject();
+				ho_MappedImage.Dispose();
+				HOperatorSet.MapImage(ho_Image, ho_Map, out ho_MappedImage);
 				ho_Image.Dispose();
 				// Stretches the rows by scaleX/scaleY so that pixels are square. For example,
 				// 0.5/0.4 makes the image 1.25 times taller.
-				HOperatorSet.ZoomImageFactor(val4, out ho_Image, (HTuple)1, hv_scaleX / hv_scaleY, (HTuple)"bilinear");
-				val4.Dispose();
+				HOperatorSet.ZoomImageFactor(ho_MappedImage, out ho_Image, (HTuple)1, hv_scaleX / hv_scaleY, (HTuple)"bilinear");
+				ho_MappedImage.Dispose();
 				Logger.Instance.WriteLog("标定图片成功！", Logger.LogType.Information);
 				result = true;
 			}
@@ -613,22 +613,22 @@ namespace LargeFormatVisionProject
 			{
 				if (!bExistMapData2)
 				{
-					HTuple val = null;
+					HTuple hv_SurfacePose = null;
 					HTuple X = null;
 					HTuple Y = null;
 					HTuple Distance = null;
-					double num = Convert.ToDouble(dThickness.Text);
+					double thickness = Convert.ToDouble(dThickness.Text);
 					ho_Map2.Dispose();
 					HOperatorSet.GetImageSize(ho_Image2, out hv_Width2, out hv_Height2);
-					HOperatorSet.SetOriginPose(hv_NFinalPose2, (HTuple)0, (HTuple)0, (HTuple)(-num) / hv_scaleX2 / 1000.0, out val);
-					HOperatorSet.ImagePointsToWorldPlane(hv_CameraParam2, val, (hv_Height2 / 2).TupleConcat(hv_Height2 / 2).TupleConcat(hv_Height2 / 2 + 1), (hv_Width2 / 2).TupleConcat(hv_Width2 / 2 + 1).TupleConcat(hv_Width2 / 2), (HTuple)"m", out X, out Y);
+					HOperatorSet.SetOriginPose(hv_NFinalPose2, (HTuple)0, (HTuple)0, (HTuple)(-thickness) / hv_scaleX2 / 1000.0, out hv_SurfacePose);
+					HOperatorSet.ImagePointsToWorldPlane(hv_CameraParam2, hv_SurfacePose, (hv_Height2 / 2).TupleConcat(hv_Height2 / 2).TupleConcat(hv_Height2 / 2 + 1), (hv_Width2 / 2).TupleConcat(hv_Width2 / 2 + 1).TupleConcat(hv_Width2 / 2), (HTuple)"m", out X, out Y);
 					HOperatorSet.DistancePp(X.TupleSelect((HTuple)0).TupleConcat(X.TupleSelect((HTuple)0)), Y.TupleSelect((HTuple)0).TupleConcat(Y.TupleSelect((HTuple)0)), X.TupleSelect((HTuple)1).TupleConcat(X.TupleSelect((HTuple)2)), Y.TupleSelect((HTuple)1).TupleConcat(Y.TupleSelect((HTuple)2)), out Distance);
 					HOperatorSet.DistancePp(X.TupleSelect((HTuple)0).TupleConcat(X.TupleSelect((HTuple)0)), Y.TupleSelect((HTuple)0).TupleConcat(Y.TupleSelect((HTuple)0)), X.TupleSelect((HTuple)1).TupleConcat(X.TupleSelect((HTuple)2)), Y.TupleSelect((HTuple)1).TupleConcat(Y.TupleSelect((HTuple)2)), out Distance);
 					hv_scaleX2 = Distance.TupleSelect((HTuple)0) * 1000.0;
 					hv_scaleY2 = Distance.TupleSelect((HTuple)1) * 1000.0;
 					// The output height is PHOTO_STATE divided by scaleX2, and the width stays at
 					// the camera width.
-					HOperatorSet.GenImageToWorldPlaneMap(out ho_Map2, hv_CameraParam2, val, hv_Width2, hv_Height2, hv_Width2, (HTuple)PHOTO_STATE / hv_scaleX2, hv_scaleX2 / 1000.0, (HTuple)"bilinear");
+					HOperatorSet.GenImageToWorldPlaneMap(out ho_Map2, hv_CameraParam2, hv_SurfacePose, hv_Width2, hv_Height2, hv_Width2, (HTuple)PHOTO_STATE / hv_scaleX2, hv_scaleX2 / 1000.0, (HTuple)"bilinear");
 					System.GC.Collect();
 					System.GC.WaitForPendingFinalizers();
 					bExistMapData2 = true;
