@@ -110,8 +110,8 @@ namespace LargeFormatVisionProject
 							// disposed. The stride of width*3 assumes rows with no padding, e.g.
 							// 1920 px gives 5760 bytes per row.
 							BM_Image frame = (BM_Image)Marshal.PtrToStructure(m.LParam, typeof(BM_Image));
-							HTuple width = (HTuple)frame.width;
-							HTuple height = (HTuple)frame.height;
+							HTuple width = frame.width;
+							HTuple height = frame.height;
 							Bitmap bitmap = new Bitmap((int)width, (int)height, (int)(width * 3), PixelFormat.Format24bppRgb, frame.pBuffer);
 							HOperatorSet.GenImageInterleaved(out ho_Image, frame.pBuffer, "bgr", (int)width, (int)height, 0, "byte", 0, 0, 0, 0, -1, 0);//libgdiplus读24位Scan0缓冲时按32位解析，故直接从缓冲生成图像
 							if (bitmap != null)
@@ -143,7 +143,7 @@ namespace LargeFormatVisionProject
 						// the geometry left by the step before it.
 						if (MConfig.O_Cam1RotAngle != 0)
 						{
-							HOperatorSet.RotateImage(ho_Image, out ho_Image, (HTuple)MConfig.O_Cam1RotAngle, (HTuple)"constant");
+							HOperatorSet.RotateImage(ho_Image, out ho_Image, MConfig.O_Cam1RotAngle, "constant");
 						}
 						if (MConfig.C_EnabledCailb)
 						{
@@ -219,23 +219,23 @@ namespace LargeFormatVisionProject
 						HTuple hv_Value = null;
 						if (lineIndex < 14)
 						{
-							HOperatorSet.TupleNumber((HTuple)line, out hv_Value);
+							HOperatorSet.TupleNumber(line, out hv_Value);
 							hv_CameraParam.Append(hv_Value);
 						}
 						else if (lineIndex == 21)
 						{
-							HOperatorSet.TupleNumber((HTuple)line, out hv_Value);
+							HOperatorSet.TupleNumber(line, out hv_Value);
 							hv_scaleX = hv_Value;
 							hv_fileScaleX = hv_Value;
 						}
 						else if (lineIndex == 22)
 						{
-							HOperatorSet.TupleNumber((HTuple)line, out hv_Value);
+							HOperatorSet.TupleNumber(line, out hv_Value);
 							hv_scaleY = hv_Value;
 						}
 						else
 						{
-							HOperatorSet.TupleNumber((HTuple)line, out hv_Value);
+							HOperatorSet.TupleNumber(line, out hv_Value);
 							hv_NFinalPose.Append(hv_Value);
 						}
 						lineIndex++;
@@ -258,29 +258,29 @@ namespace LargeFormatVisionProject
 		{
 			try
 			{
-				HOperatorSet.ReadCamPar((HTuple)"parameters.dat", out hv_CamParam_Distortion);
-				HOperatorSet.ReadPose((HTuple)"pose.dat", out hv_CamPose_Distortion);
+				HOperatorSet.ReadCamPar("parameters.dat", out hv_CamParam_Distortion);
+				HOperatorSet.ReadPose("pose.dat", out hv_CamPose_Distortion);
 				// Elements 10 and 11 of the camera parameters are used below as image width and
 				// height. The map is built at that full size.
-				HTuple hv_ImageWidth = (HTuple)hv_CamParam_Distortion[10];
-				HTuple hv_ImageHeight = (HTuple)hv_CamParam_Distortion[11];
+				HTuple hv_ImageWidth = hv_CamParam_Distortion[10];
+				HTuple hv_ImageHeight = hv_CamParam_Distortion[11];
 				// Sets the sixth pose element to zero before the origin is moved.
-				hv_CamPose_Distortion[5] = (HTupleElements)0;
-				HOperatorSet.ImagePointsToWorldPlane(hv_CamParam_Distortion, hv_CamPose_Distortion, (HTuple)0, (HTuple)0, (HTuple)"m", out var WorldX, out var WorldY);
+				hv_CamPose_Distortion[5] = 0;
+				HOperatorSet.ImagePointsToWorldPlane(hv_CamParam_Distortion, hv_CamPose_Distortion, 0, 0, "m", out var WorldX, out var WorldY);
 				// Moves the world origin to the point seen at pixel (0,0), so the map starts at
 				// the image corner.
-				HOperatorSet.SetOriginPose(hv_CamPose_Distortion, WorldX, WorldY, (HTuple)0, out hv_CamPose_Distortion);
+				HOperatorSet.SetOriginPose(hv_CamPose_Distortion, WorldX, WorldY, 0, out hv_CamPose_Distortion);
 				// Projects the centre pixel and its neighbours one column right and one row down.
 				// Their distances give metres per pixel along each axis.
-				HOperatorSet.ImagePointsToWorldPlane(hv_CamParam_Distortion, hv_CamPose_Distortion, (hv_ImageHeight / 2).TupleConcat(hv_ImageHeight / 2).TupleConcat(hv_ImageHeight / 2 + 1), (hv_ImageWidth / 2).TupleConcat(hv_ImageWidth / 2 + 1).TupleConcat(hv_ImageWidth / 2), (HTuple)"m", out var SampleX, out var SampleY);
-				HOperatorSet.DistancePp(SampleX.TupleSelect((HTuple)0).TupleConcat(SampleX.TupleSelect((HTuple)0)), SampleY.TupleSelect((HTuple)0).TupleConcat(SampleY.TupleSelect((HTuple)0)), SampleX.TupleSelect((HTuple)1).TupleConcat(SampleX.TupleSelect((HTuple)2)), SampleY.TupleSelect((HTuple)1).TupleConcat(SampleY.TupleSelect((HTuple)2)), out var Distance);
-				HOperatorSet.DistancePp(SampleX.TupleSelect((HTuple)0).TupleConcat(SampleX.TupleSelect((HTuple)0)), SampleY.TupleSelect((HTuple)0).TupleConcat(SampleY.TupleSelect((HTuple)0)), SampleX.TupleSelect((HTuple)1).TupleConcat(SampleX.TupleSelect((HTuple)2)), SampleY.TupleSelect((HTuple)1).TupleConcat(SampleY.TupleSelect((HTuple)2)), out Distance);
+				HOperatorSet.ImagePointsToWorldPlane(hv_CamParam_Distortion, hv_CamPose_Distortion, (hv_ImageHeight / 2).TupleConcat(hv_ImageHeight / 2).TupleConcat(hv_ImageHeight / 2 + 1), (hv_ImageWidth / 2).TupleConcat(hv_ImageWidth / 2 + 1).TupleConcat(hv_ImageWidth / 2), "m", out var SampleX, out var SampleY);
+				HOperatorSet.DistancePp(SampleX.TupleSelect(0).TupleConcat(SampleX.TupleSelect(0)), SampleY.TupleSelect(0).TupleConcat(SampleY.TupleSelect(0)), SampleX.TupleSelect(1).TupleConcat(SampleX.TupleSelect(2)), SampleY.TupleSelect(1).TupleConcat(SampleY.TupleSelect(2)), out var Distance);
+				HOperatorSet.DistancePp(SampleX.TupleSelect(0).TupleConcat(SampleX.TupleSelect(0)), SampleY.TupleSelect(0).TupleConcat(SampleY.TupleSelect(0)), SampleX.TupleSelect(1).TupleConcat(SampleX.TupleSelect(2)), SampleY.TupleSelect(1).TupleConcat(SampleY.TupleSelect(2)), out Distance);
 				// Converts to millimetres: 0.0005 m becomes 0.5 mm per pixel. The map below
 				// divides by 1000 again, so it is built in metres per pixel.
-				HTuple hv_MmPerPixel = Distance.TupleSelect((HTuple)0) * 1000.0;
-				_ = Distance.TupleSelect((HTuple)1) * 1000.0;
+				HTuple hv_MmPerPixel = Distance.TupleSelect(0) * 1000.0;
+				_ = Distance.TupleSelect(1) * 1000.0;
 				ho_Map_Distortion.Dispose();
-				HOperatorSet.GenImageToWorldPlaneMap(out ho_Map_Distortion, hv_CamParam_Distortion, hv_CamPose_Distortion, hv_ImageWidth, hv_ImageHeight, hv_ImageWidth, hv_ImageHeight, hv_MmPerPixel / 1000.0, (HTuple)"bilinear");
+				HOperatorSet.GenImageToWorldPlaneMap(out ho_Map_Distortion, hv_CamParam_Distortion, hv_CamPose_Distortion, hv_ImageWidth, hv_ImageHeight, hv_ImageWidth, hv_ImageHeight, hv_MmPerPixel / 1000.0, "bilinear");
 				return true;
 			}
 			catch
@@ -314,22 +314,22 @@ namespace LargeFormatVisionProject
 						HTuple hv_Value = null;
 						if (lineIndex < 14)
 						{
-							HOperatorSet.TupleNumber((HTuple)line, out hv_Value);
+							HOperatorSet.TupleNumber(line, out hv_Value);
 							hv_CameraParam2.Append(hv_Value);
 						}
 						else if (lineIndex == 21)
 						{
-							HOperatorSet.TupleNumber((HTuple)line, out hv_Value);
+							HOperatorSet.TupleNumber(line, out hv_Value);
 							hv_scaleX2 = hv_Value;
 						}
 						else if (lineIndex == 22)
 						{
-							HOperatorSet.TupleNumber((HTuple)line, out hv_Value);
+							HOperatorSet.TupleNumber(line, out hv_Value);
 							hv_scaleY2 = hv_Value;
 						}
 						else
 						{
-							HOperatorSet.TupleNumber((HTuple)line, out hv_Value);
+							HOperatorSet.TupleNumber(line, out hv_Value);
 							hv_NFinalPose2.Append(hv_Value);
 						}
 						lineIndex++;
@@ -528,12 +528,12 @@ namespace LargeFormatVisionProject
 					HOperatorSet.GetImageSize(ho_Image, out hv_Width, out hv_Height);
 					// Moves the plane along z by the thickness divided by the stored scaleX, so
 					// the map is taken at the top surface of the material.
-					HOperatorSet.SetOriginPose(hv_NFinalPose, (HTuple)0, (HTuple)0, (HTuple)(-thickness) / hv_fileScaleX / 1000.0, out hv_SurfacePose);
-					HOperatorSet.ImagePointsToWorldPlane(hv_CameraParam, hv_SurfacePose, (hv_Height / 2).TupleConcat(hv_Height / 2).TupleConcat(hv_Height / 2 + 1), (hv_Width / 2).TupleConcat(hv_Width / 2 + 1).TupleConcat(hv_Width / 2), (HTuple)"m", out WorldX, out WorldY);
-					HOperatorSet.DistancePp(WorldX.TupleSelect((HTuple)0).TupleConcat(WorldX.TupleSelect((HTuple)0)), WorldY.TupleSelect((HTuple)0).TupleConcat(WorldY.TupleSelect((HTuple)0)), WorldX.TupleSelect((HTuple)1).TupleConcat(WorldX.TupleSelect((HTuple)2)), WorldY.TupleSelect((HTuple)1).TupleConcat(WorldY.TupleSelect((HTuple)2)), out Distance);
-					HOperatorSet.DistancePp(WorldX.TupleSelect((HTuple)0).TupleConcat(WorldX.TupleSelect((HTuple)0)), WorldY.TupleSelect((HTuple)0).TupleConcat(WorldY.TupleSelect((HTuple)0)), WorldX.TupleSelect((HTuple)1).TupleConcat(WorldX.TupleSelect((HTuple)2)), WorldY.TupleSelect((HTuple)1).TupleConcat(WorldY.TupleSelect((HTuple)2)), out Distance);
-					hv_scaleX = Distance.TupleSelect((HTuple)0) * 1000.0;
-					hv_scaleY = Distance.TupleSelect((HTuple)1) * 1000.0;
+					HOperatorSet.SetOriginPose(hv_NFinalPose, 0, 0, (HTuple)(-thickness) / hv_fileScaleX / 1000.0, out hv_SurfacePose);
+					HOperatorSet.ImagePointsToWorldPlane(hv_CameraParam, hv_SurfacePose, (hv_Height / 2).TupleConcat(hv_Height / 2).TupleConcat(hv_Height / 2 + 1), (hv_Width / 2).TupleConcat(hv_Width / 2 + 1).TupleConcat(hv_Width / 2), "m", out WorldX, out WorldY);
+					HOperatorSet.DistancePp(WorldX.TupleSelect(0).TupleConcat(WorldX.TupleSelect(0)), WorldY.TupleSelect(0).TupleConcat(WorldY.TupleSelect(0)), WorldX.TupleSelect(1).TupleConcat(WorldX.TupleSelect(2)), WorldY.TupleSelect(1).TupleConcat(WorldY.TupleSelect(2)), out Distance);
+					HOperatorSet.DistancePp(WorldX.TupleSelect(0).TupleConcat(WorldX.TupleSelect(0)), WorldY.TupleSelect(0).TupleConcat(WorldY.TupleSelect(0)), WorldX.TupleSelect(1).TupleConcat(WorldX.TupleSelect(2)), WorldY.TupleSelect(1).TupleConcat(WorldY.TupleSelect(2)), out Distance);
+					hv_scaleX = Distance.TupleSelect(0) * 1000.0;
+					hv_scaleY = Distance.TupleSelect(1) * 1000.0;
 					ho_Map.Dispose();
 					if (MConfig.O_IsCutImg)
 					{
@@ -545,13 +545,13 @@ namespace LargeFormatVisionProject
 						int cutImgWidth = (int)((double)MConfig.C_areaWidth / hv_scaleX.D / d);
 						// After cutting, the scales become millimetres per output pixel of the cut
 						// image and no longer describe the camera image.
-						hv_scaleX = (HTuple)(MConfig.C_areaHeight / MConfig.O_CutImgHeight);
-						hv_scaleY = (HTuple)(MConfig.C_areaWidth / cutImgWidth);
-						HOperatorSet.GenImageToWorldPlaneMap(out ho_Map, hv_CameraParam, hv_SurfacePose, hv_Width, hv_Height, (HTuple)cutImgWidth, (HTuple)MConfig.O_CutImgHeight, hv_scaleX / 1000.0, (HTuple)"bilinear");
+						hv_scaleX = MConfig.C_areaHeight / MConfig.O_CutImgHeight;
+						hv_scaleY = MConfig.C_areaWidth / cutImgWidth;
+						HOperatorSet.GenImageToWorldPlaneMap(out ho_Map, hv_CameraParam, hv_SurfacePose, hv_Width, hv_Height, cutImgWidth, MConfig.O_CutImgHeight, hv_scaleX / 1000.0, "bilinear");
 					}
 					else
 					{
-						HOperatorSet.GenImageToWorldPlaneMap(out ho_Map, hv_CameraParam, hv_SurfacePose, hv_Width, hv_Height, (HTuple)MConfig.C_areaWidth / hv_scaleX, (HTuple)MConfig.C_areaHeight / hv_scaleY, hv_scaleX / 1000.0, (HTuple)"bilinear");
+						HOperatorSet.GenImageToWorldPlaneMap(out ho_Map, hv_CameraParam, hv_SurfacePose, hv_Width, hv_Height, (HTuple)MConfig.C_areaWidth / hv_scaleX, (HTuple)MConfig.C_areaHeight / hv_scaleY, hv_scaleX / 1000.0, "bilinear");
 					}
 					System.GC.Collect();
 					System.GC.WaitForPendingFinalizers();
@@ -563,21 +563,21 @@ namespace LargeFormatVisionProject
 					{
 					case 0:
 						ho_MapTemp.Dispose();
-						HOperatorSet.CopyObj(ho_Map, out ho_MapTemp, (HTuple)1, (HTuple)1);
+						HOperatorSet.CopyObj(ho_Map, out ho_MapTemp, 1, 1);
 						ho_Map.Dispose();
-						HOperatorSet.MirrorImage(ho_MapTemp, out ho_Map, (HTuple)"row");
+						HOperatorSet.MirrorImage(ho_MapTemp, out ho_Map, "row");
 						break;
 					case 2:
 						ho_MapTemp.Dispose();
-						HOperatorSet.CopyObj(ho_Map, out ho_MapTemp, (HTuple)1, (HTuple)1);
+						HOperatorSet.CopyObj(ho_Map, out ho_MapTemp, 1, 1);
 						ho_Map.Dispose();
-						HOperatorSet.MirrorImage(ho_MapTemp, out ho_Map, (HTuple)"column");
+						HOperatorSet.MirrorImage(ho_MapTemp, out ho_Map, "column");
 						break;
 					case 3:
 						ho_MapTemp.Dispose();
-						HOperatorSet.MirrorImage(ho_Map, out ho_MapTemp, (HTuple)"row");
+						HOperatorSet.MirrorImage(ho_Map, out ho_MapTemp, "row");
 						ho_Map.Dispose();
-						HOperatorSet.MirrorImage(ho_MapTemp, out ho_Map, (HTuple)"column");
+						HOperatorSet.MirrorImage(ho_MapTemp, out ho_Map, "column");
 						break;
 					}
 					ho_MapTemp.Dispose();
@@ -590,7 +590,7 @@ namespace LargeFormatVisionProject
 				ho_Image.Dispose();
 				// Stretches the rows by scaleX/scaleY so that pixels are square. For example,
 				// 0.5/0.4 makes the image 1.25 times taller.
-				HOperatorSet.ZoomImageFactor(ho_MappedImage, out ho_Image, (HTuple)1, hv_scaleX / hv_scaleY, (HTuple)"bilinear");
+				HOperatorSet.ZoomImageFactor(ho_MappedImage, out ho_Image, 1, hv_scaleX / hv_scaleY, "bilinear");
 				ho_MappedImage.Dispose();
 				Logger.Instance.WriteLog("标定图片成功！", Logger.LogType.Information);
 				result = true;
@@ -620,15 +620,15 @@ namespace LargeFormatVisionProject
 					double thickness = Convert.ToDouble(dThickness.Text);
 					ho_Map2.Dispose();
 					HOperatorSet.GetImageSize(ho_Image2, out hv_Width2, out hv_Height2);
-					HOperatorSet.SetOriginPose(hv_NFinalPose2, (HTuple)0, (HTuple)0, (HTuple)(-thickness) / hv_scaleX2 / 1000.0, out hv_SurfacePose);
-					HOperatorSet.ImagePointsToWorldPlane(hv_CameraParam2, hv_SurfacePose, (hv_Height2 / 2).TupleConcat(hv_Height2 / 2).TupleConcat(hv_Height2 / 2 + 1), (hv_Width2 / 2).TupleConcat(hv_Width2 / 2 + 1).TupleConcat(hv_Width2 / 2), (HTuple)"m", out X, out Y);
-					HOperatorSet.DistancePp(X.TupleSelect((HTuple)0).TupleConcat(X.TupleSelect((HTuple)0)), Y.TupleSelect((HTuple)0).TupleConcat(Y.TupleSelect((HTuple)0)), X.TupleSelect((HTuple)1).TupleConcat(X.TupleSelect((HTuple)2)), Y.TupleSelect((HTuple)1).TupleConcat(Y.TupleSelect((HTuple)2)), out Distance);
-					HOperatorSet.DistancePp(X.TupleSelect((HTuple)0).TupleConcat(X.TupleSelect((HTuple)0)), Y.TupleSelect((HTuple)0).TupleConcat(Y.TupleSelect((HTuple)0)), X.TupleSelect((HTuple)1).TupleConcat(X.TupleSelect((HTuple)2)), Y.TupleSelect((HTuple)1).TupleConcat(Y.TupleSelect((HTuple)2)), out Distance);
-					hv_scaleX2 = Distance.TupleSelect((HTuple)0) * 1000.0;
-					hv_scaleY2 = Distance.TupleSelect((HTuple)1) * 1000.0;
+					HOperatorSet.SetOriginPose(hv_NFinalPose2, 0, 0, (HTuple)(-thickness) / hv_scaleX2 / 1000.0, out hv_SurfacePose);
+					HOperatorSet.ImagePointsToWorldPlane(hv_CameraParam2, hv_SurfacePose, (hv_Height2 / 2).TupleConcat(hv_Height2 / 2).TupleConcat(hv_Height2 / 2 + 1), (hv_Width2 / 2).TupleConcat(hv_Width2 / 2 + 1).TupleConcat(hv_Width2 / 2), "m", out X, out Y);
+					HOperatorSet.DistancePp(X.TupleSelect(0).TupleConcat(X.TupleSelect(0)), Y.TupleSelect(0).TupleConcat(Y.TupleSelect(0)), X.TupleSelect(1).TupleConcat(X.TupleSelect(2)), Y.TupleSelect(1).TupleConcat(Y.TupleSelect(2)), out Distance);
+					HOperatorSet.DistancePp(X.TupleSelect(0).TupleConcat(X.TupleSelect(0)), Y.TupleSelect(0).TupleConcat(Y.TupleSelect(0)), X.TupleSelect(1).TupleConcat(X.TupleSelect(2)), Y.TupleSelect(1).TupleConcat(Y.TupleSelect(2)), out Distance);
+					hv_scaleX2 = Distance.TupleSelect(0) * 1000.0;
+					hv_scaleY2 = Distance.TupleSelect(1) * 1000.0;
 					// The output height is PHOTO_STATE divided by scaleX2, and the width stays at
 					// the camera width.
-					HOperatorSet.GenImageToWorldPlaneMap(out ho_Map2, hv_CameraParam2, hv_SurfacePose, hv_Width2, hv_Height2, hv_Width2, (HTuple)PHOTO_STATE / hv_scaleX2, hv_scaleX2 / 1000.0, (HTuple)"bilinear");
+					HOperatorSet.GenImageToWorldPlaneMap(out ho_Map2, hv_CameraParam2, hv_SurfacePose, hv_Width2, hv_Height2, hv_Width2, (HTuple)PHOTO_STATE / hv_scaleX2, hv_scaleX2 / 1000.0, "bilinear");
 					System.GC.Collect();
 					System.GC.WaitForPendingFinalizers();
 					bExistMapData2 = true;
@@ -637,8 +637,8 @@ namespace LargeFormatVisionProject
 				// This second path writes its results back into ho_Image2 in place, where the
 				// first path uses a temporary image.
 				HOperatorSet.MapImage(ho_Image2, ho_Map2, out ho_Image2);
-				HOperatorSet.MirrorImage(ho_Image2, out ho_Image2, (HTuple)"column");
-				HOperatorSet.ZoomImageFactor(ho_Image2, out ho_Image2, (HTuple)1, hv_scaleX2 / hv_scaleY2, (HTuple)"bilinear");
+				HOperatorSet.MirrorImage(ho_Image2, out ho_Image2, "column");
+				HOperatorSet.ZoomImageFactor(ho_Image2, out ho_Image2, 1, hv_scaleX2 / hv_scaleY2, "bilinear");
 				Logger.Instance.WriteLog("标定图片成功send！", Logger.LogType.Information);
 				result = true;
 			}
