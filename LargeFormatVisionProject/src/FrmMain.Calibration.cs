@@ -205,12 +205,8 @@ namespace LargeFormatVisionProject
 					StreamReader reader = new StreamReader(paramPath, Encoding.Default);
 					string line;
 					int lineIndex = 0;
-					hv_CameraParam = null;
 					hv_CameraParam = new HTuple();
-					hv_NFinalPose = null;
 					hv_NFinalPose = new HTuple();
-					hv_scaleX = null;
-					hv_scaleY = null;
 					hv_scaleX = new HTuple();
 					hv_scaleY = new HTuple();
 					hv_fileScaleX = new HTuple();
@@ -301,12 +297,8 @@ namespace LargeFormatVisionProject
 					StreamReader reader = new StreamReader(paramPath, Encoding.Default);
 					string line;
 					int lineIndex = 0;
-					hv_CameraParam2 = null;
 					hv_CameraParam2 = new HTuple();
-					hv_NFinalPose2 = null;
 					hv_NFinalPose2 = new HTuple();
-					hv_scaleX2 = null;
-					hv_scaleY2 = null;
 					hv_scaleX2 = new HTuple();
 					hv_scaleY2 = new HTuple();
 					while ((line = reader.ReadLine()) != null)
