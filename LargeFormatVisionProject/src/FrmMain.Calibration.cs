@@ -576,8 +576,7 @@ namespace LargeFormatVisionProject
 					bExistMapData = true;
 					Logger.Instance.WriteLog("重新获取标定Map成功！", Logger.LogType.Information);
 				}
-				HObject ho_MappedImage = new HObject();
-				ho_MappedImage.Dispose();
+				HObject ho_MappedImage;
 				HOperatorSet.MapImage(ho_Image, ho_Map, out ho_MappedImage);
 				ho_Image.Dispose();
 				// Stretches the rows by scaleX/scaleY so that pixels are square. For example,
