@@ -533,8 +533,8 @@ namespace LargeFormatVisionProject
 						// 1000, scaleY 0.5 and CutImgHeight 1000: 2000 px / 1000 gives d = 2, and
 						// a width of 1500 / 0.5 / 2 gives 1500 px.
 						double areaHeightPx = MConfig.C_areaHeight / hv_scaleY.D;
-						double d = areaHeightPx / (double)MConfig.O_CutImgHeight;
-						int cutImgWidth = (int)((double)MConfig.C_areaWidth / hv_scaleX.D / d);
+						double d = areaHeightPx / MConfig.O_CutImgHeight;
+						int cutImgWidth = (int)(MConfig.C_areaWidth / hv_scaleX.D / d);
 						// After cutting, the scales become millimetres per output pixel of the cut
 						// image and no longer describe the camera image.
 						hv_scaleX = MConfig.C_areaHeight / MConfig.O_CutImgHeight;
