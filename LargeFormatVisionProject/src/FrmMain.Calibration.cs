@@ -26,8 +26,8 @@ namespace LargeFormatVisionProject
 			int msg = m.Msg;
 			switch (msg)
 			{
-			case 1225:
-				if (wParam == 565L)
+			case YM_GENERAL_EVENTS:
+				if (wParam == YM_STARTPHOTO_STATUS)
 				{
 					if (lParam == 2L)
 					{
@@ -39,20 +39,20 @@ namespace LargeFormatVisionProject
 					}
 				}
 				return;
-			case 505:
+			case WM_MatchResult:
 				MatchResByteLen = (int)m.LParam;
 				MatchOver.Set();
 				return;
-			case 507:
+			case WM_SendLoadByte:
 				LoadModelOver.Set();
 				return;
-			case 508:
+			case WM_AddLoadByte:
 				LoadModelOver.Set();
 				return;
 			// Sets VisionLibHandle before the thread starts, so the save dialog reads the handle
 			// from this message. While an earlier save thread is still alive the message is
 			// dropped and only one save dialog can be open.
-			case 510:
+			case LIB_SaveData:
 				VisionLibHandle = m.LParam;
 				if (SaveLibTemp != null && SaveLibTemp.IsAlive)
 				{
@@ -66,7 +66,7 @@ namespace LargeFormatVisionProject
 				return;
 			// Works like 510 but for loading. Here a failure to create or start the thread is
 			// shown to the user instead of being thrown out of the window procedure.
-			case 511:
+			case LIB_LoadData:
 				VisionLibHandle = m.LParam;
 				try
 				{
@@ -82,14 +82,14 @@ namespace LargeFormatVisionProject
 					myMsg.Show(ex.Message, 0, "OK", "Cancel", "");
 				}
 				return;
-			case 506:
+			case WM_SendImage:
 				break;
-			case 509:
+			case WM_ReadMatchParam_EVENTS:
 				break;
 			default:
 				if (msg == YM_COMPLETEDEVENTS)
 				{
-					if (wParam == 455L)
+					if (wParam == YM_PHOTO_COMPLETED)
 					{
 						// While a calibration form is open, the frame goes to that form and is not
 						// processed here. TakePhotoOver is then left unset by this branch.
