@@ -79,7 +79,7 @@ namespace LargeFormatVisionProject
 				}
 				catch (Exception ex)
 				{
-					myMsg.Show(ex.Message, 0, "OK", "Cancel", "");
+					myMsg.Show(ex.Message, MsgOK, "OK", "Cancel", "");
 				}
 				return;
 			case WM_SendImage:
@@ -169,7 +169,7 @@ namespace LargeFormatVisionProject
 					}
 					if (wParam == 500L)
 					{
-						myMsg.Show(MyLangConfig.FMain_Snapping, 1, MyLangConfig.FMsg_OKButton, MyLangConfig.FMsg_CancelButton, MyLangConfig.FMsg_FrmErr);
+						myMsg.Show(MyLangConfig.FMain_Snapping, MsgOKCancel, MyLangConfig.FMsg_OKButton, MyLangConfig.FMsg_CancelButton, MyLangConfig.FMsg_FrmErr);
 					}
 					return;
 				}
@@ -240,12 +240,12 @@ namespace LargeFormatVisionProject
 					reader.Dispose();
 					return true;
 				}
-				myMsg.Show(MyLangConfig.FMain_CalDataErr, 1, MyLangConfig.FMsg_OKButton, MyLangConfig.FMsg_CancelButton, MyLangConfig.FMsg_FrmErr);
+				myMsg.Show(MyLangConfig.FMain_CalDataErr, MsgOKCancel, MyLangConfig.FMsg_OKButton, MyLangConfig.FMsg_CancelButton, MyLangConfig.FMsg_FrmErr);
 				return false;
 			}
 			catch
 			{
-				myMsg.Show(MyLangConfig.FMain_ReadCalDataErr, 1, MyLangConfig.FMsg_OKButton, MyLangConfig.FMsg_CancelButton, MyLangConfig.FMsg_FrmErr);
+				myMsg.Show(MyLangConfig.FMain_ReadCalDataErr, MsgOKCancel, MyLangConfig.FMsg_OKButton, MyLangConfig.FMsg_CancelButton, MyLangConfig.FMsg_FrmErr);
 				return false;
 			}
 		}
@@ -281,7 +281,7 @@ namespace LargeFormatVisionProject
 			}
 			catch
 			{
-				myMsg.Show("读取畸变标定数据失败", 0, "OK", "Cancel", "");
+				myMsg.Show("读取畸变标定数据失败", MsgOK, "OK", "Cancel", "");
 				return false;
 			}
 		}
@@ -330,12 +330,12 @@ namespace LargeFormatVisionProject
 					reader.Dispose();
 					return true;
 				}
-				myMsg.Show(MyLangConfig.FMain_CalDataErr, 0, "OK", "Cancel", "");
+				myMsg.Show(MyLangConfig.FMain_CalDataErr, MsgOK, "OK", "Cancel", "");
 				return false;
 			}
 			catch
 			{
-				myMsg.Show(MyLangConfig.FMain_ReadCalDataErr, 0, "OK", "Cancel", "");
+				myMsg.Show(MyLangConfig.FMain_ReadCalDataErr, MsgOK, "OK", "Cancel", "");
 				return false;
 			}
 		}
@@ -449,7 +449,7 @@ namespace LargeFormatVisionProject
 			}
 			catch (Exception ex)
 			{
-				myMsg.Show(ex.Message, 0, "OK", "Cancel", "");
+				myMsg.Show(ex.Message, MsgOK, "OK", "Cancel", "");
 			}
 		}
 
@@ -590,7 +590,7 @@ namespace LargeFormatVisionProject
 			{
 				ho_Map.Dispose();
 				bExistMapData = false;
-				myMsg.Show(MyLangConfig.FMain_CalDataErr, 1, MyLangConfig.FMsg_OKButton, MyLangConfig.FMsg_CancelButton, MyLangConfig.FMsg_FrmErr);
+				myMsg.Show(MyLangConfig.FMain_CalDataErr, MsgOKCancel, MyLangConfig.FMsg_OKButton, MyLangConfig.FMsg_CancelButton, MyLangConfig.FMsg_FrmErr);
 				Logger.Instance.WriteException(ex, MyLangConfig.FMain_CalDataErr);
 				result = false;
 			}
@@ -637,7 +637,7 @@ namespace LargeFormatVisionProject
 			{
 				ho_Map2.Dispose();
 				bExistMapData2 = false;
-				myMsg.Show(MyLangConfig.FMain_CalDataErr, 0, "OK", "Cancel", "");
+				myMsg.Show(MyLangConfig.FMain_CalDataErr, MsgOK, "OK", "Cancel", "");
 				Logger.Instance.WriteException(ex, MyLangConfig.FMain_CalDataErr);
 				result = false;
 			}
