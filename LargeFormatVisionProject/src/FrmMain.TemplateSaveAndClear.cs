@@ -24,20 +24,20 @@ namespace LargeFormatVisionProject
 					return;
 				}
 				InputModelCounts.Clear();
-				bool flag = false;
-				bool flag2 = false;
+				bool anyPreviewed = false;
+				bool anySelected = false;
 				for (int i = 0; i < IsPreview.Length; i++)
 				{
 					if (IsPreview[i])
 					{
-						flag = true;
+						anyPreviewed = true;
 					}
 					if (IsSelected[i])
 					{
-						flag2 = true;
+						anySelected = true;
 					}
 				}
-				if (flag)
+				if (anyPreviewed)
 				{
 					for (int j = 0; j < IsPreview.Length; j++)
 					{
@@ -47,7 +47,7 @@ namespace LargeFormatVisionProject
 						}
 					}
 				}
-				else if (!flag2)
+				else if (!anySelected)
 				{
 					for (int k = 0; k < ModelParamArray.Count; k++)
 					{
@@ -64,69 +64,69 @@ namespace LargeFormatVisionProject
                         }
                     }
                 }
-                ArrayList arrayList = new ArrayList();
+                ArrayList ModelParamSave = new ArrayList();
                 for (int m = 0; m < ModelParamArray.Count; m++)
                 {
-                    SerialModelParamOut serialModelParamOut = new SerialModelParamOut();
-                    SerialModelParamIn serialModelParamIn = (SerialModelParamIn)ModelParamArray[m];
-                    serialModelParamOut.MatchType = serialModelParamIn.MatchType;
-                    serialModelParamOut.MatchMode = serialModelParamIn.MatchMode;
-                    serialModelParamOut.MatchAllNums = serialModelParamIn.MatchAllNums;
-                    serialModelParamOut.ImageProcessMode = serialModelParamIn.ImageProcessMode;
-                    serialModelParamOut.Smooth = serialModelParamIn.Smooth;
-                    serialModelParamOut.Contrast = serialModelParamIn.Contrast;
-                    serialModelParamOut.OverlapWidth = serialModelParamIn.OverlapWidth;
-                    serialModelParamOut.OverlapHeight = serialModelParamIn.OverlapHeight;
-                    serialModelParamOut.OverlapAmbiguity = serialModelParamIn.OverlapAmbiguity;
-                    serialModelParamOut.ModelNums = serialModelParamIn.ModelNums;
-                    serialModelParamOut.IsChekSecondPos = serialModelParamIn.IsChekSecondPos;
-                    serialModelParamOut.SecondPosMinGray = serialModelParamIn.SecondPosMinGray;
-                    serialModelParamOut.SecondPosMaxGray = serialModelParamIn.SecondPosMaxGray;
-                    serialModelParamOut.M_IntervalMatchNums = serialModelParamIn.M_IntervalMatchNums;
-                    serialModelParamOut.LowCon = serialModelParamIn.LowCon;
-                    serialModelParamOut.HighCon = serialModelParamIn.HighCon;
-                    serialModelParamOut.MinL = serialModelParamIn.MinL;
-                    serialModelParamOut.MatchScore = serialModelParamIn.MatchScore;
-                    serialModelParamOut.MatchAngle = serialModelParamIn.MatchAngle;
-                    serialModelParamOut.Greediness = serialModelParamIn.Greediness;
-                    serialModelParamOut.ImageProcessMode2 = serialModelParamIn.ImageProcessMode2;
-                    serialModelParamOut.Smooth2 = serialModelParamIn.Smooth2;
-                    serialModelParamOut.Contrast2 = serialModelParamIn.Contrast2;
-                    serialModelParamOut.OverlapWidth2 = serialModelParamIn.OverlapWidth2;
-                    serialModelParamOut.OverlapHeight2 = serialModelParamIn.OverlapHeight2;
-                    serialModelParamOut.OverlapAmbiguity2 = serialModelParamIn.OverlapAmbiguity2;
-                    serialModelParamOut.LowCon2 = serialModelParamIn.LowCon2;
-                    serialModelParamOut.HighCon2 = serialModelParamIn.HighCon2;
-                    serialModelParamOut.MinL2 = serialModelParamIn.MinL2;
-                    serialModelParamOut.MatchScore2 = serialModelParamIn.MatchScore2;
-                    serialModelParamOut.MatchAngle2 = serialModelParamIn.MatchAngle2;
-                    serialModelParamOut.Greediness2 = serialModelParamIn.Greediness2;
-                    serialModelParamOut.M_IsMatchRegion = serialModelParamIn.M_IsMatchRegion;
-                    if (serialModelParamIn.M_IsMatchRegion)
+                    SerialModelParamOut OutParam = new SerialModelParamOut();
+                    SerialModelParamIn InParam = (SerialModelParamIn)ModelParamArray[m];
+                    OutParam.MatchType = InParam.MatchType;
+                    OutParam.MatchMode = InParam.MatchMode;
+                    OutParam.MatchAllNums = InParam.MatchAllNums;
+                    OutParam.ImageProcessMode = InParam.ImageProcessMode;
+                    OutParam.Smooth = InParam.Smooth;
+                    OutParam.Contrast = InParam.Contrast;
+                    OutParam.OverlapWidth = InParam.OverlapWidth;
+                    OutParam.OverlapHeight = InParam.OverlapHeight;
+                    OutParam.OverlapAmbiguity = InParam.OverlapAmbiguity;
+                    OutParam.ModelNums = InParam.ModelNums;
+                    OutParam.IsChekSecondPos = InParam.IsChekSecondPos;
+                    OutParam.SecondPosMinGray = InParam.SecondPosMinGray;
+                    OutParam.SecondPosMaxGray = InParam.SecondPosMaxGray;
+                    OutParam.M_IntervalMatchNums = InParam.M_IntervalMatchNums;
+                    OutParam.LowCon = InParam.LowCon;
+                    OutParam.HighCon = InParam.HighCon;
+                    OutParam.MinL = InParam.MinL;
+                    OutParam.MatchScore = InParam.MatchScore;
+                    OutParam.MatchAngle = InParam.MatchAngle;
+                    OutParam.Greediness = InParam.Greediness;
+                    OutParam.ImageProcessMode2 = InParam.ImageProcessMode2;
+                    OutParam.Smooth2 = InParam.Smooth2;
+                    OutParam.Contrast2 = InParam.Contrast2;
+                    OutParam.OverlapWidth2 = InParam.OverlapWidth2;
+                    OutParam.OverlapHeight2 = InParam.OverlapHeight2;
+                    OutParam.OverlapAmbiguity2 = InParam.OverlapAmbiguity2;
+                    OutParam.LowCon2 = InParam.LowCon2;
+                    OutParam.HighCon2 = InParam.HighCon2;
+                    OutParam.MinL2 = InParam.MinL2;
+                    OutParam.MatchScore2 = InParam.MatchScore2;
+                    OutParam.MatchAngle2 = InParam.MatchAngle2;
+                    OutParam.Greediness2 = InParam.Greediness2;
+                    OutParam.M_IsMatchRegion = InParam.M_IsMatchRegion;
+                    if (InParam.M_IsMatchRegion)
                     {
-                        serialModelParamOut.M_IsYCenter = serialModelParamIn.M_IsYCenter;
-                        serialModelParamOut.M_nOffsetX = serialModelParamIn.M_nOffsetX;
-                        serialModelParamOut.M_nOffsetY = serialModelParamIn.M_nOffsetY;
-                        serialModelParamOut.M_nIntervalX = serialModelParamIn.M_nIntervalX;
-                        serialModelParamOut.M_nIntervalY = serialModelParamIn.M_nIntervalY;
-                        serialModelParamOut.M_nRegWidth = serialModelParamIn.M_nRegWidth;
-                        serialModelParamOut.M_nRegHeight = serialModelParamIn.M_nRegHeight;
-                        serialModelParamOut.M_nRowNum = serialModelParamIn.M_nRowNum;
-                        serialModelParamOut.M_nColumnNum = serialModelParamIn.M_nColumnNum;
+                        OutParam.M_IsYCenter = InParam.M_IsYCenter;
+                        OutParam.M_nOffsetX = InParam.M_nOffsetX;
+                        OutParam.M_nOffsetY = InParam.M_nOffsetY;
+                        OutParam.M_nIntervalX = InParam.M_nIntervalX;
+                        OutParam.M_nIntervalY = InParam.M_nIntervalY;
+                        OutParam.M_nRegWidth = InParam.M_nRegWidth;
+                        OutParam.M_nRegHeight = InParam.M_nRegHeight;
+                        OutParam.M_nRowNum = InParam.M_nRowNum;
+                        OutParam.M_nColumnNum = InParam.M_nColumnNum;
                     }
-                    serialModelParamOut.M_IsRouteMatch = serialModelParamIn.M_IsRouteMatch;
-                    if (serialModelParamIn.M_IsRouteMatch)
+                    OutParam.M_IsRouteMatch = InParam.M_IsRouteMatch;
+                    if (InParam.M_IsRouteMatch)
                     {
-                        serialModelParamOut.M_IsAutoResult = serialModelParamIn.M_IsAutoResult;
-                        serialModelParamOut.M_ModelPos = serialModelParamIn.M_ModelPos;
-                        serialModelParamOut.M_RouteCutLineCX = serialModelParamIn.M_RouteCutLineCX;
-                        serialModelParamOut.M_RouteCutLineCY = serialModelParamIn.M_RouteCutLineCY;
-                        serialModelParamOut.M_RouteFCX = serialModelParamIn.M_RouteFCX;
-                        serialModelParamOut.M_RouteFCY = serialModelParamIn.M_RouteFCY;
+                        OutParam.M_IsAutoResult = InParam.M_IsAutoResult;
+                        OutParam.M_ModelPos = InParam.M_ModelPos;
+                        OutParam.M_RouteCutLineCX = InParam.M_RouteCutLineCX;
+                        OutParam.M_RouteCutLineCY = InParam.M_RouteCutLineCY;
+                        OutParam.M_RouteFCX = InParam.M_RouteFCX;
+                        OutParam.M_RouteFCY = InParam.M_RouteFCY;
                     }
-                    serialModelParamOut.ModelName = serialModelParamIn.ModelName;
-                    serialModelParamOut.ImageWidth = serialModelParamIn.ImageWidth;
-                    serialModelParamOut.ImageHeight = serialModelParamIn.ImageHeight;
+                    OutParam.ModelName = InParam.ModelName;
+                    OutParam.ImageWidth = InParam.ImageWidth;
+                    OutParam.ImageHeight = InParam.ImageHeight;
                     SendMessage(MemoryReceiveHandle, WM_SendLoadByte, m + 1, FrmMainHandle);
                     if (!LoadModelOver.WaitOne(10000))
                     {
@@ -134,34 +134,34 @@ namespace LargeFormatVisionProject
                         return;
                     }
                     LoadModelOver.Reset();
-                    byte[] array = new byte[serialModelParamOut.ImageWidth * serialModelParamOut.ImageHeight];
-                    MemImage.Read(ref array, 0, array.Length);
-                    serialModelParamOut.ImageBytes = array;
-                    serialModelParamOut.CounterPointsX = serialModelParamIn.CounterPointsX;
-                    serialModelParamOut.CounterPointsY = serialModelParamIn.CounterPointsY;
-                    serialModelParamOut.CounterPointsP = serialModelParamIn.CounterPointsP;
-                    serialModelParamOut.MaxCarveNums = serialModelParamIn.MaxCarveNums;
-                    serialModelParamOut.FTCount = serialModelParamIn.FTCount;
-                    serialModelParamOut.FTPLength = serialModelParamIn.FTPLength;
-                    serialModelParamOut.FTPointsX = serialModelParamIn.FTPointsX;
-                    serialModelParamOut.FTPointsY = serialModelParamIn.FTPointsY;
-                    serialModelParamOut.tplExcLen = serialModelParamIn.tplExcLen;
-                    serialModelParamOut.InOuttplExcbyte = serialModelParamIn.InOuttplExcbyte;
-                    serialModelParamOut.TattrLen = serialModelParamIn.TattrLen;
-                    serialModelParamOut.InOut_Tattrbyte = serialModelParamIn.InOut_Tattrbyte;
-                    serialModelParamOut.GroupLen = serialModelParamIn.GroupLen;
-                    serialModelParamOut.InOut_Groupbyte = serialModelParamIn.InOut_Groupbyte;
-                    serialModelParamOut.ho_ContoursAffinTrans = serialModelParamIn.ho_ContoursAffinTrans;
-                    serialModelParamOut.ho_ModelRegions = serialModelParamIn.ho_ModelRegions;
-                    serialModelParamOut.ShapeModelX = serialModelParamIn.ShapeModelX;
-                    serialModelParamOut.ShapeModelY = serialModelParamIn.ShapeModelY;
-                    serialModelParamOut.ShapeModelAngle = serialModelParamIn.ShapeModelAngle;
-                    serialModelParamOut.Thickness = serialModelParamIn.Thickness;
-                    serialModelParamOut.CamLight = serialModelParamIn.CamLight;
-                    serialModelParamOut.CamExposure = serialModelParamIn.CamExposure;
+                    byte[] ImageBytes = new byte[OutParam.ImageWidth * OutParam.ImageHeight];
+                    MemImage.Read(ref ImageBytes, 0, ImageBytes.Length);
+                    OutParam.ImageBytes = ImageBytes;
+                    OutParam.CounterPointsX = InParam.CounterPointsX;
+                    OutParam.CounterPointsY = InParam.CounterPointsY;
+                    OutParam.CounterPointsP = InParam.CounterPointsP;
+                    OutParam.MaxCarveNums = InParam.MaxCarveNums;
+                    OutParam.FTCount = InParam.FTCount;
+                    OutParam.FTPLength = InParam.FTPLength;
+                    OutParam.FTPointsX = InParam.FTPointsX;
+                    OutParam.FTPointsY = InParam.FTPointsY;
+                    OutParam.tplExcLen = InParam.tplExcLen;
+                    OutParam.InOuttplExcbyte = InParam.InOuttplExcbyte;
+                    OutParam.TattrLen = InParam.TattrLen;
+                    OutParam.InOut_Tattrbyte = InParam.InOut_Tattrbyte;
+                    OutParam.GroupLen = InParam.GroupLen;
+                    OutParam.InOut_Groupbyte = InParam.InOut_Groupbyte;
+                    OutParam.ho_ContoursAffinTrans = InParam.ho_ContoursAffinTrans;
+                    OutParam.ho_ModelRegions = InParam.ho_ModelRegions;
+                    OutParam.ShapeModelX = InParam.ShapeModelX;
+                    OutParam.ShapeModelY = InParam.ShapeModelY;
+                    OutParam.ShapeModelAngle = InParam.ShapeModelAngle;
+                    OutParam.Thickness = InParam.Thickness;
+                    OutParam.CamLight = InParam.CamLight;
+                    OutParam.CamExposure = InParam.CamExposure;
                     if (InputModelCounts.Contains(m))
                     {
-                        arrayList.Add(serialModelParamOut);
+                        ModelParamSave.Add(OutParam);
                     }
                     GC.Collect(); System.GC.WaitForPendingFinalizers();
                 }
@@ -171,28 +171,28 @@ namespace LargeFormatVisionProject
                     saveFileDialog.Filter = "(*.ymtpl)|*.ymtpl";
                     if (saveFileDialog.ShowDialog() == DialogResult.OK)
                     {
-                        using (FileStream serializationStream = new FileStream(saveFileDialog.FileName, FileMode.OpenOrCreate, FileAccess.Write))
+                        using (FileStream TemplateFile = new FileStream(saveFileDialog.FileName, FileMode.OpenOrCreate, FileAccess.Write))
                         {
-                            BinaryFormatter binaryFormatter = new BinaryFormatter();
-                            binaryFormatter.Serialize(serializationStream, arrayList);
-                            serializationStream.Flush();
-                            serializationStream.Dispose();
+                            BinaryFormatter OutParamFormatter = new BinaryFormatter();
+                            OutParamFormatter.Serialize(TemplateFile, ModelParamSave);
+                            TemplateFile.Flush();
+                            TemplateFile.Dispose();
                         }
-                        arrayList.Clear();
+                        ModelParamSave.Clear();
                         GC.Collect();
                         myMsg.Show(MyLangConfig.FMain_SaveTemRig, 0, MyLangConfig.FMsg_OKButton, MyLangConfig.FMsg_CancelButton, MyLangConfig.FMsg_FrmInfo);
                     }
                 }
                 else
                 {
-                    using (FileStream serializationStream2 = new FileStream(this.SaveDomainPath, FileMode.OpenOrCreate, FileAccess.Write))
+                    using (FileStream TemplateFile = new FileStream(this.SaveDomainPath, FileMode.OpenOrCreate, FileAccess.Write))
                     {
-                        BinaryFormatter binaryFormatter2 = new BinaryFormatter();
-                        binaryFormatter2.Serialize(serializationStream2, arrayList);
-                        serializationStream2.Flush();
-                        serializationStream2.Dispose();
+                        BinaryFormatter OutParamFormatter = new BinaryFormatter();
+                        OutParamFormatter.Serialize(TemplateFile, ModelParamSave);
+                        TemplateFile.Flush();
+                        TemplateFile.Dispose();
                     }
-                    arrayList.Clear();
+                    ModelParamSave.Clear();
                     System.GC.Collect();
                 }
             }
@@ -220,16 +220,16 @@ namespace LargeFormatVisionProject
 				ModelParamArray2.Clear();
 				ModelImagesArray2.Clear();
 				ModelMatchArray2.Clear();
-				ArrayList arrayList = null;
+				ArrayList ModelParamArrayIn = null;
 				System.GC.Collect();
-				GC.WaitForPendingFinalizers(); using (FileStream serializationStream = new FileStream(TemPath, FileMode.OpenOrCreate, FileAccess.Read))
+				GC.WaitForPendingFinalizers(); using (FileStream TemplateFile = new FileStream(TemPath, FileMode.OpenOrCreate, FileAccess.Read))
 				{
-					BinaryFormatter binaryFormatter = new BinaryFormatter();
-					arrayList = (ArrayList)binaryFormatter.Deserialize(serializationStream);
-					serializationStream.Flush();
-					serializationStream.Dispose();
+					BinaryFormatter OutParamFormatter = new BinaryFormatter();
+					ModelParamArrayIn = (ArrayList)OutParamFormatter.Deserialize(TemplateFile);
+					TemplateFile.Flush();
+					TemplateFile.Dispose();
 				}
-				if (arrayList.Count + ModelParamArray2.Count > 30)
+				if (ModelParamArrayIn.Count + ModelParamArray2.Count > 30)
 				{
 					myMsg.Show(MyLangConfig.FMain_GT30Model, 0, MyLangConfig.FMsg_OKButton, MyLangConfig.FMsg_CancelButton, MyLangConfig.FMsg_FrmInfo);
 					return;
@@ -237,98 +237,98 @@ namespace LargeFormatVisionProject
 				if (ModelParamArray2.Count == 0)
 				{
 					HOperatorSet.ClearAllShapeModels();
-					ArrayList arrayList2 = new ArrayList();
-					using (FileStream serializationStream2 = new FileStream(strPath + "ImageDataFile2", FileMode.Create, FileAccess.Write))
+					ArrayList BytesList = new ArrayList();
+					using (FileStream BytesFile = new FileStream(strPath + "ImageDataFile2", FileMode.Create, FileAccess.Write))
 					{
-						BinaryFormatter binaryFormatter2 = new BinaryFormatter();
-						binaryFormatter2.Serialize(serializationStream2, arrayList2);
-						serializationStream2.Flush();
-						serializationStream2.Dispose();
-						arrayList2.Clear();
+						BinaryFormatter ImageFormatter = new BinaryFormatter();
+						ImageFormatter.Serialize(BytesFile, BytesList);
+						BytesFile.Flush();
+						BytesFile.Dispose();
+						BytesList.Clear();
 					}
 				}
-				SerialModelParamOut serialModelParamOut = new SerialModelParamOut();
-				int count = arrayList.Count;
-				for (int i = 0; i < arrayList.Count; i++)
+				SerialModelParamOut OutParam = new SerialModelParamOut();
+				int ModelParamArrayInnum = ModelParamArrayIn.Count;
+				for (int i = 0; i < ModelParamArrayIn.Count; i++)
 				{
-                    SerialModelParamIn serialModelParamIn = new SerialModelParamIn();
-                    serialModelParamOut = (SerialModelParamOut)arrayList[i];
-                    serialModelParamIn.MatchType = serialModelParamOut.MatchType;
-                    serialModelParamIn.MatchMode = serialModelParamOut.MatchMode;
-                    serialModelParamIn.MatchAllNums = serialModelParamOut.MatchAllNums;
-                    serialModelParamIn.ImageProcessMode = serialModelParamOut.ImageProcessMode;
-                    serialModelParamIn.Smooth = serialModelParamOut.Smooth;
-                    serialModelParamIn.Contrast = serialModelParamOut.Contrast;
-                    serialModelParamIn.OverlapWidth = serialModelParamOut.OverlapWidth;
-                    serialModelParamIn.OverlapHeight = serialModelParamOut.OverlapHeight;
-                    serialModelParamIn.OverlapAmbiguity = serialModelParamOut.OverlapAmbiguity;
-                    serialModelParamIn.IsChekSecondPos = serialModelParamOut.IsChekSecondPos;
-                    serialModelParamIn.SecondPosMinGray = serialModelParamOut.SecondPosMinGray;
-                    serialModelParamIn.SecondPosMaxGray = serialModelParamOut.SecondPosMaxGray;
-                    serialModelParamIn.ModelNums = serialModelParamOut.ModelNums;
-                    serialModelParamIn.LowCon = serialModelParamOut.LowCon;
-                    serialModelParamIn.HighCon = serialModelParamOut.HighCon;
-                    serialModelParamIn.MinL = serialModelParamOut.MinL;
-                    serialModelParamIn.MatchScore = serialModelParamOut.MatchScore;
-                    serialModelParamIn.MatchAngle = serialModelParamOut.MatchAngle;
-                    serialModelParamIn.Greediness = serialModelParamOut.Greediness;
-                    serialModelParamIn.ImageProcessMode2 = serialModelParamOut.ImageProcessMode2;
-                    serialModelParamIn.Smooth2 = serialModelParamOut.Smooth2;
-                    serialModelParamIn.Contrast2 = serialModelParamOut.Contrast2;
-                    serialModelParamIn.OverlapWidth2 = serialModelParamOut.OverlapWidth2;
-                    serialModelParamIn.OverlapHeight2 = serialModelParamOut.OverlapHeight2;
-                    serialModelParamIn.OverlapAmbiguity2 = serialModelParamOut.OverlapAmbiguity2;
-                    serialModelParamIn.LowCon2 = serialModelParamOut.LowCon2;
-                    serialModelParamIn.HighCon2 = serialModelParamOut.HighCon2;
-                    serialModelParamIn.MinL2 = serialModelParamOut.MinL2;
-                    serialModelParamIn.MatchScore2 = serialModelParamOut.MatchScore2;
-                    serialModelParamIn.MatchAngle2 = serialModelParamOut.MatchAngle2;
-                    serialModelParamIn.Greediness2 = serialModelParamOut.Greediness2;
-                    serialModelParamIn.ModelName = serialModelParamOut.ModelName;
-                    serialModelParamIn.ImageWidth = serialModelParamOut.ImageWidth;
-                    serialModelParamIn.ImageHeight = serialModelParamOut.ImageHeight;
-                    MemImage.Write(serialModelParamOut.ImageBytes, 0, serialModelParamOut.ImageBytes.Length);
-                    int num = serialModelParamOut.ImageBytes.Length;
-                    SendMessage(MemoryReceiveHandleL, WM_AddLoadByte, num, Handle);
+                    SerialModelParamIn InParam = new SerialModelParamIn();
+                    OutParam = (SerialModelParamOut)ModelParamArrayIn[i];
+                    InParam.MatchType = OutParam.MatchType;
+                    InParam.MatchMode = OutParam.MatchMode;
+                    InParam.MatchAllNums = OutParam.MatchAllNums;
+                    InParam.ImageProcessMode = OutParam.ImageProcessMode;
+                    InParam.Smooth = OutParam.Smooth;
+                    InParam.Contrast = OutParam.Contrast;
+                    InParam.OverlapWidth = OutParam.OverlapWidth;
+                    InParam.OverlapHeight = OutParam.OverlapHeight;
+                    InParam.OverlapAmbiguity = OutParam.OverlapAmbiguity;
+                    InParam.IsChekSecondPos = OutParam.IsChekSecondPos;
+                    InParam.SecondPosMinGray = OutParam.SecondPosMinGray;
+                    InParam.SecondPosMaxGray = OutParam.SecondPosMaxGray;
+                    InParam.ModelNums = OutParam.ModelNums;
+                    InParam.LowCon = OutParam.LowCon;
+                    InParam.HighCon = OutParam.HighCon;
+                    InParam.MinL = OutParam.MinL;
+                    InParam.MatchScore = OutParam.MatchScore;
+                    InParam.MatchAngle = OutParam.MatchAngle;
+                    InParam.Greediness = OutParam.Greediness;
+                    InParam.ImageProcessMode2 = OutParam.ImageProcessMode2;
+                    InParam.Smooth2 = OutParam.Smooth2;
+                    InParam.Contrast2 = OutParam.Contrast2;
+                    InParam.OverlapWidth2 = OutParam.OverlapWidth2;
+                    InParam.OverlapHeight2 = OutParam.OverlapHeight2;
+                    InParam.OverlapAmbiguity2 = OutParam.OverlapAmbiguity2;
+                    InParam.LowCon2 = OutParam.LowCon2;
+                    InParam.HighCon2 = OutParam.HighCon2;
+                    InParam.MinL2 = OutParam.MinL2;
+                    InParam.MatchScore2 = OutParam.MatchScore2;
+                    InParam.MatchAngle2 = OutParam.MatchAngle2;
+                    InParam.Greediness2 = OutParam.Greediness2;
+                    InParam.ModelName = OutParam.ModelName;
+                    InParam.ImageWidth = OutParam.ImageWidth;
+                    InParam.ImageHeight = OutParam.ImageHeight;
+                    MemImage.Write(OutParam.ImageBytes, 0, OutParam.ImageBytes.Length);
+                    int len = OutParam.ImageBytes.Length;
+                    SendMessage(MemoryReceiveHandleL, WM_AddLoadByte, len, Handle);
                     if (!LoadModelOver.WaitOne(10000))
                     {
                         myMsg.Show(MyLangConfig.FMain_ImageAddFileErr, 0, "OK", "Cancel", "");
                         return;
                     }
                     LoadModelOver.Reset();
-                    serialModelParamIn.CounterPointsX = serialModelParamOut.CounterPointsX;
-                    serialModelParamIn.CounterPointsY = serialModelParamOut.CounterPointsY;
-                    serialModelParamIn.CounterPointsP = serialModelParamOut.CounterPointsP;
-                    serialModelParamIn.MaxCarveNums = serialModelParamOut.MaxCarveNums;
-                    serialModelParamIn.FTCount = serialModelParamOut.FTCount;
-                    serialModelParamIn.FTPLength = serialModelParamOut.FTPLength;
-                    serialModelParamIn.FTPointsX = serialModelParamOut.FTPointsX;
-                    serialModelParamIn.FTPointsY = serialModelParamOut.FTPointsY;
-                    serialModelParamIn.tplExcLen = serialModelParamOut.tplExcLen;
-                    serialModelParamIn.InOuttplExcbyte = serialModelParamOut.InOuttplExcbyte;
-                    serialModelParamIn.TattrLen = serialModelParamOut.TattrLen;
-                    serialModelParamIn.InOut_Tattrbyte = serialModelParamOut.InOut_Tattrbyte;
-                    serialModelParamIn.GroupLen = serialModelParamOut.GroupLen;
-                    serialModelParamIn.InOut_Groupbyte = serialModelParamOut.InOut_Groupbyte;
-                    serialModelParamIn.ho_ContoursAffinTrans = serialModelParamOut.ho_ContoursAffinTrans;
-                    serialModelParamIn.ho_ModelRegions = serialModelParamOut.ho_ModelRegions;
-                    serialModelParamIn.ShapeModelX = serialModelParamOut.ShapeModelX;
-                    serialModelParamIn.ShapeModelY = serialModelParamOut.ShapeModelY;
-                    serialModelParamIn.ShapeModelAngle = serialModelParamOut.ShapeModelAngle;
-                    serialModelParamIn.Thickness = serialModelParamOut.Thickness;
-                    serialModelParamIn.CamLight = serialModelParamOut.CamLight;
-                    serialModelParamIn.CamExposure = serialModelParamOut.CamExposure;
-                    ModelParamArray2.Add(serialModelParamIn);
-                    ulong nu = (ulong)serialModelParamIn.CamExposure;
-                    mCamComtrol.SetComLight2(nu);
+                    InParam.CounterPointsX = OutParam.CounterPointsX;
+                    InParam.CounterPointsY = OutParam.CounterPointsY;
+                    InParam.CounterPointsP = OutParam.CounterPointsP;
+                    InParam.MaxCarveNums = OutParam.MaxCarveNums;
+                    InParam.FTCount = OutParam.FTCount;
+                    InParam.FTPLength = OutParam.FTPLength;
+                    InParam.FTPointsX = OutParam.FTPointsX;
+                    InParam.FTPointsY = OutParam.FTPointsY;
+                    InParam.tplExcLen = OutParam.tplExcLen;
+                    InParam.InOuttplExcbyte = OutParam.InOuttplExcbyte;
+                    InParam.TattrLen = OutParam.TattrLen;
+                    InParam.InOut_Tattrbyte = OutParam.InOut_Tattrbyte;
+                    InParam.GroupLen = OutParam.GroupLen;
+                    InParam.InOut_Groupbyte = OutParam.InOut_Groupbyte;
+                    InParam.ho_ContoursAffinTrans = OutParam.ho_ContoursAffinTrans;
+                    InParam.ho_ModelRegions = OutParam.ho_ModelRegions;
+                    InParam.ShapeModelX = OutParam.ShapeModelX;
+                    InParam.ShapeModelY = OutParam.ShapeModelY;
+                    InParam.ShapeModelAngle = OutParam.ShapeModelAngle;
+                    InParam.Thickness = OutParam.Thickness;
+                    InParam.CamLight = OutParam.CamLight;
+                    InParam.CamExposure = OutParam.CamExposure;
+                    ModelParamArray2.Add(InParam);
+                    ulong exposure = (ulong)InParam.CamExposure;
+                    mCamComtrol.SetComLight2(exposure);
                 }
-				arrayList.Clear();
+				ModelParamArrayIn.Clear();
 				GC.Collect();
 				GC.WaitForPendingFinalizers();
-				for (int j = ModelParamArray2.Count - count; j < ModelParamArray2.Count; j++)
+				for (int j = ModelParamArray2.Count - ModelParamArrayInnum; j < ModelParamArray2.Count; j++)
 				{
-					SerialModelParamIn serialModelParamIn2 = new SerialModelParamIn();
-					serialModelParamIn2 = (SerialModelParamIn)ModelParamArray2[j];
+					SerialModelParamIn TemParam = new SerialModelParamIn();
+					TemParam = (SerialModelParamIn)ModelParamArray2[j];
 					SendMessage(MemoryReceiveHandleL, WM_SendLoadByte, j + 1, Handle);
 					if (!LoadModelOver.WaitOne(10000))
 					{
@@ -336,62 +336,62 @@ namespace LargeFormatVisionProject
 						return;
 					}
 					LoadModelOver.Reset();
-					byte[] array = new byte[serialModelParamIn2.ImageWidth * serialModelParamIn2.ImageHeight];
-					MemImage.Read(ref array, 0, array.Length);
+					byte[] ImageBytes = new byte[TemParam.ImageWidth * TemParam.ImageHeight];
+					MemImage.Read(ref ImageBytes, 0, ImageBytes.Length);
 					HObject ho_ResultImage = new HObject();
-					MyImagePro.ByteToHImage(array, serialModelParamIn2.ImageWidth, serialModelParamIn2.ImageHeight, out ho_ResultImage);
-					ArrayList arrayList2 = new ArrayList();
-					ArrayList arrayList3 = new ArrayList();
-					for (int k = 0; k < serialModelParamIn2.CounterPointsX.Length; k++)
+					MyImagePro.ByteToHImage(ImageBytes, TemParam.ImageWidth, TemParam.ImageHeight, out ho_ResultImage);
+					ArrayList CounterPointsXArray = new ArrayList();
+					ArrayList CounterPointsYArray = new ArrayList();
+					for (int k = 0; k < TemParam.CounterPointsX.Length; k++)
 					{
-						arrayList2.Add(serialModelParamIn2.CounterPointsX[k]);
-						arrayList3.Add(serialModelParamIn2.CounterPointsY[k]);
+						CounterPointsXArray.Add(TemParam.CounterPointsX[k]);
+						CounterPointsYArray.Add(TemParam.CounterPointsY[k]);
 					}
-					for (int l = 0; l < serialModelParamIn2.FTPointsX.Length; l++)
+					for (int l = 0; l < TemParam.FTPointsX.Length; l++)
 					{
-						arrayList2.Add(serialModelParamIn2.FTPointsX[l]);
-						arrayList3.Add(serialModelParamIn2.FTPointsY[l]);
+						CounterPointsXArray.Add(TemParam.FTPointsX[l]);
+						CounterPointsYArray.Add(TemParam.FTPointsY[l]);
 					}
-					arrayList2.Sort();
-					arrayList3.Sort();
-					double num2 = (double)arrayList2[0] - 20.0;
-					double num3 = (double)arrayList3[0] - 20.0;
-					double num4 = (double)arrayList2[arrayList2.Count - 1] + 20.0;
-					double num5 = (double)arrayList3[arrayList2.Count - 1] + 20.0;
+					CounterPointsXArray.Sort();
+					CounterPointsYArray.Sort();
+					double StartPointX = (double)CounterPointsXArray[0] - 20.0;
+					double StartPointY = (double)CounterPointsYArray[0] - 20.0;
+					double EndPointX = (double)CounterPointsXArray[CounterPointsXArray.Count - 1] + 20.0;
+					double EndPointY = (double)CounterPointsYArray[CounterPointsXArray.Count - 1] + 20.0;
 					HObject ho_Rectangle = new HObject();
 					HObject ho_ImageReduced = new HObject();
 					HObject ho_ImagePart = new HObject();
 					ho_Rectangle.Dispose();
-					HOperatorSet.GenRectangle1(out ho_Rectangle, num3 - 50.0, num2 - 50.0, num5 + 50.0, num4 + 50.0);
+					HOperatorSet.GenRectangle1(out ho_Rectangle, StartPointY - 50.0, StartPointX - 50.0, EndPointY + 50.0, EndPointX + 50.0);
 					ho_ImageReduced.Dispose();
 					HOperatorSet.ReduceDomain(ho_ResultImage, ho_Rectangle, out ho_ImageReduced);
 					ho_ImagePart.Dispose();
-					HOperatorSet.CropRectangle1(ho_ImageReduced, out ho_ImagePart, num3, num2, num5, num4);
+					HOperatorSet.CropRectangle1(ho_ImageReduced, out ho_ImagePart, StartPointY, StartPointX, EndPointY, EndPointX);
 					HOperatorSet.WriteImage(ho_ImagePart, "jpeg", 0, strPath + "Image1");
 					ho_ResultImage.Dispose();
 					ho_ImagePart.Dispose();
 					ho_Rectangle.Dispose();
-					arrayList2.Clear();
-					arrayList3.Clear();
+					CounterPointsXArray.Clear();
+					CounterPointsYArray.Clear();
 					HObject ho_Image = new HObject();
 					HOperatorSet.ReadImage(out ho_Image, strPath + "Image1");
 					ModelImagesArray2.Add(new HImage(ho_Image));
 					ho_Image.Dispose();
-					if (CreatMatchModels2(ref serialModelParamIn2, ho_ImageReduced, j + 1))
+					if (CreatMatchModels2(ref TemParam, ho_ImageReduced, j + 1))
 					{
 						int num6 = j;
-						ShapeMatch[] array2 = new ShapeMatch[3];
-						array2 = (ShapeMatch[])ModelMatchArray2[num6];
-						for (int m = 0; m < serialModelParamIn2.ModelNums; m++)
+						ShapeMatch[] ShapeModels = new ShapeMatch[3];
+						ShapeModels = (ShapeMatch[])ModelMatchArray2[num6];
+						for (int m = 0; m < TemParam.ModelNums; m++)
 						{
-							if (serialModelParamIn2.MatchType == 1)
+							if (TemParam.MatchType == 1)
 							{
-								if (!array2[m].WriteShapeModel(strPath + "Template2\\Model" + num6.ToString() + m.ToString()))
+								if (!ShapeModels[m].WriteShapeModel(strPath + "Template2\\Model" + num6.ToString() + m.ToString()))
 								{
 									myMsg.Show(MyLangConfig.FMain_SaveTemErr, 0, "OK", "Cancel", "");
 								}
 							}
-							else if (serialModelParamIn2.MatchType == 2 && !array2[m].WriteNccModel(strPath + "Template2\\Model" + num6.ToString() + m.ToString()))
+							else if (TemParam.MatchType == 2 && !ShapeModels[m].WriteNccModel(strPath + "Template2\\Model" + num6.ToString() + m.ToString()))
 							{
 								myMsg.Show(MyLangConfig.FMain_SaveTemErr, 0, "OK", "Cancel", "");
 							}
