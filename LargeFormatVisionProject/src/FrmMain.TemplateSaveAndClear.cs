@@ -247,7 +247,7 @@ namespace LargeFormatVisionProject
 						BytesList.Clear();
 					}
 				}
-				SerialModelParamOut OutParam = new SerialModelParamOut();
+				SerialModelParamOut OutParam;
 				int ModelParamArrayInnum = ModelParamArrayIn.Count;
 				for (int i = 0; i < ModelParamArrayIn.Count; i++)
 				{
@@ -327,8 +327,7 @@ namespace LargeFormatVisionProject
 				GC.WaitForPendingFinalizers();
 				for (int j = ModelParamArray2.Count - ModelParamArrayInnum; j < ModelParamArray2.Count; j++)
 				{
-					SerialModelParamIn TemParam = new SerialModelParamIn();
-					TemParam = (SerialModelParamIn)ModelParamArray2[j];
+					SerialModelParamIn TemParam = (SerialModelParamIn)ModelParamArray2[j];
 					SendMessage(MemoryReceiveHandleL, WM_SendLoadByte, j + 1, Handle);
 					if (!LoadModelOver.WaitOne(10000))
 					{
@@ -379,19 +378,17 @@ namespace LargeFormatVisionProject
 					ho_Image.Dispose();
 					if (CreatMatchModels2(ref TemParam, ho_ImageReduced, j + 1))
 					{
-						int num6 = j;
-						ShapeMatch[] ShapeModels = new ShapeMatch[3];
-						ShapeModels = (ShapeMatch[])ModelMatchArray2[num6];
+						ShapeMatch[] ShapeModels = (ShapeMatch[])ModelMatchArray2[j];
 						for (int m = 0; m < TemParam.ModelNums; m++)
 						{
 							if (TemParam.MatchType == 1)
 							{
-								if (!ShapeModels[m].WriteShapeModel(strPath + "Template2\\Model" + num6.ToString() + m.ToString()))
+								if (!ShapeModels[m].WriteShapeModel(strPath + "Template2\\Model" + j.ToString() + m.ToString()))
 								{
 									myMsg.Show(MyLangConfig.FMain_SaveTemErr, 0, "OK", "Cancel", "");
 								}
 							}
-							else if (TemParam.MatchType == 2 && !ShapeModels[m].WriteNccModel(strPath + "Template2\\Model" + num6.ToString() + m.ToString()))
+							else if (TemParam.MatchType == 2 && !ShapeModels[m].WriteNccModel(strPath + "Template2\\Model" + j.ToString() + m.ToString()))
 							{
 								myMsg.Show(MyLangConfig.FMain_SaveTemErr, 0, "OK", "Cancel", "");
 							}
