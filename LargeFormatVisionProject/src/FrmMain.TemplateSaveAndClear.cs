@@ -20,7 +20,7 @@ namespace LargeFormatVisionProject
 			{
 				if (ModelParamArray.Count == 0)
 				{
-					myMsg.Show(MyLangConfig.FMain_NoTemParam, 0, MyLangConfig.FMsg_OKButton, MyLangConfig.FMsg_CancelButton, MyLangConfig.FMsg_FrmErr);
+					myMsg.Show(MyLangConfig.FMain_NoTemParam, MsgOK, MyLangConfig.FMsg_OKButton, MyLangConfig.FMsg_CancelButton, MyLangConfig.FMsg_FrmErr);
 					return;
 				}
 				InputModelCounts.Clear();
@@ -130,7 +130,7 @@ namespace LargeFormatVisionProject
                     SendMessage(MemoryReceiveHandle, WM_SendLoadByte, m + 1, FrmMainHandle);
                     if (!LoadModelOver.WaitOne(10000))
                     {
-                        myMsg.Show(MyLangConfig.FMain_ReturnTemImageErr, 0, MyLangConfig.FMsg_OKButton, MyLangConfig.FMsg_CancelButton, MyLangConfig.FMsg_FrmErr);
+                        myMsg.Show(MyLangConfig.FMain_ReturnTemImageErr, MsgOK, MyLangConfig.FMsg_OKButton, MyLangConfig.FMsg_CancelButton, MyLangConfig.FMsg_FrmErr);
                         return;
                     }
                     LoadModelOver.Reset();
@@ -180,7 +180,7 @@ namespace LargeFormatVisionProject
                         }
                         ModelParamSave.Clear();
                         GC.Collect();
-                        myMsg.Show(MyLangConfig.FMain_SaveTemRig, 0, MyLangConfig.FMsg_OKButton, MyLangConfig.FMsg_CancelButton, MyLangConfig.FMsg_FrmInfo);
+                        myMsg.Show(MyLangConfig.FMain_SaveTemRig, MsgOK, MyLangConfig.FMsg_OKButton, MyLangConfig.FMsg_CancelButton, MyLangConfig.FMsg_FrmInfo);
                     }
                 }
                 else
@@ -198,7 +198,7 @@ namespace LargeFormatVisionProject
             }
             catch (Exception ex)
             {
-				myMsg.Show(ex.Message, 0, "OK", "Cancel", "");
+				myMsg.Show(ex.Message, MsgOK, "OK", "Cancel", "");
             }
 			finally
 			{
@@ -231,7 +231,7 @@ namespace LargeFormatVisionProject
 				}
 				if (ModelParamArrayIn.Count + ModelParamArray2.Count > 30)
 				{
-					myMsg.Show(MyLangConfig.FMain_GT30Model, 0, MyLangConfig.FMsg_OKButton, MyLangConfig.FMsg_CancelButton, MyLangConfig.FMsg_FrmInfo);
+					myMsg.Show(MyLangConfig.FMain_GT30Model, MsgOK, MyLangConfig.FMsg_OKButton, MyLangConfig.FMsg_CancelButton, MyLangConfig.FMsg_FrmInfo);
 					return;
 				}
 				if (ModelParamArray2.Count == 0)
@@ -292,7 +292,7 @@ namespace LargeFormatVisionProject
                     SendMessage(MemoryReceiveHandleL, WM_AddLoadByte, len, Handle);
                     if (!LoadModelOver.WaitOne(10000))
                     {
-                        myMsg.Show(MyLangConfig.FMain_ImageAddFileErr, 0, "OK", "Cancel", "");
+                        myMsg.Show(MyLangConfig.FMain_ImageAddFileErr, MsgOK, "OK", "Cancel", "");
                         return;
                     }
                     LoadModelOver.Reset();
@@ -331,7 +331,7 @@ namespace LargeFormatVisionProject
 					SendMessage(MemoryReceiveHandleL, WM_SendLoadByte, j + 1, Handle);
 					if (!LoadModelOver.WaitOne(10000))
 					{
-						myMsg.Show(MyLangConfig.FMain_ReturnTemImageErr, 0, "OK", "Cancel", "");
+						myMsg.Show(MyLangConfig.FMain_ReturnTemImageErr, MsgOK, "OK", "Cancel", "");
 						return;
 					}
 					LoadModelOver.Reset();
@@ -385,12 +385,12 @@ namespace LargeFormatVisionProject
 							{
 								if (!ShapeModels[m].WriteShapeModel(strPath + "Template2\\Model" + j.ToString() + m.ToString()))
 								{
-									myMsg.Show(MyLangConfig.FMain_SaveTemErr, 0, "OK", "Cancel", "");
+									myMsg.Show(MyLangConfig.FMain_SaveTemErr, MsgOK, "OK", "Cancel", "");
 								}
 							}
 							else if (TemParam.MatchType == 2 && !ShapeModels[m].WriteNccModel(strPath + "Template2\\Model" + j.ToString() + m.ToString()))
 							{
-								myMsg.Show(MyLangConfig.FMain_SaveTemErr, 0, "OK", "Cancel", "");
+								myMsg.Show(MyLangConfig.FMain_SaveTemErr, MsgOK, "OK", "Cancel", "");
 							}
 						}
 						ho_ImageReduced.Dispose();
@@ -399,7 +399,7 @@ namespace LargeFormatVisionProject
 					}
 					else
 					{
-						myMsg.Show(MyLangConfig.FMain_CreateModelFailed, 0, "OK", "Cancel", "");
+						myMsg.Show(MyLangConfig.FMain_CreateModelFailed, MsgOK, "OK", "Cancel", "");
 						return;
 					}
 				}
@@ -410,7 +410,7 @@ namespace LargeFormatVisionProject
 			}
 			catch (Exception ex)
 			{
-				myMsg.Show(ex.Message, 0, "OK", "Cancel", "");
+				myMsg.Show(ex.Message, MsgOK, "OK", "Cancel", "");
 			}
 		}
 
@@ -497,7 +497,7 @@ namespace LargeFormatVisionProject
 		private void ClearTemplate_Click(object sender, EventArgs e)
 		{
 			myMsg.MsgDialogResult = DialogResult.Cancel;
-			myMsg.Show(MyLangConfig.FMain_IsClearAllTem, 1, MyLangConfig.FMsg_OKButton, MyLangConfig.FMsg_CancelButton, MyLangConfig.FMsg_FrmInfo);
+			myMsg.Show(MyLangConfig.FMain_IsClearAllTem, MsgOKCancel, MyLangConfig.FMsg_OKButton, MyLangConfig.FMsg_CancelButton, MyLangConfig.FMsg_FrmInfo);
 			if (myMsg.MsgDialogResult == DialogResult.OK)
 			{
 				ClearAllTemplate();
