@@ -174,11 +174,10 @@ namespace MosiacLine
                         try
                         {
                             tXml.Serialize(tms, RealJunctionPoints);
-                            byte[] cdsByte = new byte[tms.Length];
                             // GetBuffer returns the whole internal buffer, which can be longer
                             // than tms.Length, so the length sent is the buffer size and the tail
                             // may hold unused zero bytes.
-                            cdsByte = tms.GetBuffer();
+                            byte[] cdsByte = tms.GetBuffer();
                             // Every result goes to offset 0 of the same shared block, so each
                             // write replaces the previous one; the main window must read it before
                             // the next write.
@@ -210,8 +209,7 @@ namespace MosiacLine
                         try
                         {
                             tXml2.Serialize(tms, RealJunctionPoints2);
-                            byte[] cdsByte = new byte[tms.Length];
-                            cdsByte = tms.GetBuffer();
+                            byte[] cdsByte = tms.GetBuffer();
                             MemDB.Write(cdsByte, 0, cdsByte.Length);
                             SendMessage(mainHandle, YM_MosaicLINE, YM_RESULT_CROSS2, cdsByte.Length);
 
@@ -229,10 +227,9 @@ namespace MosiacLine
                     #region   棋盘格标定结果
                     MemoryStream ms = new MemoryStream();
                     MyMosaic.ho_LinesVertical1.Serialize(ms);
-                    byte[] ch1 = new byte[ms.Length];
                     // GetBuffer can be longer than ms.Length, so the length sent may include
                     // unused trailing bytes.
-                    ch1 = ms.GetBuffer();
+                    byte[] ch1 = ms.GetBuffer();
                     MemDB.Write(ch1, 0, ch1.Length);
                     SendMessage(mainHandle, YM_MosaicLINE, YM_RESULT_GRID1, ch1.Length);
                     ms.Dispose();
@@ -240,8 +237,7 @@ namespace MosiacLine
                     System.Threading.Thread.Sleep(150);
                     MemoryStream ms2 = new MemoryStream();
                     MyMosaic.ho_LinesVertical2.Serialize(ms2);
-                    byte[] ch2 = new byte[ms2.Length];
-                    ch2 = ms2.GetBuffer();
+                    byte[] ch2 = ms2.GetBuffer();
                     MemDB.Write(ch2, 0, ch2.Length);
                     SendMessage(mainHandle, YM_MosaicLINE, YM_RESULT_GRID2, ch2.Length);
                     ms2.Dispose();
@@ -252,8 +248,7 @@ namespace MosiacLine
 
                     MemoryStream ms3 = new MemoryStream();
                     MyMosaic.ho_LinesHorizontal1.Serialize(ms3);
-                    byte[] ch3 = new byte[ms3.Length];
-                    ch3 = ms3.GetBuffer();
+                    byte[] ch3 = ms3.GetBuffer();
                     MemDB.Write(ch3, 0, ch3.Length);
                     // Horizontal lines reuse the GRID1 and GRID2 codes, so the main window
                     // receives GRID1 and GRID2 twice each, vertical lines first and horizontal
@@ -264,8 +259,7 @@ namespace MosiacLine
                     System.Threading.Thread.Sleep(150);
                     MemoryStream ms4 = new MemoryStream();
                     MyMosaic.ho_LinesHorizontal2.Serialize(ms4);
-                    byte[] ch4 = new byte[ms4.Length];
-                    ch4 = ms4.GetBuffer();
+                    byte[] ch4 = ms4.GetBuffer();
                     MemDB.Write(ch4, 0, ch4.Length);
                     SendMessage(mainHandle, YM_MosaicLINE, YM_RESULT_GRID2, ch4.Length);
                     ms4.Dispose();
