@@ -398,11 +398,10 @@ namespace Line
                     //发送tempLines
                     MemoryStream stream_line2 = new MemoryStream();
                     ho_tempLines.Serialize(stream_line2);
-                    byte[] array_line2 = new byte[stream_line2.Length];
                     // GetBuffer returns the stream's whole internal buffer, which can be longer
                     // than the serialized data, so the length sent can include trailing unused
                     // bytes.
-                    array_line2 = stream_line2.GetBuffer();
+                    byte[] array_line2 = stream_line2.GetBuffer();
 
                     MemDB.Write(array_line2, 0, array_line2.Length);
                     int result = SendMessage(mainHandle, YM_LINE, 4, array_line2.Length);
@@ -413,8 +412,7 @@ namespace Line
                     //发送Line2
                     MemoryStream stream_line1 = new MemoryStream();
                     ho_Lines2.Serialize(stream_line1);
-                    byte[] array_line1 = new byte[stream_line1.Length];
-                    array_line1 = stream_line1.GetBuffer();
+                    byte[] array_line1 = stream_line1.GetBuffer();
 
                     MemDB.Write(array_line1, 0, array_line1.Length);
                     SendMessage(mainHandle, YM_LINE, 4, array_line1.Length);
@@ -503,8 +501,7 @@ namespace Line
 
                             serializer.Serialize(ms, test);
 
-                            byte[] array = new byte[ms.Length];
-                            array = ms.GetBuffer();
+                            byte[] array = ms.GetBuffer();
 
                             MemDB.Write(array, 0, array.Length);
                             SendMessage(mainHandle, YM_LINE, 3, array.Length);
