@@ -891,7 +891,6 @@ namespace MemoryReceive
                     try
                     {
                         xml.Serialize(xms, MySerialMatchResults);
-                        tmpBytesWrite = new byte[xms.Length];
                         tmpBytesWrite = xms.ToArray();
                         Logger.Instance.WriteLog("----------MemoryReceive---保存匹配结果到共享内存中------", Logger.LogType.Information, null);
                         MemMatchRes.Write(tmpBytesWrite, 0, tmpBytesWrite.Length);
