@@ -390,8 +390,7 @@ namespace LargeFormatVisionProject
                 //初始化
                 for (int i = ModelParamArray.Count - modeltmp; i < ModelParamArray.Count; i++)//遍历所有的模板信息
                 {
-                    SerialModelParamIn SerializableObject1 = new SerialModelParamIn();
-                    SerializableObject1 = (SerialModelParamIn)ModelParamArray[i];
+                    SerialModelParamIn SerializableObject1 = (SerialModelParamIn)ModelParamArray[i];
 
                     SendMessage(MemoryReceiveHandle, WM_SendLoadByte, i + 1, FrmMainHandle);
                     if (!LoadModelOver.WaitOne(10000)) //线程等待10秒后 如果信号没有接收到 代码继续
@@ -586,7 +585,6 @@ namespace LargeFormatVisionProject
                             try
                             {
                                 formatter12.Serialize(ms, serialMatchCounts);
-                                SerbytData = new byte[ms.Length];
                                 SerbytData = ms.ToArray();
                                 MemMatch.Write(SerbytData, 0, SerbytData.Length);//获取内存空间 和偏移量
                                 //写入模板匹配输出的共享内存
