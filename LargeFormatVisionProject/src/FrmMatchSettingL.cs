@@ -1346,7 +1346,6 @@ namespace LargeFormatVisionProject
                             try
                             {
                                 formatter.Serialize(flow, MatchCounts);
-                                SerbyteData = new byte[flow.Length];
                                 // GetBuffer returns the stream's whole internal buffer, which can
                                 // be longer than the bytes actually written, so the length sent to
                                 // the helper below is the buffer length, not flow.Length.
