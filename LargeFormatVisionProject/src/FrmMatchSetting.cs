@@ -1780,7 +1780,6 @@ namespace LargeFormatVisionProject
                             {
                                 //将对象序列化输出到内存流中
                                 xs.Serialize(ms, TempMatchObject);
-                                SerbyteData = new Byte[ms.Length];
                                 SerbyteData = ms.ToArray();
 
                                 MemMatch.Write(SerbyteData, 0, SerbyteData.Length);
