@@ -696,7 +696,6 @@ namespace LargeFormatVisionProject
                             try
                             {
                                 Serializer.Serialize(Ms, SerMatchCounsData);
-                                SerbytData = new byte[Ms.Length];
                                 SerbytData = Ms.ToArray();
 
                                 // The byte count written here is the same count passed in the
