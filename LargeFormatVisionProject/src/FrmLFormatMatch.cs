@@ -461,7 +461,6 @@ namespace LargeFormatVisionProject
                             try
                             {
                                 ser1.Serialize(ms, MatchCounts);
-                                SerbytData = new byte[ms.Length];
                                 SerbytData = ms.ToArray();
 
                                 MemMatch.Write(SerbytData, 0, SerbytData.Length);
@@ -878,8 +877,7 @@ namespace LargeFormatVisionProject
             System.GC.WaitForPendingFinalizers();
             for (int i = ModelParamArray.Count - ModelParamArrayBasic; i < ModelParamArray.Count; i++)//有几个模板
             {
-                SerialModelParamIn ModelParamIn = new SerialModelParamIn();
-                ModelParamIn = (SerialModelParamIn)ModelParamArray[i];
+                SerialModelParamIn ModelParamIn = (SerialModelParamIn)ModelParamArray[i];
                 SendMessage(MemoryReceiveHandleL, WM_SendLoadByte, i + 1, this.Handle);
                 if (!LoadModelOver.WaitOne(10000))
                 {
@@ -933,8 +931,7 @@ namespace LargeFormatVisionProject
                     ListViewItem lvi = new ListViewItem(new String[] { (i + 1).ToString(), ModelParamIn.ModelName });
                     listView1.Items.Add(lvi);
                     int ModelCount = i;
-                    ShapeMatchTool.ShapeMatch[] PatternData = new ShapeMatchTool.ShapeMatch[3];
-                    PatternData = (ShapeMatchTool.ShapeMatch[])ModelMatchArray[ModelCount];
+                    ShapeMatchTool.ShapeMatch[] PatternData = (ShapeMatchTool.ShapeMatch[])ModelMatchArray[ModelCount];
                     for (int ModelNum = 0; ModelNum < ModelParamIn.ModelNums; ModelNum++)
                     {
                         if (ModelParamIn.MatchType == 1)
@@ -1041,8 +1038,7 @@ namespace LargeFormatVisionProject
                 for (int i = 0; i < ModelParamArray.Count; i++)//有几个模板
                 {
                     SerialModelParamOut ModelParamOut = new SerialModelParamOut();
-                    SerialModelParamIn ModelParamIn1 = new SerialModelParamIn();
-                    ModelParamIn1 = (SerialModelParamIn)ModelParamArray[i];
+                    SerialModelParamIn ModelParamIn1 = (SerialModelParamIn)ModelParamArray[i];
                     ModelParamOut.MatchType = ModelParamIn1.MatchType;
                     ModelParamOut.MatchMode = ModelParamIn1.MatchMode;
                     ModelParamOut.MatchAllNums = ModelParamIn1.MatchAllNums;
@@ -1289,8 +1285,7 @@ namespace LargeFormatVisionProject
 
             for (int i = ModelParamArray.Count - ModelParamArrayBasic; i < ModelParamArray.Count; i++)//有几个模板
             {
-                SerialModelParamIn ModelParamIn = new SerialModelParamIn();
-                ModelParamIn = (SerialModelParamIn)ModelParamArray[i];
+                SerialModelParamIn ModelParamIn = (SerialModelParamIn)ModelParamArray[i];
                 SendMessage(MemoryReceiveHandleL, WM_SendLoadByte, i + 1, this.Handle);
                 if (!LoadModelOver.WaitOne(10000))
                 {
@@ -1344,8 +1339,7 @@ namespace LargeFormatVisionProject
                     ListViewItem lvi = new ListViewItem(new String[] { (i + 1).ToString(), ModelParamIn.ModelName });
                     listView1.Items.Add(lvi);
                     int ModelCount = i;
-                    ShapeMatchTool.ShapeMatch[] PatternData = new ShapeMatchTool.ShapeMatch[3];
-                    PatternData = (ShapeMatchTool.ShapeMatch[])ModelMatchArray[ModelCount];
+                    ShapeMatchTool.ShapeMatch[] PatternData = (ShapeMatchTool.ShapeMatch[])ModelMatchArray[ModelCount];
                     for (int ModelNum = 0; ModelNum < ModelParamIn.ModelNums; ModelNum++)
                     {
                         if (ModelParamIn.MatchType == 1)
@@ -1451,8 +1445,7 @@ namespace LargeFormatVisionProject
                 for (int i = 0; i < ModelParamArray.Count; i++)//有几个模板
                 {
                     SerialModelParamOut ModelParamOut = new SerialModelParamOut();
-                    SerialModelParamIn ModelParamIn1 = new SerialModelParamIn();
-                    ModelParamIn1 = (SerialModelParamIn)ModelParamArray[i];
+                    SerialModelParamIn ModelParamIn1 = (SerialModelParamIn)ModelParamArray[i];
                     ModelParamOut.MatchType = ModelParamIn1.MatchType;
                     ModelParamOut.MatchMode = ModelParamIn1.MatchMode;
                     ModelParamOut.MatchAllNums = ModelParamIn1.MatchAllNums;
@@ -2036,8 +2029,7 @@ namespace LargeFormatVisionProject
                     ListViewItem lvi = new ListViewItem(new String[] { ModelParamArray.Count.ToString(), SerialGenModelPar.ModelName });
                     listView1.Items.Add(lvi);
                     int ModelCount = ModelParamArray.Count - 1;
-                    ShapeMatchTool.ShapeMatch[] PatternData = new ShapeMatchTool.ShapeMatch[3];
-                    PatternData = (ShapeMatchTool.ShapeMatch[])ModelMatchArray[ModelCount];
+                    ShapeMatchTool.ShapeMatch[] PatternData = (ShapeMatchTool.ShapeMatch[])ModelMatchArray[ModelCount];
                     for (int ModelNum = 0; ModelNum < SerialGenModelPar.ModelNums; ModelNum++)
                     {
                         if (SerialGenModelPar.MatchType == 1)
@@ -2134,8 +2126,7 @@ namespace LargeFormatVisionProject
                 listView1.Items[i].BackColor = Color.Green;//设置显示背景色
                 IsPreview[i] = true;
                 listView1.SelectedItems.Clear();
-                SerialModelParamIn MatchFtParam = new SerialModelParamIn();
-                MatchFtParam = ((SerialModelParamIn)ModelParamArray[i]);
+                SerialModelParamIn MatchFtParam = ((SerialModelParamIn)ModelParamArray[i]);
                 numLight.Value = MatchFtParam.CamExposure;
                 MatchSetting_Click(null,null);
             }
@@ -2162,8 +2153,7 @@ namespace LargeFormatVisionProject
                 listView1.Items[i].BackColor = Color.Green;//设置显示背景色
                 IsPreview[i] = true;
                 listView1.SelectedItems.Clear();
-                SerialModelParamIn MatchFtParam = new SerialModelParamIn();
-                MatchFtParam = ((SerialModelParamIn)ModelParamArray[i]);
+                SerialModelParamIn MatchFtParam = ((SerialModelParamIn)ModelParamArray[i]);
                 numLight.Value = MatchFtParam.CamExposure;
             }
             else if (tempit.Name == "取消激活ToolStripMenuItem")
@@ -2188,10 +2178,8 @@ namespace LargeFormatVisionProject
         {
             try
             {
-                ShapeMatchTool.ShapeMatch[] PatternData = new ShapeMatchTool.ShapeMatch[3];
-                SerialModelParamIn ModelParams = new SerialModelParamIn();
-                PatternData = (ShapeMatchTool.ShapeMatch[])ModelMatchArray[DeletedCount];
-                ModelParams = (SerialModelParamIn)ModelParamArray[DeletedCount];
+                ShapeMatchTool.ShapeMatch[] PatternData = (ShapeMatchTool.ShapeMatch[])ModelMatchArray[DeletedCount];
+                SerialModelParamIn ModelParams = (SerialModelParamIn)ModelParamArray[DeletedCount];
                 for (int i = 0; i < ModelParams.ModelNums; i++)
                 {
                     if (ModelParams.MatchType == 1)
@@ -2281,9 +2269,8 @@ namespace LargeFormatVisionProject
             try
             {
                 BinaryFormatter bf1 = new BinaryFormatter();
-                ArrayList ST_Array = new ArrayList();
                 FileStream fs1 = new FileStream(strPath + "ImageDataFile2", FileMode.OpenOrCreate, FileAccess.ReadWrite);
-                ST_Array = (ArrayList)bf1.Deserialize(fs1);
+                ArrayList ST_Array = (ArrayList)bf1.Deserialize(fs1);
                 fs1.Flush();
                 fs1.Dispose();
                 ST_Array.RemoveAt(MoldelNum);
