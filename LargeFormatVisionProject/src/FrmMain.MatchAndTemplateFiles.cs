@@ -233,10 +233,9 @@ namespace LargeFormatVisionProject
             try
             {
                 BinaryFormatter RemoveImageFormatter = new BinaryFormatter();
-                ArrayList ImageStreamArray = new ArrayList();
 
                 FileStream RemoveFile = new FileStream(strPath + "ImageDataFile", FileMode.OpenOrCreate, FileAccess.ReadWrite);
-                ImageStreamArray = (ArrayList)RemoveImageFormatter.Deserialize(RemoveFile);
+                ArrayList ImageStreamArray = (ArrayList)RemoveImageFormatter.Deserialize(RemoveFile);
                 RemoveFile.Flush();
                 RemoveFile.Dispose();
 
@@ -512,8 +511,7 @@ namespace LargeFormatVisionProject
             GC.WaitForPendingFinalizers();
             for (int i = ModelParamArray.Count - ModelParamArrayInnum; i < ModelParamArray.Count; i++)
             {
-                SerialModelParamIn TemParam = new SerialModelParamIn();
-                TemParam = ((SerialModelParamIn)(ModelParamArray[i]));
+                SerialModelParamIn TemParam = ((SerialModelParamIn)(ModelParamArray[i]));
                 SendMessage(MemoryReceiveHandle, WM_SendLoadByte, i + 1, FrmMainHandle);
                 if (!LoadModelOver.WaitOne(10000))
                 {
@@ -584,8 +582,7 @@ namespace LargeFormatVisionProject
                     else//多模板
                     {
                         int j = i;
-                        ShapeMatch[] ShapeModels = new ShapeMatch[3];
-                        ShapeModels = (ShapeMatch[])(ModelMatchArray[j]);
+                        ShapeMatch[] ShapeModels = (ShapeMatch[])(ModelMatchArray[j]);
                         for (int z = 0; z < TemParam.ModelNums; z++)
                         {
                             if (TemParam.MatchType == 1)
