@@ -808,8 +808,7 @@ namespace LargeFormatVisionProject
                     }
                     else
                     {
-                        ShapeMatchTool.ShapeMatch[] lMode1 = new ShapeMatchTool.ShapeMatch[3];
-                        lMode1 = (ShapeMatchTool.ShapeMatch[])ModelMatchArray[CurModeIndex];
+                        ShapeMatchTool.ShapeMatch[] lMode1 = (ShapeMatchTool.ShapeMatch[])ModelMatchArray[CurModeIndex];
                         // Files are named Model + slot index + sub-model index with no separator,
                         // for example slot 3 and sub-model 1 give "Model31".
                         for (int i = 0; i < SerialGenModelPar.ModelNums; i++)
