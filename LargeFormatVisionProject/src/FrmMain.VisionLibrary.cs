@@ -533,8 +533,7 @@ namespace LargeFormatVisionProject
             for (int i = ModelParamArray.Count - ILibCounts; i < ModelParamArray.Count; i++)
             {
                 //得到模板数据对象
-                SerialModelParamIn TempSerialModelParam = new SerialModelParamIn();
-                TempSerialModelParam = (SerialModelParamIn)(ModelParamArray[i]);
+                SerialModelParamIn TempSerialModelParam = (SerialModelParamIn)(ModelParamArray[i]);
 
                 //发送信息
                 SendMessage(MemoryReceiveHandle, WM_SendLoadByte, i + 1, FrmMainHandle);
@@ -623,8 +622,7 @@ namespace LargeFormatVisionProject
                     else
                     {
                         int tempi = i;
-                        ShapeMatch[] TempShapeMatchTool = new ShapeMatch[3];
-                        TempShapeMatchTool = (ShapeMatch[])ModelMatchArray[tempi];
+                        ShapeMatch[] TempShapeMatchTool = (ShapeMatch[])ModelMatchArray[tempi];
 
                         for (int mi = 0; mi < TempSerialModelParam.ModelNums; mi++)
                         {
