@@ -25,8 +25,7 @@ namespace LargeFormatVisionProject
             int i = ModelSCount;
             string ModName = ModelPar.ModelName;
             viewController[i].addIconicVar((HObject)(HImage)ModelImagesArray[i]);
-            ShapeMatchTool.ShapeMatch[] MatchArray = new ShapeMatchTool.ShapeMatch[3];
-            MatchArray = (ShapeMatchTool.ShapeMatch[])ModelMatchArray[i];
+            ShapeMatchTool.ShapeMatch[] MatchArray = (ShapeMatchTool.ShapeMatch[])ModelMatchArray[i];
 
             HObject ho_Model;
             HOperatorSet.GenEmptyObj(out ho_Model);
