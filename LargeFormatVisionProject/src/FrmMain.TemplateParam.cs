@@ -34,10 +34,8 @@ namespace LargeFormatVisionProject
                                         int flag
                                    )
         {
-            // The new instance is replaced at once by the stored entry for idx; idx must be a
-            // valid index.
-            SerialModelParamIn myModelParam = new SerialModelParamIn();
-            myModelParam = (SerialModelParamIn)ModelParamArray[idx];
+            // idx must be a valid index into ModelParamArray.
+            SerialModelParamIn myModelParam = (SerialModelParamIn)ModelParamArray[idx];
             if(flag == 0)
             {
                 MatchModelParam = (SerialModelParamIn)ModelParamArray[idx];
