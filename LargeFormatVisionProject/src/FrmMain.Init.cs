@@ -129,17 +129,11 @@ namespace LargeFormatVisionProject
             double[] CounterPX = new double[AllPointLen2];
             double[] CounterPY = new double[AllPointLen2];
 
-            // PLen is the mean point count per contour. For example, with AllPointLen2
-            // = 300 and 3 contours, it is 100.
-            int PLen = AllPointLen2 / AllMatchCounsPX2.Count;
-
             int Offset = 0;
             for (int i = 0; i < AllMatchCounsPX2.Count; i++)
             {
-                double[] CounterPiontX1 = new double[PLen];
-                double[] CounterPiontY1 = new double[PLen];
-                CounterPiontX1 = (double[])AllMatchCounsPX2[i];
-                CounterPiontY1 = (double[])AllMatchCounsPY2[i];
+                double[] CounterPiontX1 = (double[])AllMatchCounsPX2[i];
+                double[] CounterPiontY1 = (double[])AllMatchCounsPY2[i];
                 for (int j = 0; j < CounterPiontX1.Length; j++)
                 {
                     // Contour i fills the slice after the contours before it, so their point
