@@ -1346,9 +1346,8 @@ namespace LargeFormatVisionProject
                             try
                             {
                                 formatter.Serialize(flow, MatchCounts);
-                                // GetBuffer returns the stream's whole internal buffer, which can
-                                // be longer than the bytes actually written, so the length sent to
-                                // the helper below is the buffer length, not flow.Length.
+                                // ToArray copies only the bytes written, so the length sent to the
+                                // helper below is flow.Length.
                                 SerbyteData = flow.ToArray();//注意GetBuffer和ToArray方法的区别。
                                 MemMatch.Write(SerbyteData, 0, SerbyteData.Length);
                                 flow.Dispose();
