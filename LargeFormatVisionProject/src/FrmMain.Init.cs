@@ -124,8 +124,6 @@ namespace LargeFormatVisionProject
         /// </summary>
         public int GetMatchResultL(out double[] x, out double[] y, out int number)
         {
-            double[] CounterPiontX = new double[AllMatchCounsPX2.Count];
-            double[] CounterPiontY = new double[AllMatchCounsPX2.Count];
             double[] CounterPX = new double[AllPointLen2];
             double[] CounterPY = new double[AllPointLen2];
 
