@@ -313,6 +313,7 @@ namespace LargeFormatVisionProject
             SerialModelParamOut OutParam;
             GC.Collect();
             GC.WaitForPendingFinalizers();
+            string TemplatePath = SaveDomainPath;
             if (SaveDomainPath == "")
             {
                 OpenMatchModel.Filter = "(*.ymtpl)|*.ymtpl";
@@ -321,44 +322,27 @@ namespace LargeFormatVisionProject
 
                 if (OpenMatchModel.ShowDialog() == DialogResult.OK)
                 {
-                    try
-                    {
-                        using (FileStream OpenFile = new FileStream(OpenMatchModel.FileName, FileMode.OpenOrCreate, FileAccess.Read))
-                        {
-                            BinaryFormatter OutParamFormatter = new BinaryFormatter();
-                            ModelParamArrayIn = (ArrayList)(OutParamFormatter.Deserialize(OpenFile));
-                            OpenFile.Flush();
-                            OpenFile.Dispose();
-                        }
-                    }
-                    catch (Exception ex)
-                    {
-                        myMsg.Show(ex.Message, 0, "OK", "Cancel", "");
-                        return;
-                    }
+                    TemplatePath = OpenMatchModel.FileName;
                 }
                 else
                 {
                     return;
                 }
             }
-            else
+            try
             {
-                try
+                using (FileStream OpenFile = new FileStream(TemplatePath, FileMode.Open, FileAccess.Read))
                 {
-                    using (FileStream OpenFile = new FileStream(SaveDomainPath, FileMode.Open, FileAccess.Read))
-                    {
-                        BinaryFormatter OutParamFormatter = new BinaryFormatter();
-                        ModelParamArrayIn = (ArrayList)(OutParamFormatter.Deserialize(OpenFile));
-                        OpenFile.Flush();
-                        OpenFile.Dispose();
-                    }
+                    BinaryFormatter OutParamFormatter = new BinaryFormatter();
+                    ModelParamArrayIn = (ArrayList)(OutParamFormatter.Deserialize(OpenFile));
+                    OpenFile.Flush();
+                    OpenFile.Dispose();
                 }
-                catch (Exception ex)
-                {
-                    myMsg.Show(ex.Message, 0, "OK", "Cancel", "");
-                    return;
-                }
+            }
+            catch (Exception ex)
+            {
+                myMsg.Show(ex.Message, 0, "OK", "Cancel", "");
+                return;
             }
             if (ModelParamArrayIn.Count + ModelParamArray.Count > 30)
             {
