@@ -71,7 +71,7 @@ namespace Tests
             public void Dispose() { timer.Dispose(); }
         }
 
-        static void PumpUntil(Func<bool> done, int seconds)
+        internal static void PumpUntil(Func<bool> done, int seconds)
         {
             var clock = Stopwatch.StartNew();
             while (!done() && clock.Elapsed.TotalSeconds < seconds)

@@ -290,11 +290,7 @@ namespace Tests
                 bool[] shown = { Get<RadioButton>(frm, "radioButton2").Checked, Get<CheckBox>(frm, "ChekSecondPos").Checked,
                     Get<CheckBox>(frm, "ChekMatchRegion").Checked };
                 // Load's template rebuild on CreateTempThr is let finish: it ends with the right model placed and Match enabled.
-                for (DateTime end = DateTime.Now.AddSeconds(20); DateTime.Now < end && (model.ShapeModelX[1] == 0 || !Get<Button>(frm, "Match").Enabled); )
-                {
-                    System.Threading.Thread.Sleep(20);
-                    Application.DoEvents();
-                }
+                CalibrationFamilyTests.PumpUntil(() => model.ShapeModelX[1] != 0 && Get<Button>(frm, "Match").Enabled, 20);
                 frm.Close();                       // saves again and ends Load's two threads
                 Assert.AreEqual(new[] { true, true, true }, shown, "mode 2, second-position check, match region");
                 Assert.AreEqual(1, model.IsChekSecondPos, "second-position check");
