@@ -287,7 +287,7 @@ namespace LargeFormatVisionProject
                 byte[] fileData = new byte[nByteLen];
                 Marshal.Copy(pByte, fileData, 0, nByteLen);
                 MemoryStream ms = new MemoryStream(fileData);
-                BinaryFormatter Formatter = new BinaryFormatter();
+                BinaryFormatter Formatter = new BinaryFormatter { Binder = new TemplateBinder() };
                 SerializableObjectArray = (ArrayList)Formatter.Deserialize(ms);//存储模板的参数
                 if (SerializableObjectArray.Count + ModelParamArray.Count > 9)
                 {

@@ -333,7 +333,7 @@ namespace LargeFormatVisionProject
             {
                 using (FileStream OpenFile = new FileStream(TemplatePath, FileMode.Open, FileAccess.Read))
                 {
-                    BinaryFormatter OutParamFormatter = new BinaryFormatter();
+                    BinaryFormatter OutParamFormatter = new BinaryFormatter { Binder = new TemplateBinder() };
                     ModelParamArrayIn = (ArrayList)(OutParamFormatter.Deserialize(OpenFile));
                     OpenFile.Flush();
                     OpenFile.Dispose();

@@ -224,7 +224,7 @@ namespace LargeFormatVisionProject
 				System.GC.Collect();
 				GC.WaitForPendingFinalizers(); using (FileStream TemplateFile = new FileStream(TemPath, FileMode.OpenOrCreate, FileAccess.Read))
 				{
-					BinaryFormatter OutParamFormatter = new BinaryFormatter();
+					BinaryFormatter OutParamFormatter = new BinaryFormatter { Binder = new TemplateBinder() };
 					ModelParamArrayIn = (ArrayList)OutParamFormatter.Deserialize(TemplateFile);
 					TemplateFile.Flush();
 					TemplateFile.Dispose();

@@ -317,7 +317,7 @@ namespace LargeFormatVisionProject
             {
                 using (FileStream FLibStream = new FileStream(myLibApplyPath, FileMode.Open, FileAccess.Read))
                 {
-                    BinaryFormatter BLibformatter = new BinaryFormatter();
+                    BinaryFormatter BLibformatter = new BinaryFormatter { Binder = new TemplateBinder() };
                     ModLibPara = (VisionLib)BLibformatter.Deserialize(FLibStream);
                     FLibStream.Flush();
                     FLibStream.Dispose();
