@@ -748,7 +748,7 @@ namespace LargeFormatVisionProject
                 {
                     using (FileStream fs1 = new FileStream(MyTempFile.FileName, FileMode.OpenOrCreate, FileAccess.Read))
                     {
-                        BinaryFormatter MyFormatter1 = new BinaryFormatter();
+                        BinaryFormatter MyFormatter1 = new BinaryFormatter { Binder = new TemplateBinder() };
                         ModelParamOutArray = (ArrayList)MyFormatter1.Deserialize(fs1);
                         fs1.Flush();
                         fs1.Dispose();
@@ -1164,7 +1164,7 @@ namespace LargeFormatVisionProject
             }
             using (FileStream fs1 = new FileStream(TemPath, FileMode.OpenOrCreate, FileAccess.Read))
             {
-                BinaryFormatter MyFormatter1 = new BinaryFormatter();
+                BinaryFormatter MyFormatter1 = new BinaryFormatter { Binder = new TemplateBinder() };
                 ModelParamOutArray = (ArrayList)MyFormatter1.Deserialize(fs1);
                 fs1.Flush();
                 fs1.Dispose();
