@@ -1528,10 +1528,8 @@ namespace LargeFormatVisionProject
                     ModelParamOut.CamLight = ModelParamIn1.CamLight;
                     ModelParamOut.CamExposure = ModelParamIn1.CamExposure;
                     
-                    if (InputModelCounts.Contains(i))
-                    {
-                        ModelParamOutArray.Add(ModelParamOut);
-                    }
+                    // 关闭时保存全部模板，下次打开时载入；勾选和预览只是本次的显示状态
+                    ModelParamOutArray.Add(ModelParamOut);
 
 
                     System.GC.Collect();
