@@ -523,9 +523,9 @@ namespace LargeFormatVisionProject
                 MoveWindow(pictureboxhwnd6, 119, 379, 107, 84, true);
                 MoveWindow(pictureboxhwnd7, 228, 379, 107, 84, true);
 
-                MoveWindow(pictureboxhwnd8, 10, YM_AUTOMATCH_COMPLETED, 107, 84, true);
-                MoveWindow(pictureboxhwnd9, 119, YM_AUTOMATCH_COMPLETED, 107, 84, true);
-                MoveWindow(pictureboxhwnd10, 228, YM_AUTOMATCH_COMPLETED, 107, 84, true);
+                MoveWindow(pictureboxhwnd8, 10, 465, 107, 84, true);
+                MoveWindow(pictureboxhwnd9, 119, 465, 107, 84, true);
+                MoveWindow(pictureboxhwnd10, 228, 465, 107, 84, true);
 
                 IntPtr labelBoxhwnd1 = this.labN1.Handle;
                 SetParent(labelBoxhwnd1, MainIntPtr);
@@ -553,9 +553,9 @@ namespace LargeFormatVisionProject
                 MoveWindow(labelBoxhwnd4, 11, 380, 17, 12, true);
                 MoveWindow(labelBoxhwnd5, 120, 380, 17, 12, true);
                 MoveWindow(labelBoxhwnd6, 229, 380, 17, 12, true);
-                MoveWindow(labelBoxhwnd7, 11, YM_AUTOCONTOURS_COMPLETED, 17, 12, true);
-                MoveWindow(labelBoxhwnd8, 120, YM_AUTOCONTOURS_COMPLETED, 17, 12, true);
-                MoveWindow(labelBoxhwnd9, 229, YM_AUTOCONTOURS_COMPLETED, 17, 12, true);
+                MoveWindow(labelBoxhwnd7, 11, 466, 17, 12, true);
+                MoveWindow(labelBoxhwnd8, 120, 466, 17, 12, true);
+                MoveWindow(labelBoxhwnd9, 229, 466, 17, 12, true);
 
                 InitLocation();
                 if (MConfig.O_CameraType == CameraControl.CAMERA_LOCAL
