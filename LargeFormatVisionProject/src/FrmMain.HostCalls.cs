@@ -21,12 +21,11 @@ namespace LargeFormatVisionProject
 
         /// <summary>
         /// Context-menu handler shared by all items of preview window 7, chosen by the item's Name.
-        /// Nothing happens unless at least 6 templates exist, which is the count at which a seventh
-        /// preview slot would be reached.
+        /// Nothing happens unless at least 7 templates exist, so that the seventh preview slot holds one.
         /// </summary>
         private void 激活ToolStripMenuItem7_Click(System.Object eventSender, System.EventArgs eventArgs)
         {
-            if (ModelParamArray.Count < 6)
+            if (ModelParamArray.Count < 7)
             {
                 return;
             }
@@ -147,7 +146,7 @@ namespace LargeFormatVisionProject
         /// </summary>
         private void 激活ToolStripMenuItem8_Click(System.Object eventSender, System.EventArgs eventArgs)
         {
-            if (ModelParamArray.Count < 7)
+            if (ModelParamArray.Count < 8)
             {
                 return;
             }
@@ -261,12 +260,11 @@ namespace LargeFormatVisionProject
 
 
         /// <summary>
-        /// Handler for window 9. It is also entered when only 8 templates exist, because the guard
-        /// checks 8 rather than 9.
+        /// Handler for window 9, entered only when 9 templates exist.
         /// </summary>
         private void 激活ToolStripMenuItem9_Click(System.Object eventSender, System.EventArgs eventArgs)
         {
-            if (ModelParamArray.Count < 8)
+            if (ModelParamArray.Count < 9)
             {
                 return;
             }

@@ -335,7 +335,7 @@ namespace LargeFormatVisionProject
         /// </summary>
         private void 激活ToolStripMenuItem4_Click(object sender, EventArgs e)
         {
-            if (ModelParamArray.Count < 3) return;
+            if (ModelParamArray.Count < 4) return;
             ToolStripMenuItem btn = (ToolStripMenuItem)sender;
             if (btn.Name == "激活ToolStripMenuItem4")
             {
@@ -439,7 +439,7 @@ namespace LargeFormatVisionProject
         /// </summary>
         private void 激活ToolStripMenuItem5_Click(object sender, EventArgs e)
         {
-            if (ModelParamArray.Count < 4) return;
+            if (ModelParamArray.Count < 5) return;
             ToolStripMenuItem btn = (ToolStripMenuItem)sender;
             if (btn.Name == "激活ToolStripMenuItem5")
             {
@@ -541,7 +541,7 @@ namespace LargeFormatVisionProject
         /// </summary>
         private void 激活ToolStripMenuItem6_Click(object sender, EventArgs e)
         {
-            if (ModelParamArray.Count < 5) return;
+            if (ModelParamArray.Count < 6) return;
             ToolStripMenuItem btn = (ToolStripMenuItem)sender;
             if (btn.Name == "激活ToolStripMenuItem6")
             {
