@@ -205,16 +205,16 @@ namespace LargeFormatVisionProject
         {
             try
             {
+                // Trigger mode 1 with source 7 is set before grabbing starts, so no free-running
+                // frame comes first; then the software trigger command requests one frame.
+                m_pMyCamera.MV_CC_SetEnumValue_NET("TriggerMode", 1);
+                m_pMyCamera.MV_CC_SetEnumValue_NET("TriggerSource", 7);
                 //强制进入取图模式
                 int nRet = m_pMyCamera.MV_CC_StartGrabbing_NET();
                 // The flag is set before triggering, so GrabImage signals SnapOver for the
                 // triggered frame.
                 m_bGrabbing = true;
 
-                // Trigger mode 1 with source 7, then the software trigger command requests one
-                // frame.
-                m_pMyCamera.MV_CC_SetEnumValue_NET("TriggerMode", 1);
-                m_pMyCamera.MV_CC_SetEnumValue_NET("TriggerSource", 7);
                 nRet = m_pMyCamera.MV_CC_SetCommandValue_NET("TriggerSoftware");
                 if (nRet != 0)
                 {

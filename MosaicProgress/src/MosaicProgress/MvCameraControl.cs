@@ -361,12 +361,13 @@ namespace MosaicProgress
         {
             try
             {
-                // Grabbing starts before the trigger is armed; the frame arrives later through the
-                // callback, so wait on SnapOver rather than reading hPylonImage on return.
-                int ret = m_pMyCamera.MV_CC_StartGrabbing_NET();
-                m_bGrabbing = true;
+                // The trigger is armed before grabbing starts, so no free-running frame comes
+                // first; the frame arrives later through the callback, so wait on SnapOver rather
+                // than reading hPylonImage on return.
                 m_pMyCamera.MV_CC_SetEnumValue_NET("TriggerMode", (uint)MyCamera.MV_CAM_TRIGGER_MODE.MV_TRIGGER_MODE_ON);
                 m_pMyCamera.MV_CC_SetEnumValue_NET("TriggerSource", (uint)MyCamera.MV_CAM_TRIGGER_SOURCE.MV_TRIGGER_SOURCE_SOFTWARE);
+                int ret = m_pMyCamera.MV_CC_StartGrabbing_NET();
+                m_bGrabbing = true;
                 ret = m_pMyCamera.MV_CC_SetCommandValue_NET("TriggerSoftware");
                 
                 if (ret != MyCamera.MV_OK)
@@ -819,10 +820,10 @@ namespace MosaicProgress
         {
             try
             {
-                int ret = m_pMyCamera.MV_CC_StartGrabbing_NET();
-                m_bGrabbing = true;
                 m_pMyCamera.MV_CC_SetEnumValue_NET("TriggerMode", (uint)MyCamera.MV_CAM_TRIGGER_MODE.MV_TRIGGER_MODE_ON);
                 m_pMyCamera.MV_CC_SetEnumValue_NET("TriggerSource", (uint)MyCamera.MV_CAM_TRIGGER_SOURCE.MV_TRIGGER_SOURCE_SOFTWARE);
+                int ret = m_pMyCamera.MV_CC_StartGrabbing_NET();
+                m_bGrabbing = true;
                 ret = m_pMyCamera.MV_CC_SetCommandValue_NET("TriggerSoftware");
 
                 if (ret != MyCamera.MV_OK)
