@@ -832,8 +832,7 @@ namespace LargeFormatVisionProject
 
         private void FrmScannerCali_FormClosed(object sender, FormClosedEventArgs e)
         {
-            // Settings are saved on close. Convert.ToInt32 on the text fields requires them to
-            // hold valid integers at that moment.
+            // Settings are saved on close.
             SaveParam();
             ho_Image.Dispose();
             viewController1.clearList();
@@ -1352,18 +1351,20 @@ namespace LargeFormatVisionProject
         private void SaveParam()
         {
             // Stores indexes rather than values. They remain valid only while the combo items keep
-            // the order added in FrmScannerCali_Load.
+            // the order added in FrmScannerCali_Load. A box left empty or not a whole number keeps
+            // the value it had.
+            int nValue;
             MConfig.G_nGridSelIndex = GridCombox.SelectedIndex;
-            MConfig.G_nScannerArea1 = Convert.ToInt32(ScannerArea1.Text);
-            MConfig.G_nScannerArea2 = Convert.ToInt32(ScannerArea2.Text);
+            if (int.TryParse(ScannerArea1.Text, out nValue)) MConfig.G_nScannerArea1 = nValue;
+            if (int.TryParse(ScannerArea2.Text, out nValue)) MConfig.G_nScannerArea2 = nValue;
             MConfig.G_bMirrorX = cbMirrorX.Checked;
             MConfig.G_bMirrorY = cbMirrorY.Checked;
             MConfig.G_nAngleSelIndex = AngleCombox.SelectedIndex;
             MConfig.G_bPartCali = cbPartCali.Checked;
-            MConfig.G_nStartRow = Convert.ToInt32(startRow.Text);
-            MConfig.G_nStartCol = Convert.ToInt32(startColum.Text);
-            MConfig.G_nRows = Convert.ToInt32(RowNum.Text);
-            MConfig.G_nCols = Convert.ToInt32(columNum.Text);
+            if (int.TryParse(startRow.Text, out nValue)) MConfig.G_nStartRow = nValue;
+            if (int.TryParse(startColum.Text, out nValue)) MConfig.G_nStartCol = nValue;
+            if (int.TryParse(RowNum.Text, out nValue)) MConfig.G_nRows = nValue;
+            if (int.TryParse(columNum.Text, out nValue)) MConfig.G_nCols = nValue;
 
             MConfig.SaveIniFile();
         }
