@@ -226,8 +226,14 @@ namespace Tests
                 Assert.AreEqual(9, rois.Count, string.Join(" | ", dialogs.Seen));
                 Click(frm, "Calculate");
                 Assert.IsTrue(dialogs.Saw(lang.FMScannerCali_GenCaliDataSucceed), string.Join(" | ", dialogs.Seen));
+                // closed with the row count box emptied: it keeps its value, and the rest is saved
+                ((TextBox)typeof(FrmScannerCali).GetField("RowNum", Any).GetValue(frm)).Text = "";
+                ((CheckBox)typeof(FrmScannerCali).GetField("cbMirrorX", Any).GetValue(frm)).Checked = true;
                 frm.Close();
             }
+            var saved = new Configure(dir + "Config.ini");
+            saved.ReadIniFile();
+            Assert.IsTrue(saved.G_bMirrorX);
             Func<string, double[]> read = f => File.ReadAllText(dir + f).Split(new[] { ";\n" }, StringSplitOptions.RemoveEmptyEntries)
                 .Select(s => double.Parse(s, CultureInfo.InvariantCulture)).ToArray();
             double[] xs = read("ScannerCaliDataX.txt"), ys = read("ScannerCaliDataY.txt");

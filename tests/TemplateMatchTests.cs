@@ -424,9 +424,10 @@ namespace Tests
             {
                 FromHost(() => host.Vision.SaveSmcLinkTemplate(buffer));
                 FromHost(() => host.Vision.ImportSmcLinkTemplate(buffer, n));
+                FromHost(() => host.Vision.ImportSmcLinkTemplate(buffer, n));
             }
             finally { Marshal.FreeHGlobal(buffer); }
-            Assert.AreEqual(2, Field<ArrayList>("ModelParamArray").Count);
+            Assert.AreEqual(3, Field<ArrayList>("ModelParamArray").Count);
 
             // the imported template's tile, enlarged, sets the camera controls to the settings it was made with
             Field<ComboBox>("ComLight").SelectedIndex = 0;
@@ -434,11 +435,38 @@ namespace Tests
             Assert.AreEqual(first.CamLight, Field<ComboBox>("ComLight").SelectedItem);
             typeof(FrmMain).GetMethod("激活ToolStripMenuItem2_Click", Any).Invoke(host.Vision, new object[] { Field<ToolStripMenuItem>("返回预览toolStripMenuItem2"), EventArgs.Empty });
 
-            Assert.AreEqual(2 * Copies.Length, DoMatch());
+            Assert.AreEqual(3 * Copies.Length, DoMatch());
             short[] numSer, each; int count, eachCount;
             host.Vision.GetMatchNumbers(out numSer, out count, out each, out eachCount);
-            CollectionAssert.AreEqual(new short[] { (short)Copies.Length, (short)Copies.Length }, each);
+            CollectionAssert.AreEqual(new short[] { (short)Copies.Length, (short)Copies.Length, (short)Copies.Length }, each);
+            // with three templates the fourth tile is empty, and its delete does nothing
+            typeof(FrmMain).GetMethod("激活ToolStripMenuItem4_Click", Any).Invoke(host.Vision, new object[] { Field<ToolStripMenuItem>("删除ToolStripMenuItem4"), EventArgs.Empty });
+            Assert.AreEqual(3, Field<ArrayList>("ModelParamArray").Count);
             CollectionAssert.IsEmpty(answers.Seen);
+
+            // bytes that name a type from outside the program and HALCON are refused before an object of it is made
+            byte[] foreign;
+            using (var ms = new MemoryStream())
+            {
+                new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(ms, new ArrayList { new NotATemplate() });
+                foreign = ms.ToArray();
+            }
+            buffer = Marshal.AllocHGlobal(foreign.Length);
+            try
+            {
+                Marshal.Copy(foreign, 0, buffer, foreign.Length);
+                FromHost(() => host.Vision.ImportSmcLinkTemplate(buffer, foreign.Length));
+            }
+            finally { Marshal.FreeHGlobal(buffer); }
+            Assert.IsFalse(NotATemplate.Made);
+        }
+
+        [Serializable]
+        sealed class NotATemplate
+        {
+            public static bool Made;
+            [System.Runtime.Serialization.OnDeserialized]
+            void Deserialized(System.Runtime.Serialization.StreamingContext context) { Made = true; }
         }
 
         /// <summary>Opens FrmVLibManage with its button and clicks, in its modal loop, Save or Import (the file dialog answered
@@ -620,6 +648,31 @@ namespace Tests
             foreach (string f in Directory.GetFiles(Path.Combine(dir, "Camera2"))) Card(f, W2, H2, t);
             host.Vision.AutoCapMatchL();
             Assert.AreEqual("1226 481 0", Await("1226 481 ", 2, 60));
+
+            // the form opened again has the template kept at its close, and its load button adds a copy from a file;
+            // closed with the first one checked, it keeps both
+            string copy = Path.Combine(dir, "copy.ymtpl");
+            File.Copy(Path.Combine(bin, "ModelParam2.ymtpl"), copy);
+            answers.File = copy;
+            answers.Until = DateTime.Now.AddSeconds(90);
+            answers.Steps.Add(() =>
+            {
+                form = Application.OpenForms.OfType<FrmLFormatMatch>().FirstOrDefault(f => f.Visible);
+                if (form == null) return false;
+                Get<Button>(form, "LoadTemplate").PerformClick();
+                return true;
+            });
+            answers.Steps.Add(() =>
+            {
+                if (Get<ArrayList>(form, "ModelParamArray").Count < 2 || Get<Thread>(form, "LoadTemp").IsAlive) return false;
+                Get<ListView>(form, "listView1").Items[0].Checked = true;
+                form.Close();
+                return true;
+            });
+            Get<Button>(host.Vision, "LFrageMatch").PerformClick();
+            CollectionAssert.IsEmpty(answers.Steps, string.Join(" | ", answers.Seen));
+            using (var saved = File.OpenRead(Path.Combine(bin, "ModelParam2.ymtpl")))
+                Assert.AreEqual(2, ((ArrayList)new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Deserialize(saved)).Count);
         }
 
         [Test]
