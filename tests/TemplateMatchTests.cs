@@ -10,6 +10,8 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Threading;
 using System.Windows.Forms;
 using InteractiveROI;
@@ -448,7 +450,7 @@ namespace Tests
             byte[] foreign;
             using (var ms = new MemoryStream())
             {
-                new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(ms, new ArrayList { new NotATemplate() });
+                new BinaryFormatter().Serialize(ms, new ArrayList { new NotATemplate() });
                 foreign = ms.ToArray();
             }
             buffer = Marshal.AllocHGlobal(foreign.Length);
@@ -465,8 +467,8 @@ namespace Tests
         sealed class NotATemplate
         {
             public static bool Made;
-            [System.Runtime.Serialization.OnDeserialized]
-            void Deserialized(System.Runtime.Serialization.StreamingContext context) { Made = true; }
+            [OnDeserialized]
+            void Deserialized(StreamingContext context) { Made = true; }
         }
 
         /// <summary>Opens FrmVLibManage with its button and clicks, in its modal loop, Save or Import (the file dialog answered
@@ -672,7 +674,7 @@ namespace Tests
             Get<Button>(host.Vision, "LFrageMatch").PerformClick();
             CollectionAssert.IsEmpty(answers.Steps, string.Join(" | ", answers.Seen));
             using (var saved = File.OpenRead(Path.Combine(bin, "ModelParam2.ymtpl")))
-                Assert.AreEqual(2, ((ArrayList)new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Deserialize(saved)).Count);
+                Assert.AreEqual(2, ((ArrayList)new BinaryFormatter().Deserialize(saved)).Count);
         }
 
         [Test]

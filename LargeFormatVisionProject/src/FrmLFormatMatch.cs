@@ -1396,51 +1396,6 @@ namespace LargeFormatVisionProject
                     return;
                 }
 
-                InputModelCounts.Clear();
-                bool IsPreviewFlag = false;
-                bool IsSelectedFlag = false;
-                for (int i = 0; i < IsPreview.Length; i++)
-                {
-                    if (IsPreview[i] == true)
-                    {
-                        IsPreviewFlag = true;
-                    }
-                    if (IsSelected[i] == true)
-                    {
-                        IsSelectedFlag = true;
-                    }
-                }
-                if (IsPreviewFlag)
-                {
-                    for (int i = 0; i < IsPreview.Length; i++)
-                    {
-                        if (IsPreview[i] == true)
-                        {
-                            InputModelCounts.Add(i);
-                        }
-                    }
-                }
-                else
-                {
-                    if (!IsSelectedFlag)//没有设置预览找勾选的去匹配
-                    {
-                        for (int i = 0; i < ModelParamArray.Count; i++)
-                        {
-                            InputModelCounts.Add(i);
-                        }
-                    }
-                    else
-                    {
-                        for (int i = 0; i < IsSelected.Length; i++)
-                        {
-                            if (IsSelected[i] == true)
-                            {
-                                InputModelCounts.Add(i);
-                            }
-                        }
-                    }
-                }
-
                 ArrayList ModelParamOutArray = new ArrayList();
                 for (int i = 0; i < ModelParamArray.Count; i++)//有几个模板
                 {
